@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BlueLaserConfig : MonoBehaviour
+{
+	public Sprite CannonTipSprite;
+}

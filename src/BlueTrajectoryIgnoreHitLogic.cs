@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BlueTrajectoryIgnoreHitLogic : BlueTrajectoryLogic
+{
+	protected override bool HandleHitCheckingAndDrawing(int i)
+	{
+		DrawSightNoHit(i);
+		return false;
+	}
+}

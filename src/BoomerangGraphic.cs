@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BoomerangGraphic : MonoBehaviour {
+	public Sprite sprite;
+	public AudioClip boomerangShot;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BucketInternal : MonoBehaviour {
+    void OnTriggerEnter(Collider other) {
+        Destroy(other.gameObject);
+    }
+}

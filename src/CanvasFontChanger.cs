@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CanvasFontChanger : MonoBehaviour
+{
+    public tk2dFont ChangeToFont;
+}

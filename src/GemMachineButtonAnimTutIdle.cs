@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GemMachineButtonAnimTutIdle : StateMachineBehaviour {
+
+	public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+	}
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class KeyPegObstacleObject : GameObjectWrapper {
+    public KeyType KeyType;
+
+    public KeyPegObstacleObject() {
+    
+    }
+
+    public KeyPegObstacleObject (GameObject gameObject) {
+        Name = gameObject.name;
+        Position = gameObject.transform.position;
+        Rotation = gameObject.transform.rotation;
+        LocalScale = gameObject.transform.localScale;
+
+        KeyPegObstacle obj = gameObject.GetComponent<KeyPegObstacle> ();
+        KeyType = obj.KeyType;
+    }
+
+    public override GameObject Create(LevelParams levelParams, GameObject parent, SerializationManager.MakeGameObject makeGameObject) {
+        GameObject element = makeGameObject(Name);
+        if (element != null) {
+            element.transform.position = Position;
+            if (parent != null) {
+                element.transform.parent = parent.transform;
+            }
+            element.transform.localScale = LocalScale;
+            element.transform.localRotation = Rotation;
+            KeyPegObstacle obj = element.GetComponent<KeyPegObstacle> ();
+            obj.KeyType = KeyType;
+            obj.RefreshSprite ();
+        } else {
+            Debug.Log ("Error loading asset: " + Name);
+        }
+        return element;
+    }
+}

@@ -1,0 +1,5 @@
+public class LoginStatus
+{
+    public AuthResponse authResponse;
+    public string status;
+}

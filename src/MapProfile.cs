@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MapProfile : MonoBehaviour {
+
+    public GameObject ProfileImage;
+    public GameObject MapProfileBox;
+}

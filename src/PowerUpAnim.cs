@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PowerUpAnim : MonoBehaviour 
+{
+    public AudioClip SoundEffect;
+
+    void OnEnable()
+    {
+        GameManager.Instance.PlayFx(SoundEffect);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PowerUpAssets : MonoBehaviour 
+{
+    public AudioClip BombFx;
+}

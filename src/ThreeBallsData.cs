@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ThreeBallsData : MonoBehaviour 
+{
+    public AudioClip Created;
+}
