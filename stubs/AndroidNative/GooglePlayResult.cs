@@ -1,0 +1,4 @@
+// Stand-in for Stan's Assets' GooglePlayResult (headless; not the real thing).
+public class GooglePlayResult
+{
+}

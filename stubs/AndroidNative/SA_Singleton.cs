@@ -1,0 +1,23 @@
+// Stand-in for Stan's Assets' SA_Singleton (headless; not the real thing).
+using UnityEngine;
+
+public abstract class SA_Singleton<T> : EventDispatcher where T : EventDispatcher
+{
+    static T current;
+
+    public static T instance
+    {
+        get
+        {
+            if (current == null)
+            {
+                current = Object.FindObjectOfType<T>();
+                if (current == null)
+                {
+                    current = new GameObject(typeof(T).Name).AddComponent<T>();
+                }
+            }
+            return current;
+        }
+    }
+}

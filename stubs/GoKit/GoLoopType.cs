@@ -1,0 +1,6 @@
+// Stand-in for GoKit's GoLoopType (headless; not the real thing).
+public enum GoLoopType
+{
+    RestartFromBeginning,
+    PingPong
+}

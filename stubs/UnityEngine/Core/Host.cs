@@ -1,0 +1,280 @@
+// The host's side of the stand-in engine: frames, scenes and assets, input and a reset; not part of Unity's API.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        static readonly List<GameObject> objects = new List<GameObject>();
+        static readonly List<(Object target, float time)> destroys = new List<(Object, float)>();
+        static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        static readonly List<string> sceneOrder = new List<string>();
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        internal static bool composingAsset;
+        static Collider mouseTarget;
+
+        internal static IEnumerable<GameObject> Objects()
+        {
+            return objects.Where(g => !g.destroyed).ToList();
+        }
+
+        internal static void Register(GameObject go)
+        {
+            if (go.inScene)
+            {
+                return;
+            }
+            go.inScene = true;
+            objects.Add(go);
+            foreach (Transform child in go.transform.children)
+            {
+                Register(child.gameObject);
+            }
+        }
+
+        internal static void Unregister(GameObject go)
+        {
+            go.inScene = false;
+            objects.Remove(go);
+            foreach (Transform child in go.transform.children)
+            {
+                Unregister(child.gameObject);
+            }
+        }
+
+        internal static void ScheduleDestroy(Object target, float time)
+        {
+            destroys.Add((target, time));
+        }
+
+        public static void RegisterScene(string name, Action build)
+        {
+            if (!scenes.ContainsKey(name))
+            {
+                sceneOrder.Add(name);
+            }
+            scenes[name] = build;
+        }
+
+        public static void RegisterAsset(string path, Object asset)
+        {
+            assets[path] = asset;
+        }
+
+        public static GameObject Prefab(string name, Action<GameObject> compose)
+        {
+            bool was = composingAsset;
+            composingAsset = true;
+            try
+            {
+                GameObject prefab = new GameObject(name);
+                compose(prefab);
+                return prefab;
+            }
+            finally
+            {
+                composingAsset = was;
+            }
+        }
+
+        internal static Object Asset(string path)
+        {
+            return assets.TryGetValue(path, out Object asset) ? asset : null;
+        }
+
+        internal static bool LoadScene(string name, bool additive)
+        {
+            if (!scenes.TryGetValue(name, out Action build))
+            {
+                Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+                return false;
+            }
+            if (!additive)
+            {
+                foreach (GameObject go in Objects().Where(g => g.transform.parent == null && !g.keepOnLoad))
+                {
+                    go.DestroyNow();
+                }
+                Application.loadedLevelName = name;
+                Application.loadedLevel = sceneOrder.IndexOf(name);
+            }
+            build();
+            return true;
+        }
+
+        internal static string SceneName(int index)
+        {
+            return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null;
+        }
+
+        public static void Frame()
+        {
+            Time.frameCount++;
+            Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
+            Time.unscaledDeltaTime = Time.fixedDeltaTime;
+            Time.time += Time.deltaTime;
+            Time.realtimeSinceStartup += Time.fixedDeltaTime;
+            Input.BeginFrame();
+            ForEach(b => !b.started, b =>
+            {
+                b.started = true;
+                Messages.Send(b, "Start", null);
+            });
+            if (Time.timeScale > 0f)
+            {
+                ForEach(b => b.started, b => Messages.Send(b, "FixedUpdate", null));
+                Physics2D.Step(Time.deltaTime);
+            }
+            SendMouseEvents();
+            ForEach(b => b.started, b => Messages.Send(b, "Update", null));
+            foreach (GameObject go in Objects())
+            {
+                foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
+                {
+                    b.RunInvokes();
+                }
+            }
+            RunCoroutines(false);
+            ForEach(b => b.started, b => Messages.Send(b, "LateUpdate", null));
+            RunCoroutines(true);
+            RunDestroys();
+            Input.EndFrame();
+        }
+
+        public static void Run(float seconds)
+        {
+            int frames = Mathf.Max(1, Mathf.RoundToInt(seconds / Time.fixedDeltaTime));
+            for (int i = 0; i < frames; i++)
+            {
+                Frame();
+            }
+        }
+
+        static void ForEach(Func<MonoBehaviour, bool> filter, Action<MonoBehaviour> action)
+        {
+            foreach (GameObject go in Objects())
+            {
+                foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
+                {
+                    if (b.Runs && filter(b))
+                    {
+                        action(b);
+                    }
+                }
+            }
+        }
+
+        static void RunCoroutines(bool endOfFrame)
+        {
+            foreach (GameObject go in Objects())
+            {
+                foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
+                {
+                    foreach (Coroutine c in b.routines.ToList())
+                    {
+                        if (!b.destroyed && go.activeInHierarchy && c.Ready(endOfFrame))
+                        {
+                            c.Step();
+                        }
+                    }
+                }
+            }
+        }
+
+        static void RunDestroys()
+        {
+            foreach (var pending in destroys.Where(d => d.time <= Time.time).ToList())
+            {
+                destroys.Remove(pending);
+                if (pending.target)
+                {
+                    pending.target.DestroyNow();
+                }
+            }
+        }
+
+        static void SendMouseEvents()
+        {
+            if (Camera.main == null)
+            {
+                return;
+            }
+            Vector3 world = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Collider under = Physics.PickAt(world);
+            if (Input.GetMouseButtonDown(0))
+            {
+                mouseTarget = under;
+                if (under != null)
+                {
+                    under.gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+                }
+            }
+            else if (Input.GetMouseButton(0) && mouseTarget)
+            {
+                mouseTarget.gameObject.SendMessage("OnMouseDrag", null, SendMessageOptions.DontRequireReceiver);
+            }
+            if (Input.GetMouseButtonUp(0) && mouseTarget)
+            {
+                Collider target = mouseTarget;
+                mouseTarget = null;
+                target.gameObject.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
+                if (target == under && target)
+                {
+                    target.gameObject.SendMessage("OnMouseUpAsButton", null, SendMessageOptions.DontRequireReceiver);
+                }
+            }
+        }
+
+        public static void SetMouse(Vector3 screenPosition)
+        {
+            Input.mousePosition = screenPosition;
+        }
+
+        public static void SetMouseButton(int button, bool pressed)
+        {
+            Input.SetButton(button, pressed);
+        }
+
+        public static void SetMouseWorld(Vector2 world)
+        {
+            Input.mousePosition = Camera.main.WorldToScreenPoint(world);
+        }
+
+        public static void SetTouches(params Touch[] touches)
+        {
+            Input.touches = touches;
+        }
+
+        public static void SetPlatform(RuntimePlatform platform)
+        {
+            Application.platform = platform;
+        }
+
+        public static void SetScreen(int width, int height)
+        {
+            Screen.width = width;
+            Screen.height = height;
+        }
+
+        public static void Reset()
+        {
+            foreach (GameObject go in Objects().Where(g => g.transform.parent == null))
+            {
+                go.DestroyNow();
+            }
+            objects.Clear();
+            destroys.Clear();
+            scenes.Clear();
+            sceneOrder.Clear();
+            assets.Clear();
+            mouseTarget = null;
+            Time.Reset();
+            Input.Reset();
+            Application.Reset();
+            PlayerPrefs.Reset();
+            Physics2D.Reset();
+        }
+    }
+}

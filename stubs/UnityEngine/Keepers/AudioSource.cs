@@ -1,0 +1,37 @@
+// Stand-in for Unity's UnityEngine.AudioSource (headless; not the real engine).
+namespace UnityEngine
+{
+    public class AudioSource : Behaviour
+    {
+        bool playing;
+
+        public AudioClip clip { get; set; }
+
+        public float volume { get; set; } = 1f;
+
+        public bool mute { get; set; }
+
+        public bool loop { get; set; }
+
+        public bool isPlaying
+        {
+            get { return playing; }
+        }
+
+        public void Play()
+        {
+            playing = true;
+        }
+
+        public void Stop()
+        {
+            playing = false;
+        }
+
+        internal override void ResetState()
+        {
+            base.ResetState();
+            playing = false;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityEngine.TextureFormat (headless; not the real engine).
+namespace UnityEngine
+{
+    public enum TextureFormat
+    {
+        RGB24 = 3
+    }
+}
