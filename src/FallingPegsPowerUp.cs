@@ -15,7 +15,7 @@ public class FallingPegsPowerUp : NextTurnPowerUp
 	protected override void OnPowerUpActivated()
 	{
 		base.OnPowerUpActivated();
-		CanonManager canon = Singleton<GameManager>.Instance.Canon;
+		Canon canon = Singleton<GameManager>.Instance.Canon;
 		canon.ReplaceBall(newBall);
 		SpriteRenderer component = canon.cannonTip.GetComponent<SpriteRenderer>();
 		component.sprite = newBall.GetComponent<SpriteRenderer>().sprite;

@@ -15,7 +15,7 @@ public class FlyingBallPowerUp : NextTurnPowerUp
 	protected override void OnPowerUpActivated()
 	{
 		base.OnPowerUpActivated();
-		CanonManager canon = Singleton<GameManager>.Instance.Canon;
+		Canon canon = Singleton<GameManager>.Instance.Canon;
 		canon.RestoreBall();
 		canon.ReplaceBall(ballPrefab);
 		canon.cannonTip.transform.Translate(0f, 0f - cannonOffset, 0f);

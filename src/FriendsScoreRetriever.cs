@@ -20,7 +20,7 @@ public class FriendsScoreRetriever : MonoBehaviour
         if (SocialManager.IsLoggedIn)
         {
             Debug.Log("Retrieving friends scores.");
-            Singleton<QuavilixClient>.Instance.GetFriendsData(throwErrors: false);
+            Singleton<PengiClient>.Instance.GetFriendsData(throwErrors: false);
         }
     }
 }

@@ -108,7 +108,7 @@ public class GemMachine : MonoBehaviour
 		}
 
 		if (includeServerTime)
-			Singleton<QuavilixClient>.Instance.GetServerTime("GemMachineCollect", OnReceiveServerTime, true);
+			Singleton<PengiClient>.Instance.GetServerTime("GemMachineCollect", OnReceiveServerTime, true);
 
 		//grab remote settings
 		gemReward = SettingsData.GetDefaultInt("GemMachineRewardForLevel" + machineLevel, 1);
@@ -535,11 +535,11 @@ public class GemMachine : MonoBehaviour
 	{
 		if(!GemMachineMapButton.seenTutorial)
 		{
-			Singleton<QuavilixClient>.Instance.ResetTimedEvent("GemMachineCollect", onSuccessfulStoreTime, true, true);
+			Singleton<PengiClient>.Instance.ResetTimedEvent("GemMachineCollect", onSuccessfulStoreTime, true, true);
 		}
 		else
 		{
-			Singleton<QuavilixClient>.Instance.GetServerTime("GemMachineCollect", onSuccessfulTimeVerify, true);
+			Singleton<PengiClient>.Instance.GetServerTime("GemMachineCollect", onSuccessfulTimeVerify, true);
 		}
 	}
 
@@ -555,7 +555,7 @@ public class GemMachine : MonoBehaviour
 
 			if(!complete || sinceClaim.TotalSeconds >= secondsBetweenGemClaims.TotalSeconds)
 			{
-				Singleton<QuavilixClient>.Instance.ResetTimedEvent("GemMachineCollect", onSuccessfulStoreTime, true, false);
+				Singleton<PengiClient>.Instance.ResetTimedEvent("GemMachineCollect", onSuccessfulStoreTime, true, false);
 			}
 
 			if(complete && sinceClaim.TotalSeconds < secondsBetweenGemClaims.TotalSeconds)

@@ -3,6 +3,7 @@ namespace Facebook
 {
     public enum HttpMethod
     {
-        GET
+        GET,
+        DELETE
     }
 }

@@ -10,6 +10,8 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.WindowsPlayer;
 
+        public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+
         public static bool isEditor
         {
             get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; }
@@ -108,6 +110,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             platform = RuntimePlatform.WindowsPlayer;
+            internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             loadedLevelName = null;
             loadedLevel = -1;
             quitRequested = false;

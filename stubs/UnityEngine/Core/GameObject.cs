@@ -92,7 +92,7 @@ namespace UnityEngine
 
         internal void AwakeTree()
         {
-            if (!inScene || !activeInHierarchy)
+            if (!inScene || !activeInHierarchy || Host.composingScene)
             {
                 return;
             }
@@ -146,7 +146,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.go = this;
             components.Add(c);
-            if (inScene && activeInHierarchy)
+            if (inScene && activeInHierarchy && !Host.composingScene)
             {
                 if (c is MonoBehaviour mb)
                 {

@@ -13,6 +13,7 @@ namespace UnityEngine
         static readonly List<string> sceneOrder = new List<string>();
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         internal static bool composingAsset;
+        internal static bool composingScene;
         static Collider mouseTarget;
 
         internal static IEnumerable<GameObject> Objects()
@@ -100,7 +101,24 @@ namespace UnityEngine
                 Application.loadedLevelName = name;
                 Application.loadedLevel = sceneOrder.IndexOf(name);
             }
-            build();
+            bool was = composingScene;
+            composingScene = true;
+            List<GameObject> before = Objects().ToList();
+            try
+            {
+                build();
+            }
+            finally
+            {
+                composingScene = was;
+            }
+            if (!was)
+            {
+                foreach (GameObject go in Objects().Except(before).Where(g => g.transform.parent == null).ToList())
+                {
+                    go.AwakeTree();
+                }
+            }
             return true;
         }
 
@@ -245,6 +263,16 @@ namespace UnityEngine
         public static void SetTouches(params Touch[] touches)
         {
             Input.touches = touches;
+        }
+
+        public static void PressKey(KeyCode key)
+        {
+            Input.PressKey(key);
+        }
+
+        public static void SetReachability(NetworkReachability reachability)
+        {
+            Application.internetReachability = reachability;
         }
 
         public static void SetPlatform(RuntimePlatform platform)

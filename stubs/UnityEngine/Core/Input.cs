@@ -6,6 +6,8 @@ namespace UnityEngine
         static readonly bool[] held = new bool[3];
         static readonly bool[] heldLastFrame = new bool[3];
         static readonly bool[] wanted = new bool[3];
+        static readonly System.Collections.Generic.HashSet<KeyCode> keysWanted = new System.Collections.Generic.HashSet<KeyCode>();
+        static readonly System.Collections.Generic.HashSet<KeyCode> keysDown = new System.Collections.Generic.HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; internal set; }
 
@@ -38,6 +40,16 @@ namespace UnityEngine
             return !held[button] && heldLastFrame[button];
         }
 
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return keysDown.Contains(key);
+        }
+
+        internal static void PressKey(KeyCode key)
+        {
+            keysWanted.Add(key);
+        }
+
         internal static void SetButton(int button, bool pressed)
         {
             wanted[button] = pressed;
@@ -49,6 +61,9 @@ namespace UnityEngine
             {
                 held[i] = wanted[i];
             }
+            keysDown.Clear();
+            keysDown.UnionWith(keysWanted);
+            keysWanted.Clear();
         }
 
         internal static void EndFrame()
@@ -67,6 +82,8 @@ namespace UnityEngine
                 heldLastFrame[i] = false;
                 wanted[i] = false;
             }
+            keysWanted.Clear();
+            keysDown.Clear();
             mousePosition = Vector3.zero;
             touches = new Touch[0];
         }

@@ -20,6 +20,10 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
+            if (path == null)
+            {
+                return null;
+            }
             Object asset = Host.Asset(path);
             if (asset != null)
             {

@@ -1,0 +1,184 @@
+using System;
+using UnityEngine;
+
+public static class Scenes
+{
+    public const string Game = "sheep";
+
+    public static void Register()
+    {
+        Host.SetScreen(640, 960);
+        Host.RegisterAsset("LevelElements/Peg", Peg());
+        Host.RegisterAsset("PowerUps/Data/BeaverBucket", Descriptor());
+        Host.RegisterScene(Game, BuildGame);
+    }
+
+    static GameObject Make(string name, Transform parent, Vector3 position)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent, false);
+        }
+        go.transform.localPosition = position;
+        return go;
+    }
+
+    static T Add<T>(GameObject go) where T : Component
+    {
+        return go.AddComponent<T>();
+    }
+
+    static Sprite Blank()
+    {
+        return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f), 100);
+    }
+
+    static GameObject Sprited(string name, Transform parent, Vector3 position)
+    {
+        GameObject go = Make(name, parent, position);
+        Add<SpriteRenderer>(go).sprite = Blank();
+        return go;
+    }
+
+    static GameObject Peg()
+    {
+        return Host.Prefab("Peg", peg =>
+        {
+            Add<SpriteRenderer>(peg).sprite = Blank();
+            Add<CircleCollider2D>(peg).radius = 0.2f;
+            GameObject explosion = Make("Explosion", peg.transform, Vector3.zero);
+            Add<Animator>(explosion);
+            explosion.SetActive(false);
+            GameObject score = Make("Score", peg.transform, Vector3.zero);
+            tk2dTextMesh scoreText = Add<tk2dTextMesh>(score);
+            score.SetActive(false);
+            Pinn pinn = Add<Pinn>(peg);
+            pinn.explosionAnimator = explosion.GetComponent<Animator>();
+            pinn.ScoreText = scoreText;
+            pinn.SpriteRedOn = Blank();
+            pinn.SpriteRedOff = Blank();
+            pinn.SpriteWhiteOn = Blank();
+            pinn.SpriteWhiteOff = Blank();
+            pinn.SpriteBlueOn = Blank();
+            pinn.SpriteBlueOff = Blank();
+            pinn.SpriteGoldOn = Blank();
+            pinn.SpriteGoldOff = Blank();
+            pinn.Sprite2Hits = Blank();
+            pinn.Sprite3Hits = Blank();
+            pinn.BounceMaterial = new PhysicsMaterial2D { bounciness = 0.6f };
+            pinn.NoBounceMaterial = new PhysicsMaterial2D { bounciness = 0.2f };
+            pinn.HitSounds = new[] { new AudioClip() };
+            pinn.PegAppear = Host.Prefab("PegAppear", appear => Add<PegAppear>(appear));
+            pinn.PegExplosion = Host.Prefab("PegExplosion", explode => Add<ParticleSystem>(explode));
+            pinn.PegRedFail = Host.Prefab("PegRedFail", fail => Add<ParticleSystem>(fail));
+            Add<PowerUp>(peg);
+        });
+    }
+
+    static PowerUpDescriptor Descriptor()
+    {
+        PowerUpDescriptor descriptor = ScriptableObject.CreateInstance<PowerUpDescriptor>();
+        descriptor.AnimationPrefab = Host.Prefab("PowerUpAnimation", animation => Add<Animator>(animation));
+        return descriptor;
+    }
+
+    static GameObject Ball()
+    {
+        return Host.Prefab("Ball", ball =>
+        {
+            ball.tag = "Ball";
+            Add<SpriteRenderer>(ball).sprite = Blank();
+            Add<Rigidbody2D>(ball);
+            Add<CircleCollider2D>(ball).radius = 0.15f;
+            Add<Ball>(ball);
+        });
+    }
+
+    static void BuildGame()
+    {
+        GameObject camera = Make("Main Camera", null, new Vector3(0, 0, -10));
+        camera.tag = "MainCamera";
+        Add<Camera>(camera).orthographicSize = 5f;
+
+        GameObject background = Sprited("BKG", null, Vector3.zero);
+        BackgroundSetup setup = Add<BackgroundSetup>(background);
+        setup.LevelNameTextMesh = Add<tk2dTextMesh>(Make("LevelName", background.transform, Vector3.zero));
+        setup.FallbackBackground = new TextAsset(string.Empty);
+
+        GameObject indicator = Make("PowerUpTurnsLeft", null, new Vector3(0, 4.6f, 0));
+        Add<PowerUpTurnsLeftIndicator>(indicator);
+
+        Wall("LeftWall", new Vector3(-3.5f, 0, 0), new Vector2(0.2f, 12f));
+        Wall("RightWall", new Vector3(3.5f, 0, 0), new Vector2(0.2f, 12f));
+        GameObject floor = Wall("Floor", new Vector3(0, -5.6f, 0), new Vector2(8f, 0.2f));
+        floor.tag = "Finish";
+
+        BuildBuckets();
+        BuildCanon();
+    }
+
+    static GameObject Wall(string name, Vector3 position, Vector2 size)
+    {
+        GameObject wall = Make(name, null, position);
+        Add<BoxCollider2D>(wall).size = size;
+        return wall;
+    }
+
+    static void BuildBuckets()
+    {
+        Bucket normal = BuildBucket("Bucket", Bucket.BucketType.Normal, 0.8f);
+        Bucket big = BuildBucket("BigBucket", Bucket.BucketType.Big, 1.6f);
+        normal.IsMain = true;
+        foreach (Bucket bucket in new[] { normal, big })
+        {
+            bucket.NormalBucket = normal.gameObject;
+            bucket.BigBucket = big.gameObject;
+        }
+        big.gameObject.SetActive(false);
+    }
+
+    static Bucket BuildBucket(string name, Bucket.BucketType type, float width)
+    {
+        GameObject bucketObject = Make(name, null, new Vector3(0, -4.6f, 0));
+        Add<ParticleSystem>(bucketObject);
+        Add<Rigidbody2D>(bucketObject).isKinematic = true;
+        GameObject inside = Make("InBucket", bucketObject.transform, Vector3.zero);
+        inside.tag = "InBucket";
+        BoxCollider2D trigger = Add<BoxCollider2D>(inside);
+        trigger.size = new Vector2(width, 0.2f);
+        trigger.isTrigger = true;
+        foreach (float side in new[] { -0.5f, 0.5f })
+        {
+            GameObject edge = Make("Side", bucketObject.transform, new Vector3(side * (width + 0.2f), 0.1f, 0));
+            edge.tag = "Bucket";
+            Add<BoxCollider2D>(edge).size = new Vector2(0.1f, 0.4f);
+        }
+        Bucket bucket = Add<Bucket>(bucketObject);
+        bucket.type = type;
+        bucket.PointAX = -2.5f;
+        bucket.PointBX = 2.5f;
+        bucket.DurationInSeconds = 3f;
+        bucket.FreeBallTextMesh = Make("FreeBall", bucketObject.transform, Vector3.zero);
+        bucket.ScoreTextMesh = Add<tk2dTextMesh>(Make("BucketScore", bucketObject.transform, Vector3.zero));
+        bucket.FirstTimeInBucket = Make("FirstTimeInBucket", bucketObject.transform, Vector3.zero);
+        bucket.FirstTimeInBucket.SetActive(false);
+        GameObject badge = Make("PowerUpImage", bucketObject.transform, Vector3.zero);
+        bucket.PowerUpImage = Add<BadgeAnimationController>(badge);
+        bucket.PowerUpImage.BadgeAnimator = Add<Animator>(badge);
+        bucket.PowerUpImage.PowerUpFreeBallTextMesh = Add<tk2dTextMesh>(badge);
+        return bucket;
+    }
+
+    static void BuildCanon()
+    {
+        GameObject canonObject = Make("Canon", null, new Vector3(0, 4.2f, 0));
+        Add<Animator>(canonObject);
+        Canon canon = Add<Canon>(canonObject);
+        canon.ball = Ball();
+        canon.canonSightPreFab = Host.Prefab("CanonSight", sight => Add<SpriteRenderer>(sight));
+        canon.canonHitPreFab = Host.Prefab("CanonHit", hit => Add<SpriteRenderer>(hit));
+        canon.cannonTip = Sprited("CannonTip", canonObject.transform, new Vector3(0, -0.5f, 0));
+        canon.cannonTop = Make("CannonTop", canonObject.transform, Vector3.zero);
+    }
+}

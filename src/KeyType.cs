@@ -1,0 +1,6 @@
+public enum KeyType {
+	Red,
+	Green,
+	Blue,
+	Yellow
+}

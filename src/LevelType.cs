@@ -1,0 +1,3 @@
+public static class LevelType {
+	public const int LobbyLevel = -1;
+}

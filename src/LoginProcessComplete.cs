@@ -1,0 +1,3 @@
+using System;
+
+public delegate void LoginProcessComplete(bool isSuccess, Action onComplete);

@@ -1,0 +1,4 @@
+public class LongLaserPowerUp : RedLaserPowerUp {
+	public LongLaserPowerUp() : base("LongLaserTrajectory") {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PowerUpDescriptor : ScriptableObject {
+	public GameObject AnimationPrefab;
+	public GameObject ConfigurationPrefab;
+}
