@@ -29,6 +29,11 @@ public static class Play
         Host.Frame();
         Host.SetMouseButton(0, false);
         Host.Frame();
+        UntilTurnEnds();
+    }
+
+    public static void UntilTurnEnds()
+    {
         for (float t = 0; t < Limit && Ball.IsActive; t += Time.fixedDeltaTime)
         {
             Host.Frame();
