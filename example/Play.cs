@@ -25,11 +25,17 @@ public static class Play
     {
         Host.SetMouseWorld(aim);
         Host.Run(0.6f);
+        Click(aim);
+        UntilTurnEnds();
+    }
+
+    public static void Click(Vector2 point)
+    {
+        Host.SetMouseWorld(point);
         Host.SetMouseButton(0, true);
         Host.Frame();
         Host.SetMouseButton(0, false);
         Host.Frame();
-        UntilTurnEnds();
     }
 
     public static void UntilTurnEnds()

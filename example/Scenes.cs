@@ -11,6 +11,7 @@ public static class Scenes
         Host.RegisterAsset("LevelElements/Peg", Peg());
         Host.RegisterAsset("PowerUps/Data/BeaverBucket", Descriptor());
         Host.RegisterScene(Game, BuildGame);
+        Host.RegisterScene("LevelFailed", BuildLevelFailed);
     }
 
     static GameObject Make(string name, Transform parent, Vector3 position)
@@ -116,6 +117,24 @@ public static class Scenes
 
         BuildBuckets();
         BuildCanon();
+    }
+
+    static void BuildLevelFailed()
+    {
+        GameObject screen = Make("LevelFailed", null, new Vector3(0, 0, -1));
+        LevelFailedController controller = Add<LevelFailedController>(screen);
+        controller.MessageTextMesh = Add<tk2dTextMesh>(Make("Message", screen.transform, new Vector3(0, 1, 0)));
+        controller.LevelTextMesh = Add<tk2dTextMesh>(Make("Level", screen.transform, new Vector3(0, 2, 0)));
+        controller.ButtonMap = Button("Map", screen.transform, new Vector3(-1, -1, 0));
+        controller.ButtonRetry = Button("Retry", screen.transform, new Vector3(1, -1, 0));
+    }
+
+    public static GameObject Button(string name, Transform parent, Vector3 position)
+    {
+        GameObject button = Sprited(name, parent, position);
+        Add<BoxCollider>(button).size = new Vector3(1.2f, 0.6f, 0.2f);
+        Add<MAButton>(button);
+        return button;
     }
 
     static GameObject Wall(string name, Vector3 position, Vector2 size)

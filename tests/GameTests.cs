@@ -34,14 +34,6 @@ public class GameTests : IDisposable
         Host.Run(0.6f);
     }
 
-    static void Click()
-    {
-        Host.SetMouseButton(0, true);
-        Host.Frame();
-        Host.SetMouseButton(0, false);
-        Host.Frame();
-    }
-
     [Fact]
     public void LoadingALevelBuildsItsPegs()
     {
@@ -80,7 +72,7 @@ public class GameTests : IDisposable
         Pinn white = Pegs(Pinn.PegMode.White).First(p => p.transform.position.x < 0);
 
         Aim(white.transform.position);
-        Click();
+        Play.Click(white.transform.position);
         Host.Run(0.7f);
         Assert.True(white.IsHit);
         Assert.True(white != null);
@@ -142,11 +134,31 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void RetryOnTheFailedScreenRestartsTheLevel()
+    {
+        GameManager game = Start(2);
+        for (int i = 0; i < 3; i++)
+        {
+            Play.Shoot(new Vector2(3.2f, -4.5f));
+        }
+        Play.UntilEnded();
+        Assert.NotNull(Object.FindObjectOfType<LevelFailedController>());
+
+        Play.Click(GameObject.Find("Retry").transform.position);
+        Play.UntilPlaying();
+
+        Assert.Equal(GameManager.PlayState.Playing, game.CurLevelState);
+        Assert.Equal(3, game.NumberOfBalls);
+        Assert.Equal(2, Pinn.NumberOfCompletePegs);
+        Assert.Null(Object.FindObjectOfType<LevelFailedController>());
+    }
+
+    [Fact]
     public void PausingStopsThePlayAndResumingGoesOn()
     {
         GameManager game = Start(1);
         Aim(new Vector2(-3f, -2f));
-        Click();
+        Play.Click(new Vector2(-3f, -2f));
 
         game.SetGamePaused(true);
         Vector3 held = global::Ball.Main.transform.position;
