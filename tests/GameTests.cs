@@ -53,6 +53,7 @@ public class GameTests : IDisposable
     {
         GameManager game = Start(1);
         Vector3 tip = game.Canon.cannonTip.transform.position;
+        int lives = Singleton<UserData>.Instance.Lives;
 
         Aim(new Vector2(-3f, -2f));
         Host.SetMouseButton(0, true);
@@ -63,6 +64,7 @@ public class GameTests : IDisposable
         Assert.True(Vector2.Distance(ball.transform.position, tip) < 0.3f);
         Assert.True(ball.GetComponent<Rigidbody2D>().velocity.x < -1f);
         Assert.Equal(4, game.NumberOfBalls);
+        Assert.Equal(lives - 1, Singleton<UserData>.Instance.Lives);
     }
 
     [Fact]
@@ -103,6 +105,7 @@ public class GameTests : IDisposable
     public void ClearingTheLastRedPegWinsAndRecordsProgress()
     {
         GameManager game = Start(1);
+        int lives = Singleton<UserData>.Instance.Lives;
 
         for (int shot = 0; shot < 5 && Play.InProgress; shot++)
         {
@@ -114,6 +117,10 @@ public class GameTests : IDisposable
         Assert.Equal(GameManager.PlayState.Complete, game.CurLevelState);
         Assert.Equal(2, game.LastLevel);
         Assert.Equal(game.LevelScore, UserData.GetValueInt("LevelScore1", 0));
+        Assert.Equal(lives, Singleton<UserData>.Instance.Lives);
+
+        game.SetLevelStateFailure();
+        Assert.Equal(GameManager.PlayState.Complete, game.CurLevelState);
     }
 
     [Fact]
