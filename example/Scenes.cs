@@ -12,6 +12,7 @@ public static class Scenes
         Host.RegisterAsset("PowerUps/Data/BeaverBucket", Descriptor());
         Host.RegisterScene(Game, BuildGame);
         Host.RegisterScene("LevelFailed", BuildLevelFailed);
+        Host.RegisterScene("LevelComplete", BuildLevelComplete);
     }
 
     static GameObject Make(string name, Transform parent, Vector3 position)
@@ -127,6 +128,21 @@ public static class Scenes
         controller.LevelTextMesh = Add<tk2dTextMesh>(Make("Level", screen.transform, new Vector3(0, 2, 0)));
         controller.ButtonMap = Button("Map", screen.transform, new Vector3(-1, -1, 0));
         controller.ButtonRetry = Button("Retry", screen.transform, new Vector3(1, -1, 0));
+    }
+
+    static void BuildLevelComplete()
+    {
+        GameObject screen = Make("LevelComplete", null, new Vector3(0, 0, -1));
+        LevelCompleteController controller = Add<LevelCompleteController>(screen);
+        GameObject score = Make("Score", screen.transform, new Vector3(0, 1, 0));
+        controller.ScoreTextCounter = Add<TextCounter>(score);
+        controller.ScoreTextCounter.TextMesh = Add<tk2dTextMesh>(score);
+        controller.LevelTextMesh = Add<tk2dTextMesh>(Make("Level", screen.transform, new Vector3(0, 2, 0)));
+        controller.StarAnimator = Add<Animator>(Make("Stars", screen.transform, new Vector3(0, 0.5f, 0)));
+        controller.FlashingLights = Make("FlashingLights", screen.transform, Vector3.zero);
+        controller.FlashingLights.SetActive(false);
+        controller.RestartButton = Button("Restart", screen.transform, new Vector3(-1, -1, 0)).GetComponent<MAButton>();
+        controller.NextButton = Button("Next", screen.transform, new Vector3(1, -1, 0)).GetComponent<MAButton>();
     }
 
     public static GameObject Button(string name, Transform parent, Vector3 position)

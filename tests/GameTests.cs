@@ -124,6 +124,30 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void TheCompletedScreenCountsTheScoreAndRestartsTheLevel()
+    {
+        GameManager game = Start(1);
+        for (int shot = 0; shot < 5 && Play.InProgress; shot++)
+        {
+            Play.Shoot(Pegs(Pinn.PegMode.Red).First().transform.position);
+        }
+        Play.UntilEnded();
+        Host.Run(3f);
+
+        LevelCompleteController screen = Object.FindObjectOfType<LevelCompleteController>();
+        Assert.Equal("LevelComplete", UIManager.TopScreen);
+        Assert.Equal(string.Format("{0:n0}", game.LevelScore), screen.ScoreTextCounter.TextMesh.text);
+        Assert.Equal(LevelOperator.GetLevelParams(1).GetStarsForScore(game.LevelScore), screen.StarAnimator.GetInteger("Stars"));
+
+        Play.Click(screen.RestartButton.transform.position);
+        Play.UntilPlaying();
+
+        Assert.Equal(GameManager.PlayState.Playing, game.CurLevelState);
+        Assert.Equal(5, game.NumberOfBalls);
+        Assert.Null(Object.FindObjectOfType<LevelCompleteController>());
+    }
+
+    [Fact]
     public void RunningOutOfBallsWithRedPegsLeftFailsTheLevel()
     {
         GameManager game = Start(2);
