@@ -7,6 +7,7 @@ namespace UnityEngine
     public static class Application
     {
         static readonly List<string> requests = new List<string>();
+        static string dataRoot = Path.Combine(Path.GetTempPath(), "PegShooter");
 
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.WindowsPlayer;
 
@@ -35,7 +36,7 @@ namespace UnityEngine
         {
             get
             {
-                string path = Path.Combine(Path.GetTempPath(), "PegShooter", "persistent");
+                string path = Path.Combine(dataRoot, "persistent");
                 Directory.CreateDirectory(path);
                 return path;
             }
@@ -45,7 +46,7 @@ namespace UnityEngine
         {
             get
             {
-                string path = Path.Combine(Path.GetTempPath(), "PegShooter", "cache");
+                string path = Path.Combine(dataRoot, "cache");
                 Directory.CreateDirectory(path);
                 return path;
             }
@@ -109,6 +110,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            dataRoot = Path.Combine(Path.GetTempPath(), "PegShooter", "host-" + System.Environment.ProcessId);
             platform = RuntimePlatform.WindowsPlayer;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             loadedLevelName = null;
