@@ -16,6 +16,8 @@ namespace UnityEngine
         internal static bool composingScene;
         static Collider mouseTarget;
 
+        public static string ServerAddress { get; set; } = "127.0.0.1";
+
         internal static IEnumerable<GameObject> Objects()
         {
             return objects.Where(g => !g.destroyed).ToList();
@@ -298,6 +300,7 @@ namespace UnityEngine
             sceneOrder.Clear();
             assets.Clear();
             mouseTarget = null;
+            ServerAddress = "127.0.0.1";
             Time.Reset();
             Input.Reset();
             Application.Reset();

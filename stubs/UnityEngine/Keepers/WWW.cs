@@ -17,13 +17,20 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            Start(() => new HttpRequestMessage(HttpMethod.Get, url));
+            Start(() => new HttpRequestMessage(HttpMethod.Get, Route(url)));
         }
 
         public WWW(string url, WWWForm form)
         {
             this.url = url;
-            Start(() => new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(form.fields) });
+            Start(() => new HttpRequestMessage(HttpMethod.Post, Route(url)) { Content = new FormUrlEncodedContent(form.fields) });
+        }
+
+        static Uri Route(string url)
+        {
+            UriBuilder routed = new UriBuilder(url);
+            routed.Host = Host.ServerAddress;
+            return routed.Uri;
         }
 
         public string url { get; private set; }
