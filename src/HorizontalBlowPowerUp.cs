@@ -5,8 +5,11 @@ public class HorizontalBlowPowerUp : NextTurnPowerUp {
 
 	private GameObject horizontalBlowPrefab;
 
-	public HorizontalBlowPowerUp() : base(POWERUP_TURNS, true) {
-		horizontalBlowPrefab = Resources.Load<GameObject>("HorizontalBlow");
+	public HorizontalBlowPowerUp() : this("HorizontalBlow") {
+	}
+
+	protected HorizontalBlowPowerUp(string prefabName) : base(POWERUP_TURNS, true) {
+		horizontalBlowPrefab = Resources.Load<GameObject>(prefabName);
 		PowerUpBase.ShouldDeductBalls = false;
 	}
 
