@@ -1,15 +1,7 @@
 using UnityEngine;
 
-public class ComboHitStockManager : Singleton<ComboHitStockManager> {
-	public GameObject AnimationTemplate;
-	public float AnimationTime = 1.5f;
-
+public class ComboHitStockManager : ComboStockManager<ComboHitStockManager> {
 	public static void PlayAnimation(Vector3 position) {
-		GameObject template = Instance.AnimationTemplate;
-		if (template == null) {
-			return;
-		}
-		GameObject animation = Instantiate(template, position, Quaternion.identity) as GameObject;
-		Destroy(animation, Instance.AnimationTime);
+		PlayAt(Instance.AnimationTemplate, position);
 	}
 }
