@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     public const string Game = "sheep";
 
@@ -13,7 +13,25 @@ public static class Scenes
         Host.RegisterScene(Game, BuildGame);
         Host.RegisterScene("LevelFailed", BuildLevelFailed);
         Host.RegisterScene("LevelComplete", BuildLevelComplete);
+        RegisterMap();
+        RegisterPowerUps();
+        RegisterElements();
+        RegisterDialogs();
+        RegisterStore();
+        RegisterSocial();
     }
+
+    static partial void RegisterMap();
+
+    static partial void RegisterPowerUps();
+
+    static partial void RegisterElements();
+
+    static partial void RegisterDialogs();
+
+    static partial void RegisterStore();
+
+    static partial void RegisterSocial();
 
     static GameObject Make(string name, Transform parent, Vector3 position)
     {
