@@ -17,3 +17,13 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 		}
 	}
 }
+
+public class Singleton<T, I> : MonoBehaviour where T : MonoBehaviour, I {
+	public static bool InstanceExists {
+		get { return FindObjectOfType<T>() != null; }
+	}
+
+	public static I Instance {
+		get { return Singleton<T>.Instance; }
+	}
+}
