@@ -82,6 +82,21 @@ namespace UnityEngine
             }
         }
 
+        public static void AddState(Animator animator, string state, string endMessage = null, params StateMachineBehaviour[] behaviours)
+        {
+            RuntimeAnimatorController controller = animator.runtimeAnimatorController ?? (animator.runtimeAnimatorController = new RuntimeAnimatorController());
+            RuntimeAnimatorController.State added = controller.Find(state) ?? (controller.states[state] = new RuntimeAnimatorController.State());
+            added.endMessage = endMessage ?? added.endMessage;
+            added.behaviours.AddRange(behaviours);
+            controller.defaultState = controller.defaultState ?? state;
+        }
+
+        public static void AddTransition(Animator animator, string from, string trigger, string to)
+        {
+            AddState(animator, to);
+            animator.runtimeAnimatorController.transitions.Add((from, trigger, to));
+        }
+
         internal static Object Asset(string path)
         {
             return assets.TryGetValue(path, out Object asset) ? asset : null;
@@ -149,6 +164,10 @@ namespace UnityEngine
             }
             SendMouseEvents();
             ForEach(b => b.started, b => Messages.Send(b, "Update", null));
+            foreach (Animator animator in Object.FindObjectsOfType<Animator>())
+            {
+                animator.Tick();
+            }
             foreach (GameObject go in Objects())
             {
                 foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())

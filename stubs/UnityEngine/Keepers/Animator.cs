@@ -13,6 +13,9 @@ namespace UnityEngine
         float stateTime;
         float clockAt = Time.time;
         float playbackSpeed = 1f;
+        HashSet<string> triggers = new HashSet<string>();
+        bool changing;
+        bool endSent;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
@@ -44,6 +47,12 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             parameters[name] = true;
+            if (runtimeAnimatorController != null)
+            {
+                triggers.Add(name);
+                Follow();
+                return;
+            }
             Enter(stateName, stateHash, 0f);
         }
 
@@ -84,6 +93,7 @@ namespace UnityEngine
                 normalizedTime = 0f;
             }
             Enter(name, stateNameHash, normalizedTime);
+            Follow();
         }
 
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -106,6 +116,7 @@ namespace UnityEngine
         {
             base.ResetState();
             parameters = new Dictionary<string, object>();
+            triggers = new HashSet<string>();
             stateName = null;
             stateHash = 0;
             stateTime = 0f;
@@ -123,10 +134,95 @@ namespace UnityEngine
 
         void Enter(string name, int hash, float normalizedTime)
         {
+            bool was = changing;
+            changing = true;
+            CallBehaviours(false);
             stateName = name;
             stateHash = hash;
             stateTime = normalizedTime * StateLength;
             clockAt = Time.time;
+            endSent = false;
+            CallBehaviours(true);
+            changing = was;
+        }
+
+        void CallBehaviours(bool enter)
+        {
+            RuntimeAnimatorController.State state = runtimeAnimatorController?.Find(stateName);
+            if (state == null)
+            {
+                return;
+            }
+            AnimatorStateInfo info = new AnimatorStateInfo(stateName, stateHash, stateTime / StateLength, StateLength);
+            foreach (StateMachineBehaviour behaviour in state.behaviours)
+            {
+                if (enter)
+                {
+                    behaviour.OnStateEnter(this, info, 0);
+                }
+                else
+                {
+                    behaviour.OnStateExit(this, info, 0);
+                }
+            }
+        }
+
+        void Follow()
+        {
+            RuntimeAnimatorController controller = runtimeAnimatorController;
+            if (changing || controller == null)
+            {
+                return;
+            }
+            if (stateName == null && controller.defaultState != null)
+            {
+                Enter(controller.defaultState, Hash(controller.defaultState), 0f);
+            }
+            for (int i = 0; i < 16; i++)
+            {
+                string next = null;
+                foreach (string trigger in triggers)
+                {
+                    next = controller.Next(stateName, trigger);
+                    if (next != null)
+                    {
+                        triggers.Remove(trigger);
+                        break;
+                    }
+                }
+                if (next == null)
+                {
+                    return;
+                }
+                Enter(next, Hash(next), 0f);
+            }
+        }
+
+        internal void Tick()
+        {
+            RuntimeAnimatorController controller = runtimeAnimatorController;
+            if (controller == null || !isActiveAndEnabled)
+            {
+                return;
+            }
+            Follow();
+            Advance();
+            if (stateTime < StateLength || endSent)
+            {
+                return;
+            }
+            endSent = true;
+            string message = controller.Find(stateName)?.endMessage;
+            if (message != null)
+            {
+                gameObject.SendMessage(message, null, SendMessageOptions.DontRequireReceiver);
+            }
+            string next = controller.Next(stateName, null);
+            if (next != null)
+            {
+                Enter(next, Hash(next), 0f);
+                Follow();
+            }
         }
 
         void Advance()

@@ -162,6 +162,10 @@ namespace UnityEngine
                     }
                     rb.angularVelocity *= 1f / (1f + dt * AngularDrag);
                 }
+                if (Hinged(rb))
+                {
+                    rb.velocity = Vector2.zero;
+                }
                 rb.force = Vector2.zero;
                 rb.torque = 0f;
                 fastest = Mathf.Max(fastest, rb.velocity.magnitude);
@@ -260,8 +264,8 @@ namespace UnityEngine
                 return;
             }
             bool trigger = a.isTrigger || b.isTrigger;
-            bool dynA = rbA != null && !rbA.isKinematic;
-            bool dynB = rbB != null && !rbB.isKinematic;
+            bool dynA = rbA != null && !rbA.isKinematic && !Hinged(rbA);
+            bool dynB = rbB != null && !rbB.isKinematic && !Hinged(rbB);
             if (!trigger && !dynA && !dynB)
             {
                 return;
@@ -319,6 +323,23 @@ namespace UnityEngine
                 {
                     rbB.velocity = vB + n * (impulse * invB);
                 }
+                Spin(rbA, point, n * -impulse);
+                Spin(rbB, point, n * impulse);
+            }
+        }
+
+        static bool Hinged(Rigidbody2D rb)
+        {
+            HingeJoint2D hinge = rb.GetComponent<HingeJoint2D>();
+            return hinge != null && hinge.enabled;
+        }
+
+        static void Spin(Rigidbody2D rb, Vector2 point, Vector2 impulse)
+        {
+            if (rb != null && !rb.isKinematic && Hinged(rb))
+            {
+                Vector2 arm = point - rb.position;
+                rb.angularVelocity += (arm.x * impulse.y - arm.y * impulse.x) / rb.Inertia() * Mathf.Rad2Deg;
             }
         }
 
