@@ -143,7 +143,9 @@ public static partial class Scenes
     static void Bubble(GameObject bubble)
     {
         Add<SpriteRenderer>(bubble).sprite = Blank();
-        Add<CircleCollider2D>(bubble).radius = 0.45f;
+        CircleCollider2D skin = Add<CircleCollider2D>(bubble);
+        skin.radius = 0.45f;
+        skin.sharedMaterial = Bouncy(0.8f);
         CircleCollider2D core = Add<CircleCollider2D>(bubble);
         core.radius = 0.1f;
         core.isTrigger = true;

@@ -72,7 +72,7 @@ public class ElementTests : IDisposable
     }
 
     [Fact]
-    public void BumperAndRubberThrowTheBallBackUp()
+    public void BumperRubberAndBubbleThrowTheBallBackUp()
     {
         Start(Bouncers);
         Transform bumper = Element<Transform>("Bumper");
@@ -87,6 +87,12 @@ public class ElementTests : IDisposable
         path = Fire(rubber.transform.position, 3f);
         Assert.True(rubber.GetCurrentAnimatorStateInfo(0).IsName("StartAnim"));
         Assert.Contains(path.SkipWhile(p => p.position.y > -0.5f), p => p.velocity.y > 1f);
+        Play.UntilTurnEnds();
+
+        BubbleObstacle bubble = Element<BubbleObstacle>("BubbleObstacle");
+        path = Fire(bubble.transform.position, 2f);
+        Assert.True(bubble.GetComponent<Animator>().GetBool("VerticalHit"));
+        Assert.Contains(path.SkipWhile(p => p.position.y > 1.2f), p => p.velocity.y > 1f);
     }
 
     [Fact]
