@@ -88,6 +88,7 @@ public static partial class Scenes
         GameObject bar = Sprited("Bar", stick.transform, Vector3.zero);
         script.StickRigidbody = Add<Rigidbody2D>(bar);
         script.StickRigidbody.isKinematic = true;
+        script.StickRigidbody.mass = 5f;
         Add<HingeJoint2D>(bar);
         BoxCollider2D barCollider = Add<BoxCollider2D>(bar);
         barCollider.size = new Vector2(1.6f, 0.12f);
