@@ -10,8 +10,29 @@ public class ActionManager : Singleton<ActionManager> {
 	private class Rule {
 		public string trigger;
 		public Dictionary<string, object> conditions;
-		public string screen;
+		public Dictionary<string, object> parameters;
 	}
+
+	private static readonly Dictionary<string, Action<string, Dictionary<string, object>, Action>> entryPoints = new Dictionary<string, Action<string, Dictionary<string, object>, Action>> {
+		{ "RateUs", (source, parameters, onComplete) => RateUsController.Show(source, onComplete) },
+		{ "LikeUs", (source, parameters, onComplete) => LikeUsController.Show(source, onComplete) },
+		{ "AllowPushNotifications", (source, parameters, onComplete) => AllowPushNotificationsController.Show(onComplete) },
+		{ "AllowPushNotificationsNative", (source, parameters, onComplete) => AllowPushNotificationsNativeController.Show(parameters, onComplete) },
+		{ "StuckInLevelDialog", (source, parameters, onComplete) => StuckInLevelDialogController.Show(parameters, onComplete) },
+		{ "ReDeal", (source, parameters, onComplete) => ReDealController.Show(source, parameters, onComplete) },
+		{ "OneTimePromotion", (source, parameters, onComplete) => OneTimePromotionController.Show(source, parameters, onComplete) },
+		{ "StarMasterDialog", (source, parameters, onComplete) => StarMasterDialogController.Show(parameters, onComplete) },
+		{ "CleanerDialog", (source, parameters, onComplete) => CleanerDialogController.Show(parameters, onComplete) },
+		{ "ShareDialog", (source, parameters, onComplete) => ShareDialogController.Show(parameters, onComplete) },
+		{ "LoginRequest", (source, parameters, onComplete) => LoginRequestController.ShowPop(onComplete) },
+		{ "SonySelectDialog", (source, parameters, onComplete) => SonySelectDialogController.ShowPop(onComplete) },
+		{ "GooglePlayDialog", (source, parameters, onComplete) => ShowScreen("GooglePlayDialog", GooglePlayDialogController.Show, onComplete) },
+		{ "BoosterUnlock", (source, parameters, onComplete) => BoosterUnlockController.ShowPopUp(parameters["boosterName"].ToString(), Convert.ToBoolean(parameters["showUnlockTitle"]), onComplete) },
+		{ "UserDataSetter", (source, parameters, onComplete) => {
+			UserDataSetter.Exectue(parameters);
+			onComplete();
+		} },
+	};
 
 	private List<Rule> rules;
 	private readonly Queue<Action<Action>> actions = new Queue<Action<Action>>();
@@ -43,8 +64,8 @@ public class ActionManager : Singleton<ActionManager> {
 	public void EvaluateRules(string trigger, Action onComplete = null, Dictionary<string, object> context = null) {
 		foreach (Rule rule in Rules) {
 			if (rule.trigger == trigger && Matches(rule, context)) {
-				string screen = rule.screen;
-				HandleActionSynced(done => ShowScreen(screen, done));
+				Dictionary<string, object> parameters = rule.parameters ?? new Dictionary<string, object>();
+				HandleActionSynced(done => RunAction(trigger, parameters, done));
 			}
 		}
 		if (onComplete != null) {
@@ -83,7 +104,18 @@ public class ActionManager : Singleton<ActionManager> {
 		return true;
 	}
 
-	private static void ShowScreen(string screen, Action onComplete) {
+	private static void RunAction(string source, Dictionary<string, object> parameters, Action onComplete) {
+		object actionName;
+		Action<string, Dictionary<string, object>, Action> entryPoint;
+		if (!parameters.TryGetValue("actionName", out actionName) || !entryPoints.TryGetValue(actionName.ToString(), out entryPoint)) {
+			Debug.LogError("ActionManager - no action named " + actionName);
+			onComplete();
+			return;
+		}
+		entryPoint(source, parameters, onComplete);
+	}
+
+	private static void ShowScreen(string screen, Action show, Action onComplete) {
 		Action<string> closed = null;
 		closed = screenId => {
 			if (screenId == screen) {
@@ -92,6 +124,6 @@ public class ActionManager : Singleton<ActionManager> {
 			}
 		};
 		UIManager.ScreenClosed += closed;
-		Application.LoadLevelAdditive(screen);
+		show();
 	}
 }

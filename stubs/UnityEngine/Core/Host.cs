@@ -15,6 +15,26 @@ namespace UnityEngine
         internal static bool composingAsset;
         internal static bool composingScene;
         static Collider mouseTarget;
+        static readonly List<NativeDialog> nativeDialogs = new List<NativeDialog>();
+        static readonly List<string> androidCalls = new List<string>();
+
+        public class NativeDialog
+        {
+            public string Title;
+            public string Message;
+            public string[] Buttons;
+            internal Action<string> answer;
+        }
+
+        public static IList<NativeDialog> NativeDialogs
+        {
+            get { return nativeDialogs.AsReadOnly(); }
+        }
+
+        public static IList<string> AndroidCalls
+        {
+            get { return androidCalls.AsReadOnly(); }
+        }
 
         public static string ServerAddress { get; set; } = "127.0.0.1";
 
@@ -272,6 +292,28 @@ namespace UnityEngine
             Input.PressKey(key);
         }
 
+        internal static void OpenNativeDialog(string title, string message, string[] buttons, Action<string> answer)
+        {
+            nativeDialogs.Add(new NativeDialog { Title = title, Message = message, Buttons = buttons, answer = answer });
+        }
+
+        public static bool AnswerNativeDialog(string button)
+        {
+            NativeDialog dialog = nativeDialogs.LastOrDefault(d => d.Buttons.Any(b => string.Equals(b, button, StringComparison.OrdinalIgnoreCase)));
+            if (dialog == null)
+            {
+                return false;
+            }
+            nativeDialogs.Remove(dialog);
+            dialog.answer(dialog.Buttons.First(b => string.Equals(b, button, StringComparison.OrdinalIgnoreCase)));
+            return true;
+        }
+
+        internal static void RecordAndroidCall(string call)
+        {
+            androidCalls.Add(call);
+        }
+
         public static void SetReachability(NetworkReachability reachability)
         {
             Application.internetReachability = reachability;
@@ -300,6 +342,8 @@ namespace UnityEngine
             sceneOrder.Clear();
             assets.Clear();
             mouseTarget = null;
+            nativeDialogs.Clear();
+            androidCalls.Clear();
             ServerAddress = "127.0.0.1";
             Time.Reset();
             Input.Reset();

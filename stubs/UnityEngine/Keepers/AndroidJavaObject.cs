@@ -1,16 +1,20 @@
-// Stand-in for Unity's UnityEngine.AndroidJavaObject: there is no Android device here (headless; not the real engine).
+// Stand-in for Unity's UnityEngine.AndroidJavaObject: there is no Android device here, a call is only recorded for the host (headless; not the real engine).
 using System;
 
 namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
+        readonly string className;
+
         public AndroidJavaObject(string className, params object[] args)
         {
+            this.className = className;
         }
 
         public void Call(string methodName, params object[] args)
         {
+            Host.RecordAndroidCall(className + "." + methodName);
         }
 
         public T Call<T>(string methodName, params object[] args)
