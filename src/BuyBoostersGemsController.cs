@@ -66,7 +66,7 @@ public class BuyBoostersGemsController : MonoBehaviour
 	
 	void InitPrice(string productCode)
 	{
-		QuavilixInGameProduct product = QuavilixBillingManager.Instance.IAPInGameProducts[productCode];
+		PengiInGameProduct product = PengiBillingManager.Instance.IAPInGameProducts[productCode];
 		
 		PriceTextMesh.text = product.GetLocalizedPrice();
 	}
@@ -117,7 +117,7 @@ public class BuyBoostersGemsController : MonoBehaviour
 	{
 		UIUtils.ShowLoading();
 		
-		QuavilixInGameProduct product = QuavilixBillingManager.Instance.IAPInGameProducts[ProductCode];
+		PengiInGameProduct product = PengiBillingManager.Instance.IAPInGameProducts[ProductCode];
 	
 		Dictionary<string, string> parameters = new Dictionary<string, string>();
 		
@@ -136,14 +136,14 @@ public class BuyBoostersGemsController : MonoBehaviour
 		
 		string trackingRef = "bundle_" + Source;
 		
-		QuavilixBillingManager.Instance.Purchase(
+		PengiBillingManager.Instance.Purchase(
 			ProductCode,
 			trackingRef,
 			(status, sku, isSuccess, isCanceled) =>
 			{
 				if (isSuccess)
 				{
-					QuavilixBillingManager.Instance.ShowSuccessfulPurchaseResponse(status, product, OnPurchaseNotificationClosed);
+					PengiBillingManager.Instance.ShowSuccessfulPurchaseResponse(status, product, OnPurchaseNotificationClosed);
 				}
 				else if (!isCanceled)
 				{
@@ -204,9 +204,9 @@ public class BuyBoostersGemsController : MonoBehaviour
 			if (parameters.ContainsKey("screenTitle"))
 				ScreenTitle = string.Empty + parameters["screenTitle"].ToString();
 			
-			if (QuavilixBillingManager.Instance.IAPInGameProducts.ContainsKey(ProductCode))
+			if (PengiBillingManager.Instance.IAPInGameProducts.ContainsKey(ProductCode))
 			{
-				QuavilixInGameProduct product = QuavilixBillingManager.Instance.IAPInGameProducts[ProductCode];
+				PengiInGameProduct product = PengiBillingManager.Instance.IAPInGameProducts[ProductCode];
 			
 				if (product.Rewards.Length >= 3)
 				{
@@ -225,7 +225,7 @@ public class BuyBoostersGemsController : MonoBehaviour
 				DiscountString = string.Empty + parameters["discountString"].ToString();
 		}
 		
-				if (QuavilixBillingManager.Instance.IAPInGameProducts.ContainsKey(ProductCode))
+				if (PengiBillingManager.Instance.IAPInGameProducts.ContainsKey(ProductCode))
 				{
 					Application.LoadLevelAdditive (ScreenID);
 				}

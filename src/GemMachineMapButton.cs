@@ -21,6 +21,7 @@ public class GemMachineMapButton : MonoBehaviour {
 	}
 
 	void HandleOnClicked(GameObject sender) {
+		GemMachine.InitGemMachineValues(true);
 		GemMachine.ShowGemMachinePopup();
 	}
 }

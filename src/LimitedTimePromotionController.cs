@@ -54,7 +54,7 @@ public class LimitedTimePromotionController : MonoBehaviour
 
     void InitPrice(string productCode, string discountString)
     {
-        var product = QuavilixBillingManager.Instance.IAPInGameProducts[productCode];
+        var product = PengiBillingManager.Instance.IAPInGameProducts[productCode];
 
         if (NewPriceTextMesh)
         {
@@ -98,7 +98,7 @@ public class LimitedTimePromotionController : MonoBehaviour
     {
         UIUtils.ShowLoading();
 
-        var product = QuavilixBillingManager.Instance.IAPInGameProducts[OffersManager.Instance.LimitedOfferProductCode];
+        var product = PengiBillingManager.Instance.IAPInGameProducts[OffersManager.Instance.LimitedOfferProductCode];
 
         AnalyticsManager.Instance.Track("limited_offer_buy", new Dictionary<string, string> 
         { 
@@ -110,11 +110,11 @@ public class LimitedTimePromotionController : MonoBehaviour
             { "event_name", Source }
         });
         var sourceInAnalyticsParam = "limited_offer_" + Source;
-        QuavilixBillingManager.Instance.Purchase(OffersManager.Instance.LimitedOfferProductCode, sourceInAnalyticsParam, (status, sku, isSuccess, isCanceled) =>
+        PengiBillingManager.Instance.Purchase(OffersManager.Instance.LimitedOfferProductCode, sourceInAnalyticsParam, (status, sku, isSuccess, isCanceled) =>
         {
             if (isSuccess)
             {
-                QuavilixBillingManager.Instance.ShowSuccessfulPurchaseResponse(status, product, OnPurchaseNotificationClosed);
+                PengiBillingManager.Instance.ShowSuccessfulPurchaseResponse(status, product, OnPurchaseNotificationClosed);
             }
             else if(!isCanceled)
             {
@@ -154,7 +154,7 @@ public class LimitedTimePromotionController : MonoBehaviour
         LimitedTimePromotionController.onComplete = onComplete;
 
         Source = source;
-        if (QuavilixBillingManager.Instance.IAPInGameProducts.ContainsKey(OffersManager.Instance.LimitedOfferProductCode))
+        if (PengiBillingManager.Instance.IAPInGameProducts.ContainsKey(OffersManager.Instance.LimitedOfferProductCode))
         {
             var additionalTrackingParams = new Dictionary<string, string>();
             additionalTrackingParams.Add("source", Source);

@@ -176,18 +176,18 @@ public class OffersManager : Singleton<OffersManager>
 				LimitedOfferDiscountString = parameters["discountString"].ToString();
 				UserData.SetValue("LimitedOfferDiscountString", LimitedOfferDiscountString, false);
 			}
-			if( Singleton<QuavilixBillingManager>.Instance.IAPInGameProducts.ContainsKey(LimitedOfferProductCode) )
+			if( Singleton<PengiBillingManager>.Instance.IAPInGameProducts.ContainsKey(LimitedOfferProductCode) )
 			{
-				QuavilixInGameProduct product = Singleton<QuavilixBillingManager>.Instance.IAPInGameProducts[LimitedOfferProductCode];
+				PengiInGameProduct product = Singleton<PengiBillingManager>.Instance.IAPInGameProducts[LimitedOfferProductCode];
 				int paidGems = 0;
 				int freeGems = 0;
 				foreach( var reward in product.Rewards)
 				{
-					if (reward.type == QuavilixInGameProduct.RewardType.Gems)
+					if (reward.type == PengiInGameProduct.RewardType.Gems)
 					{
 						paidGems += reward.amonut;
 					} 
-					else if (reward.type == QuavilixInGameProduct.RewardType.FreeGems)
+					else if (reward.type == PengiInGameProduct.RewardType.FreeGems)
 					{
 						freeGems += reward.amonut;
 					}

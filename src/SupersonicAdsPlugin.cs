@@ -115,3 +115,43 @@ public class SupersonicAdsNativeCallbacks : MonoBehaviour{
 	}
 	
 }
+
+public class SupersonicAdsPlugin : MonoBehaviour, IOfferWallListener{
+	
+	private ISupersonicPlugin plugin;
+	void Awake(){
+		if(Application.platform == RuntimePlatform.Android){
+			plugin = SupersonicFactory.GetInstance(this);
+		}
+		else{
+			plugin = new SupersonicAds(this);
+		}
+	}
+	
+	public void ShowOfferWall(){
+		plugin.ShowOfferWall(SettingsData.GetDefault("supersonic_app_key", string.Empty), UserData.DeviceID);
+	}
+	
+	public void onOWShowSuccess(){
+	}
+	
+	public void onOWShowFail(string description){
+		Debug.Log("onOWShowFail: " + description);
+	}
+	
+	public bool onOWAdCredited(int credits, int totalCredits){
+		Singleton<OffersManager>.Instance.AddPendingGems(credits);
+		return true;
+	}
+	
+	public void onGetOWCreditsFailed(string message){
+		Debug.Log("onGetOWCreditsFailed: " + message);
+	}
+	
+	public void OnOWClosed(){
+		int gems = Singleton<OffersManager>.Instance.GetPendingGems();
+		if(gems > 0){
+			ReceivedGemsController.Show(gems, null);
+		}
+	}
+}

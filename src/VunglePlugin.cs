@@ -34,6 +34,8 @@ public class VunglePlugin : Singleton<VunglePlugin>, IDisposable,
 			workQueue);
 #elif UNITY_IOS
 		vunglePlugin = gameObject.AddComponent<VungleIOS>();
+#else
+		vunglePlugin = new VungleAds( new InternalVungleListener( this ) );
 #endif
 	}
 	

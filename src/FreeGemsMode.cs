@@ -1,0 +1,6 @@
+public enum FreeGemsMode
+{
+	OfferWall,
+	Dialog,
+	Default = OfferWall
+}

@@ -1,0 +1,4 @@
+public interface ISupersonicPlugin
+{
+	void ShowOfferWall(string applicationKey, string userId);
+}

@@ -1,0 +1,8 @@
+public interface IVideoAdProvider
+{
+	string ProviderName { get; }
+
+	bool IsVideoAdAvailable();
+
+	void ShowVideo();
+}
