@@ -82,9 +82,9 @@ public class StoreTests
     [Fact]
     public void WatchingAVideoGrantsItsGems()
     {
-        Start();
-        FreeGemsDialogController.Show("test", null);
-        Host.Frame();
+        GameObject map = Start();
+        OffersManager.Instance.EnableOfferWallButtonOnMap(null, new Dictionary<string, object> { { "dialogMode", "Dialog" } });
+        Click(map.GetComponentInChildren<FreeGemsController>().FreeGemsButton);
 
         Click(Shown<FreeGemsDialogController>().WatchVideoButton);
         Host.Frame();
