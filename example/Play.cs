@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text;
 using UnityEngine;
 
 public static class Play
@@ -53,5 +55,38 @@ public static class Play
         {
             Host.Frame();
         }
+    }
+
+    public static MAButton[] Buttons()
+    {
+        return Object.FindObjectsOfType<MAButton>().Where(b => b.Enabled && b.GetComponent<BoxCollider>() != null && b.GetComponent<BoxCollider>().enabled).OrderBy(b => b.transform.position.z).ToArray();
+    }
+
+    public static bool ClickButton(string name)
+    {
+        MAButton button = Buttons().FirstOrDefault(b => b.name == name);
+        if (button == null)
+        {
+            return false;
+        }
+        Click(button.transform.position);
+        return true;
+    }
+
+    public static string Describe()
+    {
+        StringBuilder text = new StringBuilder();
+        text.AppendFormat("Scene {0}, top screen {1}", Application.loadedLevelName, UIManager.TopScreen);
+        foreach (var screen in Buttons().GroupBy(b => b.transform.root.name))
+        {
+            text.AppendFormat("\n  {0}: {1}", screen.Key, string.Join(" ", screen.Select(b => b.name)));
+        }
+        GameManager game = Singleton<GameManager>.Instance;
+        if (Application.loadedLevelName == Scenes.Game)
+        {
+            text.AppendFormat("\n  Level {0} ({1}): balls left {2}, score {3}, red pegs left {4}", game.CurrentLevel, game.CurLevelState, game.NumberOfBalls, game.LevelScore, Pinn.NumberOfCompletePegs);
+        }
+        text.AppendFormat("\n  Lives {0}, last level open {1}", Singleton<UserData>.Instance.Lives, game.LastLevel);
+        return text.ToString();
     }
 }

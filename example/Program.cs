@@ -1,13 +1,18 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
 {
     public static int Main(string[] args)
     {
-        int level = args.Length > 0 ? int.Parse(args[0]) : 1;
         Scenes.Register();
+        if (args.Length == 0)
+        {
+            return Interactive();
+        }
+        int level = int.Parse(args[0]);
         GameManager game = Singleton<GameManager>.Instance;
         game.LoadLevel(level);
         Play.UntilPlaying();
@@ -15,16 +20,70 @@ public static class Program
         string line;
         while (Play.InProgress && (line = Console.ReadLine()) != null)
         {
-            string[] parts = line.Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length < 2)
+            Vector2 aim;
+            if (!TryPoint(line, out aim))
             {
                 continue;
             }
-            Play.Shoot(new Vector2(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture)));
+            Play.Shoot(aim);
             Console.WriteLine("Balls left {0}, score {1}, red pegs left {2}", game.NumberOfBalls, game.LevelScore, Pinn.NumberOfCompletePegs);
         }
         Play.UntilEnded();
         Console.WriteLine("Result: {0}, score {1}", game.CurLevelState, game.LevelScore);
         return 0;
+    }
+
+    static int Interactive()
+    {
+        Application.LoadLevel(0);
+        Host.Run(1f);
+        Console.WriteLine("Type \"x y\" to click a world point (in a level: aim and shoot), a button's name to click it, \"back\" for the back key.");
+        Console.WriteLine(Play.Describe());
+        string line;
+        while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+        {
+            string word = line.Trim();
+            Vector2 point;
+            if (TryPoint(word, out point))
+            {
+                if (Play.InProgress && UIManager.IsTopScreen(Scenes.Game))
+                {
+                    Play.Shoot(point);
+                }
+                else
+                {
+                    Play.Click(point);
+                }
+            }
+            else if (word == "back")
+            {
+                Host.PressKey(KeyCode.Escape);
+                Host.Frame();
+            }
+            else if (word.Length == 0 || word.Contains(' ') || !Play.ClickButton(word))
+            {
+                continue;
+            }
+            Host.Run(1.5f);
+            Console.WriteLine(Play.Describe());
+        }
+        if (Application.quitRequested)
+        {
+            Console.WriteLine("Quit.");
+        }
+        return 0;
+    }
+
+    static bool TryPoint(string line, out Vector2 point)
+    {
+        point = Vector2.zero;
+        string[] parts = line.Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries);
+        float x, y;
+        if (parts.Length < 2 || !float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) || !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+        {
+            return false;
+        }
+        point = new Vector2(x, y);
+        return true;
     }
 }

@@ -10,6 +10,7 @@ public static partial class Scenes
         Host.SetScreen(640, 960);
         Host.RegisterAsset("LevelElements/Peg", Peg());
         Host.RegisterAsset("PowerUps/Data/BeaverBucket", Descriptor());
+        Host.RegisterScene(Start, BuildStart);
         Host.RegisterScene(Game, BuildGame);
         Host.RegisterScene("LevelFailed", BuildLevelFailed);
         Host.RegisterScene("LevelComplete", BuildLevelComplete);

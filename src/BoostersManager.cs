@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
+using UnityEngine;
 
 public class BoostersManager : Singleton<BoostersManager> {
 	[Serializable]
@@ -10,7 +12,16 @@ public class BoostersManager : Singleton<BoostersManager> {
 		public string SpritePath;
 	}
 
+	private const string BoostersPath = "Data/Boosters";
+
 	public BoosterInfo[] Boosters = new BoosterInfo[0];
+
+	void Awake() {
+		TextAsset data = Resources.Load<TextAsset>(BoostersPath);
+		if (data != null) {
+			Boosters = JsonConvert.DeserializeObject<BoosterInfo[]>(data.text);
+		}
+	}
 
 	public bool CanRunOnLevel(string boosterName, int level) {
 		BoosterInfo booster = FindBooster(boosterName);

@@ -274,7 +274,7 @@ public class HighScoreView : MonoBehaviour
         if (!string.IsNullOrEmpty(fbId))
         {
 
-            SocialManager.Instance.GetImage(fbId, SetFriendImage, UserHighScoreObject , _imageSize: 65 , _mask: 60 );
+            SocialManager.Instance.GetImage(fbId, SetFriendImage, UserHighScoreObject , width: 65, height: 60 );
         }
     }
 
@@ -304,7 +304,7 @@ public class HighScoreView : MonoBehaviour
         // Set image
         if (!string.IsNullOrEmpty(fbId))
         {
-            SocialManager.Instance.GetImage(fbId, SetFriendImage, highScoreFriendGameObject , _imageSize: 65 , _mask: 60);
+            SocialManager.Instance.GetImage(fbId, SetFriendImage, highScoreFriendGameObject , width: 65, height: 60);
         }
        
 

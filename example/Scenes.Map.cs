@@ -1,0 +1,222 @@
+using UnityEngine;
+
+public static partial class Scenes
+{
+    public const string Start = "Splash";
+    public const string MapScene = "Map";
+    const float LevelSpacing = 1.4f;
+    const float MapPartHeight = 10f;
+
+    static partial void RegisterMap()
+    {
+        Host.RegisterScene("RestartScreen", () => Add<RestartApp>(Make("RestartScreen", null, Vector3.zero)));
+        Host.RegisterScene(MapScene, BuildMap);
+        Host.RegisterScene("PreLevelScreen", BuildPreLevelScreen);
+        Host.RegisterScene("NoMoreLives", BuildNoMoreLives);
+        Host.RegisterScene("QuitApp", BuildQuitApp);
+        Host.RegisterScene("QuitLevel", BuildQuitLevel);
+    }
+
+    static void BuildStart()
+    {
+        GameObject managers = Make("Managers", null, Vector3.zero);
+        MALog log = Add<MALog>(managers);
+        Add<AppHelper>(managers);
+        Add<SplashController>(Make("Splash", null, Vector3.zero)).Log = log;
+    }
+
+    static void BuildMap()
+    {
+        int levels = LevelOperator.MaxLevel;
+        float top = -3.5f + (levels - 1) * LevelSpacing;
+
+        GameObject camera = Make("Main Camera", null, new Vector3(0, 0, -10));
+        camera.tag = "MainCamera";
+        Add<Camera>(camera).orthographicSize = 5f;
+
+        GameObject mapObject = Make("Map", null, Vector3.zero);
+        Map map = Add<Map>(mapObject);
+        map.MaxY = Mathf.Max(0f, top - 3.5f);
+
+        int parts = Mathf.CeilToInt((top + 5f) / MapPartHeight);
+        MapPartsController partsController = Add<MapPartsController>(Make("MapParts", mapObject.transform, Vector3.zero));
+        partsController.mapParts = new VisibilityNotifier[parts];
+        for (int i = 0; i < parts; i++)
+        {
+            GameObject part = Make("MapPart" + i, partsController.transform, new Vector3(0, i * MapPartHeight, 1));
+            Add<SpriteRenderer>(part);
+            JpegToSprite jpeg = Add<JpegToSprite>(part);
+            jpeg.JpegImage = new TextAsset(string.Empty);
+            jpeg.enabled = false;
+            partsController.mapParts[i] = Add<VisibilityNotifier>(part);
+            partsController.mapParts[i].Height = MapPartHeight;
+        }
+
+        for (int level = 1; level <= levels; level++)
+        {
+            GameObject button = Button("Level" + level, mapObject.transform, new Vector3(((level + 1) % 3 - 1) * 1.5f, -3.5f + (level - 1) * LevelSpacing, 0));
+            MapLevel mapLevel = Add<MapLevel>(button);
+            mapLevel.Level = level;
+            mapLevel.LevelText = Add<tk2dTextMesh>(Make("Number", button.transform, Vector3.zero));
+            mapLevel.LockObject = Sprited("Lock", button.transform, Vector3.zero);
+            mapLevel.Stars = new GameObject[3];
+            for (int star = 0; star < 3; star++)
+            {
+                mapLevel.Stars[star] = Sprited("Star" + (star + 1), button.transform, new Vector3((star - 1) * 0.3f, 0.4f, 0));
+            }
+        }
+
+        GameObject hud = Make("MapHud", camera.transform, new Vector3(0, 0, 5));
+        Settings(hud.transform, new Vector3(-2.6f, 4.4f, 0), SettingsController.SettingsPlace.Map);
+        Add<GemMachineMapButton>(Button("GemMachine", hud.transform, new Vector3(2.6f, 4.4f, 0)));
+        MapProfile profile = Add<MapProfile>(Make("MapProfile", hud.transform, new Vector3(0, 4.4f, 0)));
+        profile.ProfileImage = Sprited("ProfileImage", profile.transform, Vector3.zero);
+        profile.MapProfileBox = Sprited("ProfileBox", profile.transform, Vector3.zero);
+        Spinner(hud.transform);
+    }
+
+    static SettingsController Settings(Transform parent, Vector3 position, SettingsController.SettingsPlace place)
+    {
+        GameObject button = Button("Settings", parent, position);
+        Add<Animator>(button);
+        SettingsController settings = Add<SettingsController>(button);
+        settings.Place = place;
+        settings.FxSpriteOn = Blank();
+        settings.FxSpriteOff = Blank();
+        settings.MusicSpriteOn = Blank();
+        settings.MusicSpriteOff = Blank();
+        settings.FullScreenSpriteOn = Blank();
+        settings.FullScreenSpriteOff = Blank();
+        settings.MusicButton = Button("Music", button.transform, new Vector3(0, -0.8f, 0)).GetComponent<MAButton>();
+        settings.FxButton = Button("Sound", button.transform, new Vector3(0, -1.6f, 0)).GetComponent<MAButton>();
+        GameObject fullScreen = Make("FullScreenHolder", button.transform, new Vector3(0, -2.4f, 0));
+        settings.FullScreenButton = Button("FullScreen", fullScreen.transform, Vector3.zero).GetComponent<MAButton>();
+        if (place == SettingsController.SettingsPlace.Level)
+        {
+            settings.RestartButton = Button("Restart", button.transform, new Vector3(0, -2.4f, 0)).GetComponent<MAButton>();
+            settings.BackToMenuButton = Button("Menu", button.transform, new Vector3(0, -3.2f, 0)).GetComponent<MAButton>();
+        }
+        return settings;
+    }
+
+    static void Spinner(Transform parent)
+    {
+        GameObject spinner = Make("Loading", parent, new Vector3(0, 0, -1));
+        spinner.tag = "Loading";
+        Add<SpriteRenderer>(spinner).sprite = Blank();
+        Add<Animator>(spinner);
+        Add<LoadingSpinner>(spinner).Hide();
+    }
+
+    static GameObject Popup(string name, float z)
+    {
+        GameObject screen = Make(name, null, new Vector3(0, 0, z));
+        if (Camera.main != null)
+        {
+            screen.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, z);
+        }
+        Add<BoxCollider>(Make("Dim", screen.transform, new Vector3(0, 0, 0.5f))).size = new Vector3(20f, 20f, 0.1f);
+        return screen;
+    }
+
+    static tk2dTextMesh Text(string name, Transform parent, Vector3 position)
+    {
+        return Add<tk2dTextMesh>(Make(name, parent, position));
+    }
+
+    static void BuildPreLevelScreen()
+    {
+        GameObject screen = Popup("PreLevelScreen", -2f);
+        Add<PopUpController>(screen);
+        PreLevelScreenController controller = Add<PreLevelScreenController>(screen);
+        controller.ScreenHolder = screen;
+        controller.CloseButton = Button("Close", screen.transform, new Vector3(2.4f, 3.6f, 0)).GetComponent<MAButton>();
+        controller.PlayButton = Button("Play", screen.transform, new Vector3(0, -3.6f, 0)).GetComponent<MAButton>();
+        controller.LevelLabel = Text("Level", screen.transform, new Vector3(0, 3.6f, 0));
+        controller.ScoreLabel = Text("Score", screen.transform, new Vector3(0, 2.4f, 0));
+        controller.StarsObjects = new GameObject[3];
+        for (int star = 0; star < 3; star++)
+        {
+            controller.StarsObjects[star] = Sprited("Star" + (star + 1), screen.transform, new Vector3((star - 1) * 0.6f, 3f, 0));
+            controller.StarsObjects[star].SetActive(false);
+        }
+        Add<Animator>(Make("Level2Hint", screen.transform, Vector3.zero)).enabled = false;
+
+        BoostersManager.BoosterInfo[] boosters = Singleton<BoostersManager>.Instance.Boosters;
+        for (int i = 0; i < boosters.Length; i++)
+        {
+            GameObject button = Button(boosters[i].Name, screen.transform, new Vector3((i - (boosters.Length - 1) / 2f) * 1.3f, -2.6f, 0));
+            BoosterPreGameButton booster = Add<BoosterPreGameButton>(button);
+            booster.BoosterName = boosters[i].Name;
+            booster.LockObject = Sprited("Lock", button.transform, Vector3.zero);
+            booster.PickedObject = Sprited("Picked", button.transform, Vector3.zero);
+            booster.AmountText = Text("Amount", button.transform, new Vector3(0.4f, -0.3f, 0));
+        }
+
+        HighScores(screen.transform, new Vector3(0, 0, 0));
+    }
+
+    static void HighScores(Transform parent, Vector3 position)
+    {
+        GameObject board = Make("HighScores", parent, position);
+        HighScoreView view = Add<HighScoreView>(board);
+        view.HighScoreFriendPrefab = Host.Prefab("HighScoreFriend", friend => FriendRow(friend)).GetComponent<HighScoreFriend>();
+        view.HighScoreInvitePrefab = Host.Prefab("HighScoreInvite", invite =>
+        {
+            Add<BoxCollider>(invite).size = new Vector3(1.2f, 0.6f, 0.2f);
+            Add<InviteFriendsSingleButton>(invite).InviteFriendsButton = Add<MAButton>(invite);
+        }).GetComponent<InviteFriendsSingleButton>();
+        view.NotConnectedGameObject = Make("NotConnected", board.transform, Vector3.zero);
+        view.NotConnectedInfo = Make("Info", view.NotConnectedGameObject.transform, Vector3.zero);
+        view.NotConnectedLoading = Make("Loading", view.NotConnectedGameObject.transform, Vector3.zero);
+        view.ConnetButton = Button("Connect", view.NotConnectedInfo.transform, new Vector3(0, -1f, 0)).GetComponent<MAButton>();
+        view.ConnectedGameObject = Make("Connected", board.transform, Vector3.zero);
+        view.ScrollableArea = Add<tk2dUIScrollableArea>(view.ConnectedGameObject);
+        view.FriendsTransform = Make("Friends", view.ConnectedGameObject.transform, new Vector3(0, 1f, 0)).transform;
+        view.topLocator = Make("Top", board.transform, new Vector3(0, 1.5f, 0)).transform;
+        view.bottomLocator = Make("Bottom", board.transform, new Vector3(0, -1.5f, 0)).transform;
+        view.UserHighScoreObject = FriendRow(Make("Me", board.transform, new Vector3(0, 1.5f, 0)));
+        view.InviteFriendsGameObject = Make("InviteFriends", view.ConnectedGameObject.transform, new Vector3(0, -1.5f, 0));
+        view.InviteFriendsButton = Button("Invite", view.InviteFriendsGameObject.transform, Vector3.zero).GetComponent<MAButton>();
+        view.InviteFriendsGameObject.SetActive(false);
+        view.ConnectedGameObject.SetActive(false);
+    }
+
+    static HighScoreFriend FriendRow(GameObject row)
+    {
+        HighScoreFriend friend = Add<HighScoreFriend>(row);
+        friend.FriendImageObject = Sprited("Image", row.transform, new Vector3(-1.2f, 0, 0)).GetComponent<SpriteRenderer>();
+        friend.FriendNameObject = Add<TextMesh>(Make("Name", row.transform, new Vector3(-0.4f, 0, 0)));
+        friend.FriendScoreObject = Text("Score", row.transform, new Vector3(0.6f, 0, 0));
+        friend.FriendRankObject = Text("Rank", row.transform, new Vector3(-1.8f, 0, 0));
+        return friend;
+    }
+
+    static void BuildNoMoreLives()
+    {
+        GameObject screen = Popup("NoMoreLives", -3f);
+        NoMoreLivesController controller = Add<NoMoreLivesController>(screen);
+        controller.ScreenHolder = screen;
+        controller.CloseButton = Button("Close", screen.transform, new Vector3(2.4f, 3.6f, 0)).GetComponent<MAButton>();
+        controller.TimerText = Text("NextLife", screen.transform, Vector3.zero);
+    }
+
+    static void BuildQuitApp()
+    {
+        GameObject screen = Popup("QuitApp", -3f);
+        QuitAppController controller = Add<QuitAppController>(screen);
+        controller.ScreenHolder = screen;
+        controller.OkButton = Button("OK", screen.transform, new Vector3(-1, -1, 0)).GetComponent<MAButton>();
+        controller.CancelButton = Button("Cancel", screen.transform, new Vector3(1, -1, 0)).GetComponent<MAButton>();
+    }
+
+    static void BuildQuitLevel()
+    {
+        GameObject screen = Popup("QuitLevel", -3f);
+        QuitLevelController controller = Add<QuitLevelController>(screen);
+        controller.ScreenHolder = screen;
+        controller.TitleText = Text("Title", screen.transform, new Vector3(0, 1, 0));
+        controller.OkButton = Button("OK", screen.transform, new Vector3(-1, -1, 0)).GetComponent<MAButton>();
+        controller.CancelButton = Button("Cancel", screen.transform, new Vector3(1, -1, 0)).GetComponent<MAButton>();
+    }
+}

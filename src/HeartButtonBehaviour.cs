@@ -1,0 +1,5 @@
+public enum HeartButtonBehaviour
+{
+	Send,
+	Receive
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+
+public class MapTests : IDisposable
+{
+    public void Dispose()
+    {
+        Singleton<GameManager>.Instance.LoadMap("tests");
+    }
+
+    static GameManager Start(int lastLevel = 1)
+    {
+        Host.Reset();
+        Scenes.Register();
+        UserData.SetValue("LastOpenLevel", lastLevel);
+        Application.LoadLevel(0);
+        Host.Run(1f);
+        return Singleton<GameManager>.Instance;
+    }
+
+    static void Press(string button)
+    {
+        Assert.True(Play.ClickButton(button), button);
+        Host.Run(1.5f);
+    }
+
+    [Fact]
+    public void TheStartLandsOnTheMapWithLevelsOpenUpToTheLastReached()
+    {
+        GameManager game = Start();
+
+        Assert.Equal("Map", Application.loadedLevelName);
+        MapLevel[] levels = Object.FindObjectsOfType<MapLevel>();
+        Assert.Equal(game.MaxLevel, levels.Length);
+        Assert.All(levels, l => Assert.Equal(l.Level <= 1, l.GetComponent<MAButton>().Enabled));
+        Assert.All(levels, l => Assert.Equal(l.Level > 1, l.LockObject.activeSelf));
+        Assert.NotNull(Object.FindObjectOfType<MALog>());
+    }
+
+    [Fact]
+    public void AnOpenLevelOpensItsPreLevelScreenAndPlayStartsIt()
+    {
+        GameManager game = Start();
+
+        Press("Level1");
+        Assert.Equal("PreLevelScreen", UIManager.TopScreen);
+        Assert.Equal("Level 1", Object.FindObjectOfType<PreLevelScreenController>().LevelLabel.text);
+
+        Press("Play");
+        Play.UntilPlaying();
+        Assert.Equal(GameManager.PlayState.Playing, game.CurLevelState);
+        Assert.Equal(1, game.CurrentLevel);
+    }
+
+    [Fact]
+    public void WithNoLivesLeftPlayShowsTheNoMoreLivesScreen()
+    {
+        GameManager game = Start();
+        for (int i = 0; i < 5; i++)
+        {
+            Singleton<UserData>.Instance.DeductLife();
+        }
+
+        Press("Level1");
+        Press("Play");
+
+        Assert.Equal("NoMoreLives", UIManager.TopScreen);
+        Assert.Equal("Map", Application.loadedLevelName);
+        Assert.Equal(GameManager.PlayState.NotPlaying, game.CurLevelState);
+    }
+
+    [Fact]
+    public void NextOnTheCompletedScreenReturnsToTheMapWithTheNextLevelOpen()
+    {
+        GameManager game = Start();
+        Press("Level1");
+        Press("Play");
+        Play.UntilPlaying();
+        for (int shot = 0; shot < 5 && Play.InProgress; shot++)
+        {
+            Play.Shoot(Object.FindObjectsOfType<Pinn>().First(p => p.Mode == Pinn.PegMode.Red).transform.position);
+        }
+        Play.UntilEnded();
+        Host.Run(3f);
+
+        Press("Next");
+
+        Assert.Equal("Map", Application.loadedLevelName);
+        Assert.True(Object.FindObjectsOfType<MapLevel>().Single(l => l.Level == 2).GetComponent<MAButton>().Enabled);
+    }
+}
