@@ -87,14 +87,14 @@ public static partial class Scenes
         settings.MusicSpriteOff = Blank();
         settings.FullScreenSpriteOn = Blank();
         settings.FullScreenSpriteOff = Blank();
-        settings.MusicButton = Button("Music", button.transform, new Vector3(0, -0.8f, 0)).GetComponent<MAButton>();
-        settings.FxButton = Button("Sound", button.transform, new Vector3(0, -1.6f, 0)).GetComponent<MAButton>();
-        GameObject fullScreen = Make("FullScreenHolder", button.transform, new Vector3(0, -2.4f, 0));
+        settings.MusicButton = Button("Music", button.transform, new Vector3(-2f, -0.8f, 0)).GetComponent<MAButton>();
+        settings.FxButton = Button("Sound", button.transform, new Vector3(-2f, -1.6f, 0)).GetComponent<MAButton>();
+        GameObject fullScreen = Make("FullScreenHolder", button.transform, new Vector3(-2f, -2.4f, 0));
         settings.FullScreenButton = Button("FullScreen", fullScreen.transform, Vector3.zero).GetComponent<MAButton>();
         if (place == SettingsController.SettingsPlace.Level)
         {
-            settings.RestartButton = Button("Restart", button.transform, new Vector3(0, -2.4f, 0)).GetComponent<MAButton>();
-            settings.BackToMenuButton = Button("Menu", button.transform, new Vector3(0, -3.2f, 0)).GetComponent<MAButton>();
+            settings.RestartButton = Button("Restart", button.transform, new Vector3(-2f, -3.2f, 0)).GetComponent<MAButton>();
+            settings.BackToMenuButton = Button("Menu", button.transform, new Vector3(-2f, -4f, 0)).GetComponent<MAButton>();
         }
         return settings;
     }
@@ -218,5 +218,42 @@ public static partial class Scenes
         controller.TitleText = Text("Title", screen.transform, new Vector3(0, 1, 0));
         controller.OkButton = Button("OK", screen.transform, new Vector3(-1, -1, 0)).GetComponent<MAButton>();
         controller.CancelButton = Button("Cancel", screen.transform, new Vector3(1, -1, 0)).GetComponent<MAButton>();
+    }
+
+    static void BuildLevelHud()
+    {
+        GameObject hud = Make("LevelHud", null, new Vector3(0, 0, -0.5f));
+        Add<LevelController>(hud).Settings = Settings(hud.transform, new Vector3(-2.8f, 4.6f, 0), SettingsController.SettingsPlace.Level);
+        Spinner(hud.transform);
+        Add<BallCounter>(hud).textMesh = Text("Balls", hud.transform, new Vector3(2.8f, 4.6f, 0));
+        Add<ScoreCounter>(hud).Mesh = Text("Score", hud.transform, new Vector3(1.6f, 4.6f, 0));
+        GameObject bucketTurns = Make("BucketTurnsLeft", hud.transform, new Vector3(0, -3.9f, 0));
+        Add<tk2dTextMesh>(bucketTurns);
+        Add<BucketUpTurnsLeftIndicator>(bucketTurns);
+        Add<ShootThroughPowerUpTurnsLeftIndicator>(hud).NumberOfTurnsMesh = Text("ShootThroughTurnsLeft", hud.transform, new Vector3(-1.6f, 4.6f, 0));
+        GameObject meter = Make("BallMeter", hud.transform, new Vector3(0, 0, 0));
+        Text("Message", meter.transform, Vector3.zero);
+        Add<BallMeterController>(meter);
+        for (int i = 1; i <= 3; i++)
+        {
+            GameObject bonus = Make("EndGameBucket" + i, null, new Vector3((i - 2) * 2.2f, -5.3f, 0));
+            BoxCollider2D trigger = Add<BoxCollider2D>(bonus);
+            trigger.size = new Vector2(2f, 0.2f);
+            trigger.isTrigger = true;
+            EndGameBucketScore score = Add<EndGameBucketScore>(bonus);
+            score.BucketNumber = i;
+            score.Score = i == 2 ? 2500 : 500;
+            score.ScoreTextMesh = Text("Score", bonus.transform, Vector3.zero);
+        }
+    }
+
+    static void FirstTimeInBucket(GameObject holder)
+    {
+        FirstTimeInBucketController controller = Add<FirstTimeInBucketController>(holder);
+        controller.GotItButton = Button("GotIt", holder.transform, new Vector3(0, 2f, -1f)).GetComponent<MAButton>();
+        controller.RegularBucket = Sprited("RegularBucket", holder.transform, new Vector3(0, 1f, -1f));
+        controller.BigBucket = Sprited("BigBucket", holder.transform, new Vector3(0, 1f, -1f));
+        controller.RegularBucket.SetActive(false);
+        controller.BigBucket.SetActive(false);
     }
 }

@@ -137,6 +137,7 @@ public static partial class Scenes
 
         BuildBuckets();
         BuildCanon();
+        BuildLevelHud();
     }
 
     static void BuildLevelFailed()
@@ -216,6 +217,7 @@ public static partial class Scenes
         bucket.FreeBallTextMesh = Make("FreeBall", bucketObject.transform, Vector3.zero);
         bucket.ScoreTextMesh = Add<tk2dTextMesh>(Make("BucketScore", bucketObject.transform, Vector3.zero));
         bucket.FirstTimeInBucket = Make("FirstTimeInBucket", bucketObject.transform, Vector3.zero);
+        FirstTimeInBucket(bucket.FirstTimeInBucket);
         bucket.FirstTimeInBucket.SetActive(false);
         GameObject badge = Make("PowerUpImage", bucketObject.transform, Vector3.zero);
         bucket.PowerUpImage = Add<BadgeAnimationController>(badge);

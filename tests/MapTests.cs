@@ -91,4 +91,53 @@ public class MapTests : IDisposable
         Assert.Equal("Map", Application.loadedLevelName);
         Assert.True(Object.FindObjectsOfType<MapLevel>().Single(l => l.Level == 2).GetComponent<MAButton>().Enabled);
     }
+
+    [Fact]
+    public void TheBackKeyOnTheMapOpensQuitAppAndItsOkQuits()
+    {
+        Start();
+
+        Host.PressKey(KeyCode.Escape);
+        Host.Run(1f);
+        Assert.Equal("QuitApp", UIManager.TopScreen);
+
+        Press("OK");
+        Assert.True(Application.quitRequested);
+    }
+
+    [Fact]
+    public void SettingsSwitchMusicAndSoundOffAndKeepThemAfterARestart()
+    {
+        GameManager game = Start();
+
+        Press("Music");
+        Press("Sound");
+        RestartApp.Begin();
+        Host.Run(3f);
+
+        Assert.Equal("Map", Application.loadedLevelName);
+        Assert.False(UserData.GetValueBool("MusicOn", true));
+        Assert.False(UserData.GetValueBool("FxOn", true));
+        SettingsController settings = Object.FindObjectOfType<SettingsController>();
+        Assert.Same(settings.MusicSpriteOff, settings.MusicButton.GetComponent<SpriteRenderer>().sprite);
+        Assert.Same(settings.FxSpriteOff, settings.FxButton.GetComponent<SpriteRenderer>().sprite);
+    }
+
+    [Fact]
+    public void LeavingALevelAfterTheFirstShotAsksThroughQuitLevelAndReturnsToTheMap()
+    {
+        GameManager game = Start();
+        Press("Level1");
+        Press("Play");
+        Play.UntilPlaying();
+        Play.Shoot(new Vector2(3.2f, -4.5f));
+
+        Press("Menu");
+        Assert.Equal("QuitLevel", UIManager.TopScreen);
+        Assert.Equal(GameManager.PlayState.Paused, game.CurLevelState);
+
+        Press("OK");
+        Assert.Equal("Map", Application.loadedLevelName);
+        Assert.Equal(4, Singleton<UserData>.Instance.Lives);
+    }
 }
