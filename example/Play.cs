@@ -77,7 +77,7 @@ public static class Play
     {
         StringBuilder text = new StringBuilder();
         text.AppendFormat("Scene {0}, top screen {1}", Application.loadedLevelName, UIManager.TopScreen);
-        foreach (var screen in Buttons().GroupBy(b => b.transform.root.name))
+        foreach (var screen in Buttons().GroupBy(b => ScreenOf(b.transform).name))
         {
             text.AppendFormat("\n  {0}: {1}", screen.Key, string.Join(" ", screen.Select(b => b.name)));
         }
@@ -88,5 +88,14 @@ public static class Play
         }
         text.AppendFormat("\n  Lives {0}, last level open {1}", Singleton<UserData>.Instance.Lives, game.LastLevel);
         return text.ToString();
+    }
+
+    static Transform ScreenOf(Transform transform)
+    {
+        while (transform.parent != null && transform.parent.GetComponent<Camera>() == null)
+        {
+            transform = transform.parent;
+        }
+        return transform;
     }
 }
