@@ -73,6 +73,8 @@ public static partial class Scenes
         profile.ProfileImage = Sprited("ProfileImage", profile.transform, Vector3.zero);
         profile.MapProfileBox = Sprited("ProfileBox", profile.transform, Vector3.zero);
         Spinner(hud.transform);
+        Add<tk2dUILayout>(hud);
+        Add<MainUIContainer>(hud);
     }
 
     static SettingsController Settings(Transform parent, Vector3 position, SettingsController.SettingsPlace place)
@@ -179,6 +181,7 @@ public static partial class Scenes
         view.InviteFriendsGameObject = Make("InviteFriends", view.ConnectedGameObject.transform, new Vector3(0, -1.5f, 0));
         view.InviteFriendsButton = Button("Invite", view.InviteFriendsGameObject.transform, Vector3.zero).GetComponent<MAButton>();
         view.InviteFriendsGameObject.SetActive(false);
+        Add<SearchButtonDisabler>(Button("Search", board.transform, new Vector3(1.6f, 1.5f, 0)));
         view.ConnectedGameObject.SetActive(false);
     }
 
@@ -199,6 +202,10 @@ public static partial class Scenes
         controller.ScreenHolder = screen;
         controller.CloseButton = Button("Close", screen.transform, new Vector3(2.4f, 3.6f, 0)).GetComponent<MAButton>();
         controller.TimerText = Text("NextLife", screen.transform, Vector3.zero);
+        SettingsDataText message = Add<SettingsDataText>(Make("Message", screen.transform, new Vector3(0, 1, 0)));
+        message.SettingsKey = "no_more_lives_text";
+        message.DefaultValue = "Out of lives! The next one comes in:";
+        message.TextMesh = Add<tk2dTextMesh>(message.gameObject);
     }
 
     static void BuildQuitApp()
@@ -234,6 +241,16 @@ public static partial class Scenes
         GameObject meter = Make("BallMeter", hud.transform, new Vector3(0, 0, 0));
         Text("Message", meter.transform, Vector3.zero);
         Add<BallMeterController>(meter);
+        Add<tk2dUILayout>(hud);
+        Add<MainUIContainer>(hud);
+        BlurCameraController blur = Add<BlurCameraController>(hud);
+        blur.BlurCamera = Make("BlurCamera", hud.transform, Vector3.zero);
+        blur.PopupCamera = Make("PopupCamera", hud.transform, Vector3.zero);
+        blur.BlurCamera.SetActive(false);
+        blur.PopupCamera.SetActive(false);
+        Add<ThreeBallsData>(Make("ThreeBalls", null, Vector3.zero));
+        Add<ThreeBallsBooster>(Make("Boosters", null, Vector3.zero));
+        Tutorials();
         for (int i = 1; i <= 3; i++)
         {
             GameObject bonus = Make("EndGameBucket" + i, null, new Vector3((i - 2) * 2.2f, -5.3f, 0));
@@ -255,5 +272,50 @@ public static partial class Scenes
         controller.BigBucket = Sprited("BigBucket", holder.transform, new Vector3(0, 1f, -1f));
         controller.RegularBucket.SetActive(false);
         controller.BigBucket.SetActive(false);
+        Add<DeactivateSelf>(holder);
+        DelayShowObject delay = Add<DelayShowObject>(holder);
+        delay.startOnEnable = true;
+        delay.Targets = new[] { controller.GotItButton.gameObject };
+        delay.DelayTimes = new[] { 0.5f };
+    }
+
+    static GameObject Hidden(string name, Transform parent)
+    {
+        GameObject go = Sprited(name, parent, Vector3.zero);
+        go.SetActive(false);
+        return go;
+    }
+
+    static void Tutorials()
+    {
+        GameObject tutorials = Make("Tutorials", null, new Vector3(0, 0, -2f));
+        ClearRedPegsFTUE clearReds = Add<ClearRedPegsFTUE>(Make("ClearRedPegsFTUE", tutorials.transform, Vector3.zero));
+        Transform holder = clearReds.transform;
+        clearReds.ArrowOffset = new Vector3(-0.6f, 0.6f, 0);
+        clearReds.LeftArrow = Hidden("LeftArrow", holder);
+        clearReds.RightArrow = Hidden("RightArrow", holder);
+        Add<ArrowSound>(clearReds.LeftArrow).isLoop = false;
+        Add<ArrowSound>(clearReds.RightArrow).isLoop = false;
+        clearReds.DarkBackground = Hidden("DarkBackground", holder);
+        Add<AnimateDarkScreen>(clearReds.DarkBackground);
+        clearReds.GotItObject = Hidden("GotItObject", holder);
+        clearReds.GotItBtn = Button("GotIt", clearReds.GotItObject.transform, new Vector3(0, -2f, 0)).GetComponent<MAButton>();
+        clearReds.TapObject = Hidden("TapObject", holder);
+        clearReds.NextBtn = Button("Next", clearReds.TapObject.transform, new Vector3(0, -2f, 0)).GetComponent<MAButton>();
+        clearReds.FingerParent = Make("FingerParent", holder, Vector3.zero);
+        clearReds.FingerObject = Sprited("Finger", clearReds.FingerParent.transform, Vector3.zero);
+        clearReds.HitPegsLabelFinger = Text("HitPegsLabelFinger", holder, Vector3.zero).gameObject;
+        clearReds.HitPegsLabelGotIt = Text("HitPegsLabelGotIt", holder, Vector3.zero).gameObject;
+
+        FTUESwipeTut swipe = Add<FTUESwipeTut>(Make("FTUESwipeTut", tutorials.transform, Vector3.zero));
+        swipe.DummyPeg = Hidden("DummyPeg", swipe.transform);
+        swipe.DestroyRedPegs = Hidden("DestroyRedPegs", swipe.transform);
+        swipe.SwipeMov = Hidden("SwipeMov", swipe.transform);
+        swipe.SwipeMovCannon = Hidden("SwipeMovCannon", swipe.transform);
+        swipe.FTUEGradiant = Hidden("FTUEGradiant", swipe.transform);
+        swipe.ClearAllReds = Hidden("ClearAllReds", swipe.transform);
+
+        GameObject fire = Make("FirePowerupTutorial", tutorials.transform, Vector3.zero);
+        Add<FirePowerupTutorial>(fire).TutorialAnimation = Add<Animation>(fire);
     }
 }

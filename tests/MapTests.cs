@@ -140,4 +140,18 @@ public class MapTests : IDisposable
         Assert.Equal("Map", Application.loadedLevelName);
         Assert.Equal(4, Singleton<UserData>.Instance.Lives);
     }
+
+    [Fact]
+    public void LivesComeBackOneARefillTimeAfterTheyWereTaken()
+    {
+        Host.Reset();
+        UserData.SetValue("Lives", 2);
+        UserData.SetValue("LifeLostDateTime", DateTime.UtcNow.AddSeconds(-2.5 * 1200).ToBinary().ToString());
+        UserData user = Singleton<UserData>.Instance;
+
+        Assert.Equal(2, user.Lives);
+        Assert.True(user.TimeUntilNextLife().TotalSeconds > 0);
+        Assert.Equal(4, user.Lives);
+        Assert.Equal(5, user.MaxLives);
+    }
 }
