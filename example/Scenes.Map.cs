@@ -251,6 +251,8 @@ public static partial class Scenes
         Add<ThreeBallsData>(Make("ThreeBalls", null, Vector3.zero));
         Add<ThreeBallsBooster>(Make("Boosters", null, Vector3.zero));
         Tutorials();
+        EndTurnScore(hud.transform);
+        Combos(hud.transform);
         for (int i = 1; i <= 3; i++)
         {
             GameObject bonus = Make("EndGameBucket" + i, null, new Vector3((i - 2) * 2.2f, -5.3f, 0));
@@ -317,5 +319,50 @@ public static partial class Scenes
 
         GameObject fire = Make("FirePowerupTutorial", tutorials.transform, Vector3.zero);
         Add<FirePowerupTutorial>(fire).TutorialAnimation = Add<Animation>(fire);
+    }
+
+    static void EndTurnScore(Transform parent)
+    {
+        GameObject score = Make("EndTurnScore", parent, new Vector3(0, 1.5f, 0));
+        Add<AudioSource>(score);
+        Add<Animator>(score);
+        EndTurnScoreAnim anim = Add<EndTurnScoreAnim>(score);
+        GameObject turnScore = Make("TurnScore", score.transform, Vector3.zero);
+        anim.TurnScoreTextCounter = Add<TextCounter>(turnScore);
+        anim.TurnScoreTextCounter.TextMesh = Add<tk2dTextMesh>(turnScore);
+        anim.LevelScoreTextMesh = Text("LevelScore", score.transform, new Vector3(0, -0.5f, 0));
+        anim.BallsLeftTextMesh = Text("BallsLeft", score.transform, new Vector3(0, -1f, 0));
+        anim.SpecialsList = new tk2dTextMesh[3];
+        for (int i = 0; i < anim.SpecialsList.Length; i++)
+        {
+            anim.SpecialsList[i] = Text("Special" + (i + 1), score.transform, new Vector3(0, 0.5f + i * 0.4f, 0));
+        }
+    }
+
+    static void Combos(Transform parent)
+    {
+        GameObject combos = Make("Combos", parent, Vector3.zero);
+        Add<ComboHitStockManager>(combos).AnimationTemplate = ComboAnimation("ComboHit");
+        Add<ComboHitSameStockManager>(combos).AnimationTemplate = ComboAnimation("ComboHitSame");
+        Add<ComboLongshotStockManager>(combos).AnimationTemplate = ComboAnimation("ComboLongshot");
+        Add<ComboSideBucketStockManager>(combos).AnimationTemplate = ComboAnimation("ComboSideBucket");
+        Add<ComboSwooshStockManager>(combos).AnimationTemplate = ComboAnimation("ComboSwoosh");
+        Add<ComboHitGetLimit>(combos).Text = Text("ComboHitLimit", combos.transform, Vector3.zero);
+        Add<ComboHitSameGetLimit>(combos).Text = Text("ComboHitSameLimit", combos.transform, Vector3.zero);
+        Add<ComboLongshotGetScore>(combos).Text = Text("ComboLongshotScore", combos.transform, Vector3.zero);
+    }
+
+    static GameObject ComboAnimation(string name)
+    {
+        return Host.Prefab(name, animation => Add<Animator>(animation));
+    }
+
+    static void BallCombos(GameObject ball)
+    {
+        Ball current = ball.GetComponent<Ball>();
+        Add<ComboHitCount>(ball).CurrentBall = current;
+        Add<ComboSideBucket>(ball).CurrentBall = current;
+        Add<ComboLongshot>(ball).CurrentBall = current;
+        Add<ComboSwoosh>(ball).CurrentBall = current;
     }
 }

@@ -113,6 +113,7 @@ public static partial class Scenes
             Add<Rigidbody2D>(ball);
             Add<CircleCollider2D>(ball).radius = 0.15f;
             Add<Ball>(ball);
+            BallCombos(ball);
         });
     }
 
