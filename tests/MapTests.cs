@@ -90,6 +90,8 @@ public class MapTests : IDisposable
 
         Assert.Equal("Map", Application.loadedLevelName);
         Assert.True(Object.FindObjectsOfType<MapLevel>().Single(l => l.Level == 2).GetComponent<MAButton>().Enabled);
+        MapLevel first = Object.FindObjectsOfType<MapLevel>().Single(l => l.Level == 1);
+        Assert.Equal(UserData.GetValueInt("LevelStars1", 0), first.Stars.Count(s => s.activeSelf));
     }
 
     [Fact]
