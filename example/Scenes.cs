@@ -10,6 +10,7 @@ public static partial class Scenes
         Host.SetScreen(640, 960);
         Host.RegisterAsset("LevelElements/Peg", Peg());
         Host.RegisterAsset("PowerUps/Data/BeaverBucket", Descriptor());
+        Host.RegisterScene(Start, BuildStart);
         Host.RegisterScene(Game, BuildGame);
         Host.RegisterScene("LevelFailed", BuildLevelFailed);
         Host.RegisterScene("LevelComplete", BuildLevelComplete);
@@ -112,6 +113,7 @@ public static partial class Scenes
             Add<Rigidbody2D>(ball);
             Add<CircleCollider2D>(ball).radius = 0.15f;
             Add<Ball>(ball);
+            BallCombos(ball);
         });
     }
 
@@ -136,6 +138,7 @@ public static partial class Scenes
 
         BuildBuckets();
         BuildCanon();
+        BuildLevelHud();
     }
 
     static void BuildLevelFailed()
@@ -215,6 +218,7 @@ public static partial class Scenes
         bucket.FreeBallTextMesh = Make("FreeBall", bucketObject.transform, Vector3.zero);
         bucket.ScoreTextMesh = Add<tk2dTextMesh>(Make("BucketScore", bucketObject.transform, Vector3.zero));
         bucket.FirstTimeInBucket = Make("FirstTimeInBucket", bucketObject.transform, Vector3.zero);
+        FirstTimeInBucket(bucket.FirstTimeInBucket);
         bucket.FirstTimeInBucket.SetActive(false);
         GameObject badge = Make("PowerUpImage", bucketObject.transform, Vector3.zero);
         bucket.PowerUpImage = Add<BadgeAnimationController>(badge);
