@@ -1,4 +1,4 @@
-// Stand-in for Stan's Assets' SA_Singleton (headless; not the real thing).
+// Stand-in for Stan's Assets' SA_Singleton: one instance, kept across scene loads (headless; not the real thing).
 using UnityEngine;
 
 public abstract class SA_Singleton<T> : EventDispatcher where T : EventDispatcher
@@ -15,6 +15,7 @@ public abstract class SA_Singleton<T> : EventDispatcher where T : EventDispatche
                 if (current == null)
                 {
                     current = new GameObject(typeof(T).Name).AddComponent<T>();
+                    Object.DontDestroyOnLoad(current.gameObject);
                 }
             }
             return current;

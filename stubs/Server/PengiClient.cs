@@ -1,8 +1,9 @@
-// Stand-in for the game's own servers, seen through their client (PengiClient, also called QuavilixClient): not the real thing; no server is reached, it answers from local state on this machine.
+// Stand-in for the game's own servers, seen through their client (PengiClient, also called QuavilixClient): not the real thing; no server is reached, it answers from local state on this machine (the player's Facebook data and friends from the Facebook stand-in, the scores the game reported).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 public class PengiClient : Singleton<PengiClient> {
@@ -12,30 +13,80 @@ public class PengiClient : Singleton<PengiClient> {
 
 	public delegate void ServerTimeHandler(bool isSuccess, double first, double now, bool complete);
 
-	private readonly Dictionary<int, int> playerScores = new Dictionary<int, int>();
-	private readonly List<FacebookUser> friends = new List<FacebookUser>();
+	private class Progress {
+		public int Level;
+		public Dictionary<int, int> Scores = new Dictionary<int, int>();
+	}
 
 	public void UpdateFBToken(string accessToken, ResponseHandler handler) {
-		Debug.Log("PengiClient: no Facebook behind this stand-in, the token cannot be verified");
-		if (handler != null) {
-			handler(false, null);
+		if (string.IsNullOrEmpty(accessToken) || accessToken != FB.AccessToken) {
+			Debug.Log("PengiClient: the Facebook token cannot be verified");
+			if (handler != null) {
+				handler(false, null);
+			}
+			return;
 		}
+		FB.API("/me", Facebook.HttpMethod.GET, result => {
+			if (!string.IsNullOrEmpty(result.Error)) {
+				if (handler != null) {
+					handler(false, null);
+				}
+				return;
+			}
+			JObject me = JObject.Parse(result.Text);
+			string linkKey = "Server:FBUser:" + (string)me["id"];
+			string userId = UserData.GetValueStr(linkKey, null);
+			if (string.IsNullOrEmpty(userId)) {
+				userId = UserData.GetValueStr("UserID", null) ?? UserData.DeviceID;
+				UserData.SetValue(linkKey, userId, true);
+			}
+			if (handler != null) {
+				handler(true, JsonConvert.SerializeObject(new { code = "200", data = new { userId = userId, fbUserId = (string)me["id"], fbData = me } }));
+			}
+		});
 	}
 
 	public void GetFriendsData(bool throwErrors) {
-		UserData.SetValue("friends_data", JsonConvert.SerializeObject(friends));
-		UserData.SetValue("fb_friends_num", friends.Count, true);
-		ScoresDataHelper.Instance.ScoresUpdated(true);
+		FB.API("/me/friends", Facebook.HttpMethod.GET, result => {
+			if (!string.IsNullOrEmpty(result.Error)) {
+				ScoresDataHelper.Instance.ScoresUpdated(false);
+				return;
+			}
+			List<FacebookUser> friends = new List<FacebookUser>();
+			foreach (JToken friend in JObject.Parse(result.Text)["data"]) {
+				FacebookUser user = new FacebookUser((string)friend["id"], (string)friend["name"]);
+				Progress progress = friend.ToObject<Progress>();
+				Progress reported = StoredProgress(user.FacebookId);
+				user.LastLevel = Mathf.Max(progress.Level, reported.Level);
+				user.Scores = progress.Scores;
+				foreach (KeyValuePair<int, int> score in reported.Scores) {
+					user.Scores[score.Key] = Mathf.Max(score.Value, user.GetScore(score.Key));
+				}
+				friends.Add(user);
+			}
+			UserData.SetValue("friends_data", JsonConvert.SerializeObject(friends));
+			UserData.SetValue("fb_friends_num", friends.Count, true);
+			ScoresDataHelper.Instance.ScoresUpdated(true);
+		});
 	}
 
 	public void UpdatePlayerScores() {
-		int lastLevel = UserData.GetValueInt("LastOpenLevel", 1);
-		for (int level = 1; level <= lastLevel; level++) {
+		if (!FB.IsLoggedIn) {
+			return;
+		}
+		Progress progress = new Progress { Level = UserData.GetValueInt("LastOpenLevel", 1) };
+		for (int level = 1; level <= progress.Level; level++) {
 			int score = ScoresDataHelper.Instance.GetPlayerScore(level);
 			if (score > 0) {
-				playerScores[level] = score;
+				progress.Scores[level] = score;
 			}
 		}
+		UserData.SetValue("Server:Progress:" + FB.UserId, JsonConvert.SerializeObject(progress), true);
+	}
+
+	private static Progress StoredProgress(string facebookId) {
+		string json = UserData.GetValueStr("Server:Progress:" + facebookId, null);
+		return string.IsNullOrEmpty(json) ? new Progress() : JsonConvert.DeserializeObject<Progress>(json);
 	}
 
 	public void GetInviteUrl(string userId, int gems, ResponseHandler handler) {

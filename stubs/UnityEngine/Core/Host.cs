@@ -18,6 +18,45 @@ namespace UnityEngine
 
         public static string ServerAddress { get; set; } = "127.0.0.1";
 
+        public static IList<FacebookRequest> FacebookRequests
+        {
+            get { return FB.requests.AsReadOnly(); }
+        }
+
+        public static IList<string> FacebookFeed
+        {
+            get { return FB.feed.AsReadOnly(); }
+        }
+
+        public static IDictionary<string, long> GooglePlayScores
+        {
+            get { return GooglePlayManager.scores; }
+        }
+
+        public static void GiveFacebookAccount(FacebookAccount account)
+        {
+            FB.Give(account);
+        }
+
+        public static FacebookRequest SendFacebookRequest(string from, string to, string message, string data)
+        {
+            return FB.Send(from, to, message, data);
+        }
+
+        public static void DeclareGooglePlayGame(IEnumerable<string> achievementIds, params (string id, string name)[] quests)
+        {
+            GooglePlayManager.declared.AddRange(achievementIds);
+            foreach (var quest in quests)
+            {
+                GooglePlayQuests.quests[quest.id] = new GP_Quest { Name = quest.name };
+            }
+        }
+
+        public static void CompleteGooglePlayQuest(string questId)
+        {
+            GooglePlayQuests.instance.Complete(questId);
+        }
+
         internal static IEnumerable<GameObject> Objects()
         {
             return objects.Where(g => !g.destroyed).ToList();
@@ -301,6 +340,10 @@ namespace UnityEngine
             assets.Clear();
             mouseTarget = null;
             ServerAddress = "127.0.0.1";
+            FB.Reset();
+            GooglePlayManager.declared.Clear();
+            GooglePlayManager.scores.Clear();
+            GooglePlayQuests.quests.Clear();
             Time.Reset();
             Input.Reset();
             Application.Reset();

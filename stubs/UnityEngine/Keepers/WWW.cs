@@ -29,7 +29,13 @@ namespace UnityEngine
         static Uri Route(string url)
         {
             UriBuilder routed = new UriBuilder(url);
-            routed.Host = Host.ServerAddress;
+            UriBuilder server = new UriBuilder("http://" + Host.ServerAddress);
+            routed.Host = server.Host;
+            if (Host.ServerAddress.Contains(":"))
+            {
+                routed.Scheme = server.Scheme;
+                routed.Port = server.Port;
+            }
             return routed.Uri;
         }
 
