@@ -517,6 +517,16 @@ public class GameManager : Singleton<GameManager> {
 		}
 
 		UserData.Save();
+		Singleton<SocialManager>.Instance.PostGooglePlayTotalScore(TotalScore());
+		Singleton<SocialManager>.Instance.PostGameCenterTotalScore(TotalScore());
+	}
+
+	private int TotalScore() {
+		int total = 0;
+		for (int level = 1; level <= LastLevel; level++) {
+			total += UserData.GetValueInt(LevelScoreKey + level, 0);
+		}
+		return total;
 	}
 
 	private void ReportLevelEnd(string result) {

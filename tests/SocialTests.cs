@@ -123,7 +123,15 @@ public class SocialTests
         Assert.Equal(GP_AchievementState.STATE_UNLOCKED, GooglePlayManager.instance.achievements["YOUR_ACHIEVEMENT_ID_WORLD_EGYPT"].state);
         Assert.Equal(GP_AchievementState.STATE_REVEALED, GooglePlayManager.instance.achievements["YOUR_ACHIEVEMENT_ID_WORLD_CANDY_LAND"].state);
 
+        for (int shot = 0; shot < 5 && Play.InProgress; shot++)
+        {
+            Play.Shoot(UnityEngine.Object.FindObjectsOfType<Pinn>().First(p => p.Mode == Pinn.PegMode.Red).transform.position);
+        }
+        Play.UntilEnded();
+        Assert.Equal(Singleton<GameManager>.Instance.LevelScore, Host.GooglePlayScores[SocialManager.LEADERBOARD_NAME]);
+
         Host.CompleteGooglePlayQuest("quest_first_world");
+        Singleton<GameManager>.Instance.LoadMap("test");
         bool done = false;
         social.ShowCompletedQuests(() => done = true);
         Host.Frame();
