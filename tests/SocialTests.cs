@@ -85,6 +85,25 @@ public class SocialTests
     }
 
     [Fact]
+    public void FriendsAreAskedToUnlockTheNextWorldAndAFriendsAskIsAnswered()
+    {
+        Start();
+        LogIn();
+        Host.SendFacebookRequest("1002", "1001", "Help!", "{\"action\":\"askfor\",\"item\":\"WorldUnlock\",\"data\":\"levels 41-60\"}");
+
+        FacebookRequestsController.ShowPop(InboxPopup.MessageWindowType.RequestWorldUnlock, "wall_unlock");
+        Click("Done");
+        Click("Close");
+        Singleton<SocialRequestsManager>.Instance.FetchPendingRequests(null);
+        FacebookRequestsController.ShowPop(InboxPopup.MessageWindowType.Inbox, "test");
+        Click("Done");
+
+        Assert.Equal(3, Host.FacebookRequests.Count(r => r.Data.Contains("\"askfor\",\"item\":\"WorldUnlock\",\"data\":\"levels 21-40\"")));
+        Assert.Contains(Host.FacebookRequests, r => r.To == "1002" && r.Data.Contains("\"send\",\"item\":\"WorldUnlock\",\"data\":\"levels 41-60\""));
+        Assert.DoesNotContain(Host.FacebookRequests, r => r.To == "1001");
+    }
+
+    [Fact]
     public void AFacebookInviteSendsARequestToAFriendWhoDoesNotPlay()
     {
         Start();
