@@ -64,11 +64,11 @@ public class SocialTests
     public void AskingForALifeAndAcceptingOneFromTheInbox()
     {
         Start();
+        Host.SendFacebookRequest("1002", "1001", "Here's a life!", "{\"action\":\"send\",\"item\":\"Live\",\"data\":\"\"}");
         LogIn();
         UserData user = Singleton<UserData>.Instance;
         user.AddLives(-2);
         int lives = user.Lives;
-        Host.SendFacebookRequest("1002", "1001", "Here's a life!", "{\"action\":\"send\",\"item\":\"Live\",\"data\":\"\"}");
 
         FacebookRequestsController.ShowPop(InboxPopup.MessageWindowType.RequestLives, "test");
         Click("Done");
@@ -76,7 +76,6 @@ public class SocialTests
 
         Assert.Equal(new[] { "1002", "1003", "1004" }, Host.FacebookRequests.Where(r => r.From == "1001" && r.Data.Contains("askfor")).Select(r => r.To).OrderBy(id => id));
 
-        Singleton<SocialRequestsManager>.Instance.FetchPendingRequests(null);
         FacebookRequestsController.ShowPop(InboxPopup.MessageWindowType.Inbox, "test");
         Click("Done");
 
@@ -88,13 +87,12 @@ public class SocialTests
     public void FriendsAreAskedToUnlockTheNextWorldAndAFriendsAskIsAnswered()
     {
         Start();
-        LogIn();
         Host.SendFacebookRequest("1002", "1001", "Help!", "{\"action\":\"askfor\",\"item\":\"WorldUnlock\",\"data\":\"levels 41-60\"}");
+        LogIn();
 
         FacebookRequestsController.ShowPop(InboxPopup.MessageWindowType.RequestWorldUnlock, "wall_unlock");
         Click("Done");
         Click("Close");
-        Singleton<SocialRequestsManager>.Instance.FetchPendingRequests(null);
         FacebookRequestsController.ShowPop(InboxPopup.MessageWindowType.Inbox, "test");
         Click("Done");
 
