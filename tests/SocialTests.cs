@@ -169,6 +169,7 @@ public class SocialTests
         using (HttpListener server = Listen(port))
         {
             Singleton<AnalyticsManager>.Instance.Track("test_first");
+            MALog.Flush();
             string posted = Receive(server, "test_first");
             Assert.Contains("\"event\":\"test_first\"", posted);
             Until(() => !Stored().Contains("test_first"));
@@ -183,6 +184,8 @@ public class SocialTests
 
         using (HttpListener server = Listen(port))
         {
+            Host.Run(25f);
+            Assert.Contains("test_second", Stored());
             Assert.Contains("test_second", Receive(server, "test_second"));
             Until(() => !Stored().Contains("test_second"));
         }
@@ -216,7 +219,6 @@ public class SocialTests
         string body = string.Empty;
         for (int i = 0; i < 40 && !body.Contains(expected); i++)
         {
-            MALog.Flush();
             Until(() => pending.IsCompleted);
             HttpListenerContext context = pending.Result;
             body = WebUtility.UrlDecode(new System.IO.StreamReader(context.Request.InputStream).ReadToEnd());
