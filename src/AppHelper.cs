@@ -32,6 +32,9 @@ public class AppHelper : Singleton<AppHelper> {
 
 	public static void ValidateUserID(Action<bool> onValidated) {
 		bool isValid = !string.IsNullOrEmpty(UserData.DeviceID);
+		if (isValid && string.IsNullOrEmpty(UserData.GetValueStr("UserID", null))) {
+			UserData.SetValue("UserID", UserData.DeviceID, true);
+		}
 		if (onValidated != null) {
 			onValidated(isValid);
 		}

@@ -42,10 +42,15 @@ public class SocialTests
         Assert.Equal(4200, ScoresDataHelper.Instance.GetFriendScores(1).Single().Score);
         Assert.Equal("Cleo New", FriendsDataHelper.Instance.GetNonPlayerFriends(f => true).Single().Name);
 
+        string userId = UserData.GetValueStr("UserID");
         Singleton<SocialManager>.Instance.Logout();
 
         Assert.False(SocialManager.IsLoggedIn);
         Assert.False(SocialManager.IsLoggedInVisual);
+
+        Host.GiveFacebookAccount(new FacebookAccount("2001", "Sam Other"));
+        LogIn();
+        Assert.NotEqual(userId, UserData.GetValueStr("UserID"));
     }
 
     [Fact]

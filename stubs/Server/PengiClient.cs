@@ -34,11 +34,15 @@ public class PengiClient : Singleton<PengiClient> {
 				return;
 			}
 			JObject me = JObject.Parse(result.Text);
-			string linkKey = "Server:FBUser:" + (string)me["id"];
-			string userId = UserData.GetValueStr(linkKey, null);
+			string facebookId = (string)me["id"];
+			string userId = UserData.GetValueStr("Server:FBUser:" + facebookId, null);
 			if (string.IsNullOrEmpty(userId)) {
-				userId = UserData.GetValueStr("UserID", null) ?? UserData.DeviceID;
-				UserData.SetValue(linkKey, userId, true);
+				userId = UserData.GetValueStr("UserID", null);
+				if (string.IsNullOrEmpty(userId) || UserData.HasKey("Server:UserFB:" + userId)) {
+					userId = "fb-" + facebookId;
+				}
+				UserData.SetValue("Server:FBUser:" + facebookId, userId);
+				UserData.SetValue("Server:UserFB:" + userId, facebookId, true);
 			}
 			if (handler != null) {
 				handler(true, JsonConvert.SerializeObject(new { code = "200", data = new { userId = userId, fbUserId = (string)me["id"], fbData = me } }));
