@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using UnityEngine;
+using FacebookAccount = UnityEngine.Host.FacebookAccount;
 
 public static partial class Scenes
 {

@@ -48,7 +48,7 @@ public class SocialTests
         Assert.False(SocialManager.IsLoggedIn);
         Assert.False(SocialManager.IsLoggedInVisual);
 
-        Host.GiveFacebookAccount(new FacebookAccount("2001", "Sam Other"));
+        Host.GiveFacebookAccount(new Host.FacebookAccount("2001", "Sam Other"));
         LogIn();
         Assert.NotEqual(userId, UserData.GetValueStr("UserID"));
     }

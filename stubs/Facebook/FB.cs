@@ -4,6 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Facebook;
 using Newtonsoft.Json;
+using UnityEngine;
+using FacebookAccount = UnityEngine.Host.FacebookAccount;
+using FacebookRequest = UnityEngine.Host.FacebookRequest;
 
 public static class FB
 {

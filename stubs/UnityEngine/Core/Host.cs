@@ -18,6 +18,41 @@ namespace UnityEngine
 
         public static string ServerAddress { get; set; } = "127.0.0.1";
 
+        public class FacebookAccount
+        {
+            public FacebookAccount(string id, string name, params FacebookAccount[] friends)
+            {
+                Id = id;
+                Name = name;
+                Friends = new List<FacebookAccount>(friends);
+            }
+
+            public string Id { get; private set; }
+
+            public string Name { get; private set; }
+
+            public string Email { get; set; }
+
+            public int Level { get; set; }
+
+            public Dictionary<int, int> Scores { get; } = new Dictionary<int, int>();
+
+            public List<FacebookAccount> Friends { get; private set; }
+        }
+
+        public class FacebookRequest
+        {
+            public string Id { get; internal set; }
+
+            public string From { get; internal set; }
+
+            public string To { get; internal set; }
+
+            public string Message { get; internal set; }
+
+            public string Data { get; internal set; }
+        }
+
         public static IList<FacebookRequest> FacebookRequests
         {
             get { return FB.requests.AsReadOnly(); }
