@@ -103,7 +103,7 @@ public class DialogTests : IDisposable
     }
 
     [Fact]
-    public void TheCleanerShareAsksFacebookAndClosesWithoutGemsWhenItFails()
+    public void TheCleanerShareLogsInSharesAndGrantsItsGems()
     {
         Win(2);
         Host.AnswerNativeDialog("OK");
@@ -114,11 +114,11 @@ public class DialogTests : IDisposable
         int gems = Singleton<UserData>.Instance.Gems;
 
         Click("Share");
+        Host.Run(1f);
 
-        Assert.False(SocialManager.IsLoggedInVisual);
-        Assert.True(cleaner.ShareButton.Enabled);
-        Assert.Equal(gems, Singleton<UserData>.Instance.Gems);
-        Click("Close");
+        Assert.True(SocialManager.IsLoggedInVisual);
+        Assert.Equal(gems + 3, Singleton<UserData>.Instance.Gems);
+        Assert.NotEmpty(Host.FacebookFeed);
         Assert.Null(Object.FindObjectOfType<CleanerDialogController>());
     }
 

@@ -38,6 +38,80 @@ namespace UnityEngine
 
         public static string ServerAddress { get; set; } = "127.0.0.1";
 
+        public class FacebookAccount
+        {
+            public FacebookAccount(string id, string name, params FacebookAccount[] friends)
+            {
+                Id = id;
+                Name = name;
+                Friends = new List<FacebookAccount>(friends);
+            }
+
+            public string Id { get; private set; }
+
+            public string Name { get; private set; }
+
+            public string Email { get; set; }
+
+            public int Level { get; set; }
+
+            public Dictionary<int, int> Scores { get; } = new Dictionary<int, int>();
+
+            public List<FacebookAccount> Friends { get; private set; }
+        }
+
+        public class FacebookRequest
+        {
+            public string Id { get; internal set; }
+
+            public string From { get; internal set; }
+
+            public string To { get; internal set; }
+
+            public string Message { get; internal set; }
+
+            public string Data { get; internal set; }
+        }
+
+        public static IList<FacebookRequest> FacebookRequests
+        {
+            get { return FB.requests.AsReadOnly(); }
+        }
+
+        public static IList<string> FacebookFeed
+        {
+            get { return FB.feed.AsReadOnly(); }
+        }
+
+        public static IDictionary<string, long> GooglePlayScores
+        {
+            get { return GooglePlayManager.scores; }
+        }
+
+        public static void GiveFacebookAccount(FacebookAccount account)
+        {
+            FB.Give(account);
+        }
+
+        public static FacebookRequest SendFacebookRequest(string from, string to, string message, string data)
+        {
+            return FB.Send(from, to, message, data);
+        }
+
+        public static void DeclareGooglePlayGame(IEnumerable<string> achievementIds, params (string id, string name)[] quests)
+        {
+            GooglePlayManager.declared.AddRange(achievementIds);
+            foreach (var quest in quests)
+            {
+                GooglePlayQuests.quests[quest.id] = new GP_Quest { Name = quest.name };
+            }
+        }
+
+        public static void CompleteGooglePlayQuest(string questId)
+        {
+            GooglePlayQuests.instance.Complete(questId);
+        }
+
         internal static IEnumerable<GameObject> Objects()
         {
             return objects.Where(g => !g.destroyed).ToList();
@@ -364,6 +438,10 @@ namespace UnityEngine
             nativeDialogs.Clear();
             androidCalls.Clear();
             ServerAddress = "127.0.0.1";
+            FB.Reset();
+            GooglePlayManager.declared.Clear();
+            GooglePlayManager.scores.Clear();
+            GooglePlayQuests.quests.Clear();
             Time.Reset();
             Input.Reset();
             Application.Reset();
