@@ -9,7 +9,6 @@ public static partial class Scenes
     {
         Host.SetScreen(640, 960);
         Host.RegisterAsset("LevelElements/Peg", Peg());
-        Host.RegisterAsset("PowerUps/Data/BeaverBucket", Descriptor());
         Host.RegisterScene(Game, BuildGame);
         Host.RegisterScene("LevelFailed", BuildLevelFailed);
         Host.RegisterScene("LevelComplete", BuildLevelComplete);
@@ -93,6 +92,12 @@ public static partial class Scenes
             pinn.PegExplosion = Host.Prefab("PegExplosion", explode => Add<ParticleSystem>(explode));
             pinn.PegRedFail = Host.Prefab("PegRedFail", fail => Add<ParticleSystem>(fail));
             Add<PowerUp>(peg);
+            Add<Explodable>(peg);
+            GameObject overlay = Sprited("Overlay", peg.transform, Vector3.zero);
+            Add<PegColor>(peg).PegOverlay = overlay;
+            GameObject sparks = Make("Sparks", peg.transform, Vector3.zero);
+            sparks.SetActive(false);
+            Add<FallingPeg>(peg).particleEffect = Add<ParticleSystem>(sparks);
         });
     }
 
@@ -111,7 +116,7 @@ public static partial class Scenes
             Add<SpriteRenderer>(ball).sprite = Blank();
             Add<Rigidbody2D>(ball);
             Add<CircleCollider2D>(ball).radius = 0.15f;
-            Add<Ball>(ball);
+            Add<Ball>(ball).RegularTrail = Add<ParticleSystem>(Make("Trail", ball.transform, Vector3.zero));
         });
     }
 
@@ -136,6 +141,7 @@ public static partial class Scenes
 
         BuildBuckets();
         BuildCanon();
+        BuildPowerUpObjects(camera, indicator);
     }
 
     static void BuildLevelFailed()

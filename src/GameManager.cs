@@ -320,6 +320,7 @@ public class GameManager : Singleton<GameManager> {
 	private IEnumerator BuildLevel(LevelParams levelParams) {
 		yield return null;
 
+		Pinn.UpdatePegScores();
 		TextAsset levelData = Resources.Load<TextAsset>(LevelsPath + CurrentLevel);
 		if (levelData == null || SerializationManager.LoadLevelFromJSON(levelData.text, levelParams, true, MakeLevelElement) == null) {
 			Debug.LogError("GameManager - cannot load level data at Resources/" + LevelsPath + CurrentLevel);

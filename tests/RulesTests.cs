@@ -27,7 +27,7 @@ public class RulesTests
         Assert.Equal(5, level.Balls);
         Assert.Equal(PowerUpType.BeaverBucket, level.PowerUp);
         Assert.Equal(PowerUpType.None, LevelOperator.GetLevelParams(99).PowerUp);
-        Assert.Equal(2, LevelOperator.MaxLevel);
+        Assert.Equal(37, LevelOperator.MaxLevel);
     }
 
     [Fact]

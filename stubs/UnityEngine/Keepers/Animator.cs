@@ -129,9 +129,15 @@ namespace UnityEngine
             clockAt = Time.time;
         }
 
+        internal override void OnBecameActive()
+        {
+            stateTime = 0f;
+            clockAt = Time.time;
+        }
+
         void Advance()
         {
-            if (enabled)
+            if (isActiveAndEnabled)
             {
                 stateTime += Elapsed() * playbackSpeed;
             }
