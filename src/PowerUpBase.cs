@@ -243,6 +243,7 @@ public abstract class PowerUpBase
 		GameManager.ExitingLevel -= ResetOnLevelExit;
 		ShouldDeductBalls = true;
 		TurnsLeft = 0;
+		IsActive = false;
 	}
 
 	public virtual void ApplyPowerUpImmediate()

@@ -1,0 +1,295 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+using Xunit;
+
+public class PowerUpTests : IDisposable
+{
+    public void Dispose()
+    {
+        Singleton<GameManager>.Instance.LoadMap("tests");
+    }
+
+    static GameManager Start(int level)
+    {
+        Host.Reset();
+        Random.InitState(1);
+        Scenes.Register();
+        GameManager game = Singleton<GameManager>.Instance;
+        game.LoadLevel(level);
+        Play.UntilPlaying();
+        return game;
+    }
+
+    static Pinn Peg(float x, float y)
+    {
+        return Object.FindObjectsOfType<Pinn>().FirstOrDefault(p => Vector2.Distance(p.transform.position, new Vector2(x, y)) < 0.05f);
+    }
+
+    static void ShootBlue()
+    {
+        Play.Shoot(Peg(0f, 2f).transform.position);
+    }
+
+    static void Fire(Vector2 aim)
+    {
+        Host.SetMouseWorld(aim);
+        Host.Run(0.6f);
+        Play.Click(aim);
+    }
+
+    static int MostBallsWithin(float seconds)
+    {
+        int most = 0;
+        for (float t = 0; t < seconds; t += Time.fixedDeltaTime)
+        {
+            Host.Frame();
+            most = Math.Max(most, Object.FindObjectsOfType<Ball>().Length);
+        }
+        return most;
+    }
+
+    static string TurnsText()
+    {
+        return Object.FindObjectOfType<PowerUpTurnsLeftIndicator>().GetComponent<tk2dTextMesh>().text;
+    }
+
+    [Fact]
+    public void TheBigBallLoadsForTheNextTurnAndEndsWithIt()
+    {
+        GameManager game = Start(3);
+        ShootBlue();
+        Assert.True(PowerUpBase.IsPowerUpActive(typeof(BigBallPowerUp)));
+        Assert.Equal("BigBall", game.Canon.ball.name);
+        Assert.Equal("1", TurnsText());
+
+        Play.Shoot(new Vector2(-1.5f, 0f));
+
+        Assert.False(PowerUpBase.IsActive);
+        Assert.Equal("Ball", game.Canon.ball.name);
+        Assert.Equal(string.Empty, TurnsText());
+    }
+
+    [Fact]
+    public void ABombDestroysThePegsAroundTheBluePeg()
+    {
+        Start(4);
+        Pinn far = Peg(0.7f, -1.5f);
+        ShootBlue();
+        Assert.Null(Peg(-0.8f, 1.4f));
+        Assert.Null(Peg(0.8f, 1.4f));
+        Assert.NotNull(far);
+    }
+
+    [Fact]
+    public void ThreeBallsAddTwoBallsAtTheBluePeg()
+    {
+        Start(23);
+        Fire(Peg(0f, 2f).transform.position);
+        Assert.Equal(3, MostBallsWithin(2f));
+    }
+
+    [Fact]
+    public void MakeItRainDropsFiveBalls()
+    {
+        Start(17);
+        Fire(Peg(0f, 2f).transform.position);
+        Assert.Equal(6, MostBallsWithin(2f));
+    }
+
+    [Fact]
+    public void TheDrumComesUpWithItsHits()
+    {
+        Start(9);
+        Fire(Peg(0f, 2f).transform.position);
+        Host.Run(3f);
+        Assert.True(PowerUpBase.IsPowerUpActive(typeof(DrumPowerUp)));
+        Assert.True(GameObject.Find("BunnyDrum") != null);
+        Assert.Equal(DrumPowerUpManager.Hits.ToString(), Object.FindObjectOfType<DrumPowerUpManager>().HitsText.text);
+        Assert.True(DrumPowerUpManager.Hits > 0);
+    }
+
+    [Fact]
+    public void TheBumperWallsComeUpAndCountTheirHits()
+    {
+        Start(10);
+        ShootBlue();
+        WallContainer container = Object.FindObjectOfType<WallContainer>();
+        Assert.True(PowerUpBase.IsPowerUpActive(typeof(BumperWallPowerUp)));
+        Assert.All(container.walls, wall => Assert.True(wall.gameObject.activeSelf));
+        Assert.EndsWith(" HITS", container.hitText.text);
+    }
+
+    [Fact]
+    public void TheFireBallGoesThroughPegs()
+    {
+        Start(11);
+        ShootBlue();
+        Assert.True(PowerUpBase.IsPowerUpActive(typeof(FirePowerUp)));
+        Assert.All(Object.FindObjectsOfType<Pinn>(), p => Assert.True(p.GetComponent<Collider2D>().isTrigger));
+    }
+
+    [Fact]
+    public void TheGhostTurnsWhitePegsToGhostsAndMakesRedPegsGlow()
+    {
+        Start(13);
+        ShootBlue();
+        Assert.True(PowerUpBase.IsPowerUpActive(typeof(ShootThroughPowerUp)));
+        Assert.Equal(1, PowerUpBase.TurnsLeft);
+        Assert.False(Peg(-1.5f, 0f).GetComponent<Collider2D>().enabled);
+        Assert.Equal(Object.FindObjectsOfType<Pinn>().Count(p => p.Mode == Pinn.PegMode.Red), Object.FindObjectsOfType<RedPegGlow>().Length);
+        Assert.NotNull(GameObject.Find("BlackScreen(Clone)"));
+    }
+
+    [Fact]
+    public void TheBoomerangReplacesTheBallForOneTurn()
+    {
+        GameManager game = Start(14);
+        ShootBlue();
+        Assert.Equal("Boomerang", game.Canon.ball.name);
+        Play.Shoot(new Vector2(-1.5f, 0f));
+        Assert.Equal("Ball", game.Canon.ball.name);
+    }
+
+    [Fact]
+    public void TheGrenadeBlowsUpWhereItLandsWithoutCostingABall()
+    {
+        GameManager game = Start(15);
+        ShootBlue();
+        int balls = game.NumberOfBalls;
+        int pegs = Object.FindObjectsOfType<Pinn>().Length;
+        Play.Shoot(new Vector2(-1.5f, 0f));
+        Assert.True(Object.FindObjectsOfType<Pinn>().Length <= pegs - 2);
+        Assert.Equal(balls, game.NumberOfBalls);
+    }
+
+    [Fact]
+    public void TheHorizontalBlowClearsTheRowItHits()
+    {
+        Start(16);
+        ShootBlue();
+        Play.Shoot(new Vector2(-1.5f, 0f));
+        Assert.Null(Peg(-0.8f, 1.4f));
+        Assert.Null(Peg(0.8f, 1.4f));
+        Assert.NotNull(Peg(-1.5f, 0f));
+    }
+
+    [Fact]
+    public void TheRedLaserDestroysThePegsOnItsLine()
+    {
+        GameManager game = Start(18);
+        ShootBlue();
+        int balls = game.NumberOfBalls;
+        Play.Shoot(new Vector2(0.8f, 1.4f));
+        Assert.Null(Peg(0.8f, 1.4f));
+        Assert.Equal(balls, game.NumberOfBalls);
+    }
+
+    [Fact]
+    public void TheBlueLaserDestroysThePegItPointsAt()
+    {
+        GameManager game = Start(21);
+        ShootBlue();
+        Assert.Equal("BlueLaserBall", game.Canon.ball.name);
+        Play.Shoot(new Vector2(0.8f, 1.4f));
+        Assert.Null(Peg(0.8f, 1.4f));
+    }
+
+    [Fact]
+    public void TheTriangleBallDestroysThePegsInsideItsTriangle()
+    {
+        GameManager game = Start(25);
+        ShootBlue();
+        Assert.Equal("TriangleBall", game.Canon.ball.name);
+        int pegs = Object.FindObjectsOfType<Pinn>().Length;
+        Play.Shoot(new Vector2(-1.5f, 0f));
+        Host.Run(2f);
+        Assert.True(Object.FindObjectsOfType<Pinn>().Length <= pegs - 3);
+    }
+
+    [Fact]
+    public void PegsHitByTheFallingPegsBallFall()
+    {
+        GameManager game = Start(26);
+        ShootBlue();
+        Assert.Equal("FallingPegsBall", game.Canon.ball.name);
+        Pinn white = Peg(-0.8f, 1.4f);
+        Play.Shoot(new Vector2(-1.5f, 0f));
+        Assert.True(white == null || white.transform.position.y < 0f);
+    }
+
+    [Fact]
+    public void TheSplitingBallThrowsShredsOnEachNewPeg()
+    {
+        Start(29);
+        ShootBlue();
+        Fire(new Vector2(-1.5f, 0f));
+        Host.Run(2f);
+        Assert.NotEmpty(Object.FindObjectsOfType<SplitingPowerUpShred>());
+    }
+
+    [Fact]
+    public void TheFlyingBallIsPushedUpAfterAHit()
+    {
+        GameManager game = Start(32);
+        ShootBlue();
+        Assert.Equal("FlyingBall", game.Canon.ball.name);
+        Fire(new Vector2(-1.5f, 0f));
+        Host.Run(1f);
+        Assert.True(Object.FindObjectOfType<FlyingBall>().GetComponent<Animator>().enabled);
+    }
+
+    [Fact]
+    public void TheWheelStartsThePowerUpItLandsOn()
+    {
+        GameManager game = Start(33);
+        ShootBlue();
+        Assert.Equal("Grenade", game.Canon.ball.name);
+        Assert.True(PowerUpBase.IsPowerUpActive(typeof(GrenadePowerUp)));
+    }
+
+    [Fact]
+    public void TheWheelChoosesByItsWeights()
+    {
+        Start(33);
+        WheelPowerUp wheel = new WheelPowerUp();
+        var choose = typeof(WheelPowerUp).GetMethod("ChoosePowerup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        var chosen = typeof(WheelPowerUp).GetField("chosenPowerupType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        int bombs = 0;
+        for (int i = 0; i < 400; i++)
+        {
+            choose.Invoke(wheel, null);
+            PowerUpType type = (PowerUpType)chosen.GetValue(null);
+            Assert.Contains(type, new[] { PowerUpType.Grenade, PowerUpType.BearBomb });
+            bombs += type == PowerUpType.BearBomb ? 1 : 0;
+        }
+        Assert.InRange(bombs, 260, 340);
+    }
+
+    [Fact]
+    public void GoldenProjectilesHitTheRedPegs()
+    {
+        Start(36);
+        ShootBlue();
+        Assert.All(Object.FindObjectsOfType<Pinn>().Where(p => p.Mode == Pinn.PegMode.Red), p => Assert.True(p.IsHit));
+    }
+
+    [Fact]
+    public void TheRainbowBucketPaysForABallCaughtAndCountsItsTurns()
+    {
+        GameManager game = Start(37);
+        ShootBlue();
+        Assert.Equal(2, PowerUpBase.TurnsLeft);
+        Bucket bucket = Bucket.MainBucket;
+        bucket.StopMovement();
+        bucket.transform.position = new Vector3(2.6f, bucket.transform.position.y, 0f);
+        int score = game.LevelScore;
+
+        Play.Shoot(new Vector2(2.8f, -4.6f));
+
+        Assert.True(game.LevelScore >= score + 5000);
+        Assert.Equal(1, PowerUpBase.TurnsLeft);
+    }
+}
