@@ -14,6 +14,25 @@ public static partial class Scenes
                 Host.RegisterAsset("PowerUps/Data/" + type, Descriptor(type));
             }
         }
+        Host.RegisterAsset("LevelElements/RepositionContainer", Host.Prefab("RepositionContainer", c => Add<RepositionPowerUpContainer>(c).SoundEffect = new AudioClip()));
+        Host.RegisterAsset("CannonRain", Host.Prefab("CannonRain", rain =>
+        {
+            Add<Animator>(rain);
+            CannonRainLogic logic = Add<CannonRainLogic>(rain);
+            logic.shootingsSound = new[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
+            logic.Cannons = new CRCannon[8];
+            for (int i = 0; i < 8; i++)
+            {
+                float side = i < 4 ? -1f : 1f;
+                CRCannon cannon = Add<CRCannon>(Make("CRCannon", rain.transform, new Vector3(side * 3.2f, 3f - (i % 4) * 1.5f, 0)));
+                GameObject barrel = Sprited("Barrel", cannon.transform, Vector3.zero);
+                Add<Animator>(barrel);
+                Add<CannonRainCannon>(barrel);
+                cannon.BallPrefab = Ball();
+                cannon.BallExitPosition = Make("Exit", cannon.transform, new Vector3(-side * 0.3f, 0, 0)).transform;
+                cannon.InitialBallVelocity = new Vector2(-side * 3f, 2f);
+            }
+        }));
         Host.RegisterAsset("BlueTrajectory", Host.Prefab("BlueTrajectory", t =>
         {
             BlueTrajectoryLogic logic = Add<BlueTrajectoryLogic>(t);
@@ -205,6 +224,43 @@ public static partial class Scenes
                     container.hitText = Add<tk2dTextMesh>(Make("Hits", c.transform, new Vector3(0, -4f, 0)));
                     container.hitText.gameObject.SetActive(false);
                     container.walls = new[] { WallPart(c.transform, -1), WallPart(c.transform, 1) };
+                });
+            case PowerUpType.Fireworks:
+                return Host.Prefab("FireworksConfig", c =>
+                {
+                    FireworksPowerupApplier applier = Add<FireworksPowerupApplier>(c);
+                    applier.FireworkPrefab = Host.Prefab("Firework", f =>
+                    {
+                        Sprited("Spark", f.transform, Vector3.zero);
+                        Add<FireworkColor>(f);
+                    });
+                    applier.TotalTime = 1f;
+                    applier.SegmentSize = 1.5f;
+                    applier.explosionSound = new AudioClip();
+                    c.SetActive(false);
+                });
+            case PowerUpType.TripleFireworks:
+                return Host.Prefab("TripleFireworksConfig", c =>
+                {
+                    Add<Animator>(c);
+                    TripleFireworksPowerupApplier applier = Add<TripleFireworksPowerupApplier>(c);
+                    applier.TailGameObject = Host.Prefab("FireworkTrail", f =>
+                    {
+                        Add<SpriteRenderer>(f).sprite = Blank();
+                        Add<Rigidbody2D>(f).gravityScale = 0f;
+                        Add<CircleCollider2D>(f).isTrigger = true;
+                        Add<FireworkColor>(f);
+                        FireworkTrail trail = Add<FireworkTrail>(f);
+                        trail.MoveSpeed = 6f;
+                        trail.ExplosionRadius = 0.6f;
+                        trail.MaxTravelDistance = 8f;
+                        trail.Firework = Host.Prefab("Firework", w => Add<FireworkColor>(w));
+                    });
+                    applier.TrailsColors = new[] { Color.red, Color.green, Color.blue };
+                    applier.BlueGlow = Make("BlueGlow", c.transform, Vector3.zero).transform;
+                    applier.fuseSound = new AudioClip();
+                    applier.explosionsSound = new[] { new AudioClip() };
+                    c.SetActive(false);
                 });
             case PowerUpType.BlueLaser:
                 return Host.Prefab("BlueLaserConfig", c => Add<BlueLaserConfig>(c).CannonTipSprite = Blank());

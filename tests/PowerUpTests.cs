@@ -231,6 +231,16 @@ public class PowerUpTests : IDisposable
     }
 
     [Fact]
+    public void TheRepositionPegSwapsItsContainersPegs()
+    {
+        Start(30);
+        Pinn left = Peg(-1.5f, -3f);
+        ShootBlue();
+        Assert.Equal(1.5f, left.transform.position.x, 2);
+        Assert.NotNull(Peg(-1.5f, -3f));
+    }
+
+    [Fact]
     public void TheFlyingBallIsPushedUpAfterAHit()
     {
         GameManager game = Start(32);
