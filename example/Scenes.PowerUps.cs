@@ -31,6 +31,7 @@ public static partial class Scenes
                 cannon.BallPrefab = Ball();
                 cannon.BallExitPosition = Make("Exit", cannon.transform, new Vector3(-side * 0.3f, 0, 0)).transform;
                 cannon.InitialBallVelocity = new Vector2(-side * 3f, 2f);
+                logic.Cannons[i] = cannon;
             }
         }));
         Host.RegisterAsset("BlueTrajectory", Host.Prefab("BlueTrajectory", t =>
