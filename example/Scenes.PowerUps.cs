@@ -159,6 +159,11 @@ public static partial class Scenes
         Add<ThreeBallsData>(Make("ThreeBalls", null, Vector3.zero)).Created = new AudioClip();
         Add<GameDarkScreen>(Sprited("GameDarkScreen", null, Vector3.zero));
         Make("TopUI", null, Vector3.zero);
+        GameObject bucketTurns = Make("BucketTurnsLeft", null, new Vector3(0, -4.2f, 0));
+        Add<tk2dTextMesh>(bucketTurns);
+        Add<BucketUpTurnsLeftIndicator>(bucketTurns);
+        GameObject ghostTurns = Make("GhostTurnsLeft", null, new Vector3(0, 4.6f, 0));
+        Add<ShootThroughPowerUpTurnsLeftIndicator>(ghostTurns).NumberOfTurnsMesh = Add<tk2dTextMesh>(ghostTurns);
 
         GameObject drums = Make("DrumPowerUpManager", null, Vector3.zero);
         GameObject hits = Make("DrumHits", drums.transform, new Vector3(0, -3.8f, 0));

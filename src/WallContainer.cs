@@ -67,6 +67,11 @@ public class WallContainer : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        Pinn.OnLastPegHit -= HandleOnLastPegHit;
+    }
+
     void HandleOnLastPegHit()
     {
         UpdateHits(0);

@@ -137,7 +137,7 @@ public class PowerUpTests : IDisposable
         Start(13);
         ShootBlue();
         Assert.True(PowerUpBase.IsPowerUpActive(typeof(ShootThroughPowerUp)));
-        Assert.Equal(1, PowerUpBase.TurnsLeft);
+        Assert.Equal("1", Object.FindObjectOfType<ShootThroughPowerUpTurnsLeftIndicator>().NumberOfTurnsMesh.text);
         Assert.False(Peg(-1.5f, 0f).GetComponent<Collider2D>().enabled);
         Assert.Equal(Object.FindObjectsOfType<Pinn>().Count(p => p.Mode == Pinn.PegMode.Red), Object.FindObjectsOfType<RedPegGlow>().Length);
         Assert.NotNull(GameObject.Find("BlackScreen(Clone)"));
