@@ -14,7 +14,6 @@ public static partial class Scenes
         Element("Pegs_Group", group => Add<Explodable>(group));
         Element("MovingContainer", container => Add<MovingContainer>(container));
         Element("PathContainer", container => Add<PathContainer>(container).DummyPath = Add<DummyPath>(container));
-        Element("RepositionContainer", container => Add<RepositionPowerUpContainer>(container));
         Element("Surprise", Surprise);
         Element("Flower", Flower);
         Element("Portal", Portal);
@@ -26,10 +25,6 @@ public static partial class Scenes
         Element("Magnet", Magnet);
         Element("KeyElement", Key);
         Element("KeyPegObstacle", KeyLock);
-        if (Resources.Load<PowerUpDescriptor>("PowerUps/Data/Reposition") == null)
-        {
-            Host.RegisterAsset("PowerUps/Data/Reposition", Descriptor());
-        }
         Host.RegisterScene("BombAboutToExplode", BuildBombAboutToExplode);
     }
 

@@ -8,14 +8,14 @@ using Xunit;
 
 public class ElementTests : IDisposable
 {
-    const int Bouncers = 60;
-    const int Containers = 61;
-    const int Forces = 62;
-    const int Bomb = 63;
-    const int FallingBomb = 64;
-    const int Cannons = 65;
-    const int Keys = 66;
-    const int Eater = 67;
+    const int Bouncers = 38;
+    const int Containers = 39;
+    const int Forces = 40;
+    const int Bomb = 41;
+    const int FallingBomb = 42;
+    const int Cannons = 43;
+    const int Keys = 44;
+    const int Eater = 45;
 
     public void Dispose()
     {

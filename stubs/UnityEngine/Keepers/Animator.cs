@@ -225,9 +225,15 @@ namespace UnityEngine
             }
         }
 
+        internal override void OnBecameActive()
+        {
+            stateTime = 0f;
+            clockAt = Time.time;
+        }
+
         void Advance()
         {
-            if (enabled)
+            if (isActiveAndEnabled)
             {
                 stateTime += Elapsed() * playbackSpeed;
             }
