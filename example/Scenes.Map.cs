@@ -22,6 +22,7 @@ public static partial class Scenes
         GameObject managers = Make("Managers", null, Vector3.zero);
         MALog log = Add<MALog>(managers);
         Add<AppHelper>(managers);
+        Add<BoostersManager>(managers);
         Add<SplashController>(Make("Splash", null, Vector3.zero)).Log = log;
     }
 
@@ -69,6 +70,7 @@ public static partial class Scenes
         GameObject hud = Make("MapHud", camera.transform, new Vector3(0, 0, 5));
         Settings(hud.transform, new Vector3(-2.6f, 4.4f, 0), SettingsController.SettingsPlace.Map);
         Add<GemMachineMapButton>(Button("GemMachine", hud.transform, new Vector3(2.6f, 4.4f, 0)));
+        StoreMapButtons(hud.transform);
         MapProfile profile = Add<MapProfile>(Make("MapProfile", hud.transform, new Vector3(0, 4.4f, 0)));
         profile.ProfileImage = Sprited("ProfileImage", profile.transform, Vector3.zero);
         profile.MapProfileBox = Sprited("ProfileBox", profile.transform, Vector3.zero);

@@ -11,28 +11,26 @@ public static partial class Scenes
         Host.RegisterScene("FreeGemsDialog", BuildFreeGemsDialog);
         Host.RegisterScene("ReceivedGems", BuildReceivedGems);
         Host.RegisterScene("GemMachine", BuildGemMachine);
+        Host.RegisterAsset("Ball", Ball());
 
         GameObject monetization = Make("MonetizationPlugin", null, Vector3.zero);
         Object.DontDestroyOnLoad(monetization);
         Add<MonetizationPlugin>(monetization).OfferWall = Add<SupersonicAdsPlugin>(monetization);
     }
 
-    public static void StoreMapButtons(Transform map)
+    static void StoreMapButtons(Transform hud)
     {
-        GameObject buttons = Make("StoreButtons", map, Vector3.zero);
+        GameObject buttons = Make("StoreButtons", hud, Vector3.zero);
         buttons.SetActive(false);
-        map = buttons.transform;
-        FreeGemsController freeGems = Add<FreeGemsController>(Make("FreeGems", map, Vector3.zero));
+        hud = buttons.transform;
+        FreeGemsController freeGems = Add<FreeGemsController>(Make("FreeGemsHolder", hud, Vector3.zero));
         freeGems.ButtonPlacement = FreeGemsController.Placement.Map;
-        freeGems.FreeGemsButton = Button("FreeGemsButton", freeGems.transform, new Vector3(-2.5f, 3.5f, -1)).GetComponent<MAButton>();
+        freeGems.FreeGemsButton = Button("FreeGems", freeGems.transform, new Vector3(2.6f, 3.6f, 0)).GetComponent<MAButton>();
 
-        GameObject promotion = Button("LimitedTimePromotionButton", map, new Vector3(-2.5f, 2.5f, -1));
+        GameObject promotion = Button("Promotion", hud, new Vector3(2.6f, 2.8f, 0));
         LimitedTimePromotionButtonController promotionButton = Add<LimitedTimePromotionButtonController>(promotion);
         promotionButton.OpenWindowButton = promotion.GetComponent<MAButton>();
         promotionButton.CounterTextMesh = StoreText("Counter", promotion.transform, Vector3.zero);
-
-        GameObject gemMachine = Button("GemMachineButton", map, new Vector3(-2.5f, 1.5f, -1));
-        Add<GemMachineMapButton>(gemMachine).Button = gemMachine.GetComponent<MAButton>();
         buttons.SetActive(true);
     }
 
@@ -150,7 +148,16 @@ public static partial class Scenes
     static void BuildGemMachine()
     {
         GameObject screen = StorePopup("GemMachine");
-        Add<Animator>(screen);
+        Animator clip = Add<Animator>(screen);
+        GemMachineClip timeline = ScriptableObject.CreateInstance<GemMachineClip>();
+        string[] parts = { "Start", "RollIn", "ShowGem", "GemIdle", "GemClaim", "Idle", "LevelUp", "LevelUpEnd" };
+        string[] events = { "AnimOnAnimationStart", "AnimOnRollInEnd", "AnimOnGemShowEnd", "AnimOnGemIdleEnd", "AnimOnGemCollectEnd", "AnimOnIdleEnd", "AnimOnChangeLevelUpText", "AnimOnLevelUpEnd" };
+        for (int i = 0; i < parts.Length; i++)
+        {
+            Host.AddState(clip, parts[i], events[i], timeline);
+        }
+        Host.AddTransition(clip, "Start", null, "RollIn");
+        Host.AddTransition(clip, "LevelUp", null, "LevelUpEnd");
         GemMachine machine = Add<GemMachine>(screen);
         GemMachineAnimationManager animations = Add<GemMachineAnimationManager>(screen);
         machine.ScreenHolder = screen;
@@ -189,5 +196,29 @@ public static partial class Scenes
         animations.gemClaim = new AudioClip { name = "GemMachineGemClaim" };
         animations.gemShow = new AudioClip { name = "GemMachineGemShow" };
         animations.bubbleIdle = new AudioClip { name = "GemMachineBubbles" };
+    }
+
+    class GemMachineClip : StateMachineBehaviour
+    {
+        static readonly float[] starts = { 4.40f, 6.20f, 7.08f, 10.10f, 12.37f, 17.5f, 20.17f, 22.31f, 23.15f, 25.51f, 32.10f, 34.37f, 36.51f, 37.35f };
+        static readonly string[] parts = { "ShowGem", "GemIdle", "GemClaim", "Idle", "LevelUp", "Idle", "ShowGem", "GemIdle", "GemClaim", "LevelUp", "Idle", "ShowGem", "GemIdle", "GemClaim" };
+
+        public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            float time = stateInfo.normalizedTime * stateInfo.length;
+            if (time <= 0f)
+            {
+                return;
+            }
+            int part = 0;
+            for (int i = 0; i < starts.Length; i++)
+            {
+                if (time + 0.01f >= Mathf.Floor(starts[i]) + (starts[i] - Mathf.Floor(starts[i])) * 100f / 60f)
+                {
+                    part = i;
+                }
+            }
+            animator.Play(parts[part], 0, 0f);
+        }
     }
 }

@@ -1,32 +1,41 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
 
-public class StoreTests
+public class StoreTests : IDisposable
 {
+    public void Dispose()
+    {
+        Singleton<GameManager>.Instance.LoadMap("tests");
+    }
+
     static UserData Player
     {
         get { return Singleton<UserData>.Instance; }
     }
 
-    static GameObject Start()
+    static void Start(int lastLevel = 1)
     {
         Host.Reset();
         Scenes.Register();
-        Singleton<GameManager>.Instance.LoadLevel(1);
-        Play.UntilPlaying();
-        GameObject map = new GameObject("MapButtons");
-        Scenes.StoreMapButtons(map.transform);
-        Host.Frame();
-        return map;
+        UserData.SetValue("LastOpenLevel", lastLevel);
+        Application.LoadLevel(0);
+        Host.Run(1f);
     }
 
-    static void Click(Component button)
+    static void Press(string button)
     {
-        Play.Click(button.transform.position);
-        Host.Run(0.6f);
+        Assert.True(Play.ClickButton(button), button + "\n" + Play.Describe());
+        Host.Run(1.5f);
+    }
+
+    static void Approve(string button)
+    {
+        Singleton<PengiBillingManager>.Instance.ApproveNextPurchaseForTest();
+        Press(button);
     }
 
     static T Shown<T>() where T : Object
@@ -44,49 +53,99 @@ public class StoreTests
     }
 
     [Fact]
-    public void AStorePurchaseFailsUnpaidAndAnApprovedOneGrantsTheProduct()
+    public void AStorePurchaseFailsUnpaidAndAnApprovedOneGrantsTheProductThenItsRules()
     {
         Start();
         Singleton<UIManager>.Instance.ShowScreenInAppGems("test");
         Host.Frame();
-        InAppScreenController store = Shown<InAppScreenController>();
 
-        Click(store.BuyButton);
+        Press("StoreBuy");
         Assert.Equal(30, Player.Gems);
-        Assert.NotNull(GameObject.Find("AndroidPopUp"));
+        Assert.True(Host.AnswerNativeDialog("OK"));
 
-        Click(store.RadioButtons[0].GetComponent<MAButton>());
-        Singleton<PengiBillingManager>.Instance.ApproveNextPurchaseForTest();
-        Click(store.BuyButton);
-        Assert.Equal(50, Player.Gems);
+        Press("Product5");
+        Approve("StoreBuy");
+        Assert.Equal(730, Player.Gems);
+        Assert.Equal(0, UserData.GetValueInt("ExtraLives"));
+        Assert.True(Host.AnswerNativeDialog("OK"));
+        Host.Frame();
+        Assert.Equal(1, UserData.GetValueInt("ExtraLives"));
     }
 
     [Fact]
-    public void ABoosterPackFailsUnpaidAndAnApprovedOneGrantsItsGems()
+    public void ABoosterPackFailsUnpaidAndAnApprovedOneGrantsItsGemsAndBoosters()
     {
         Start();
         BuyBoostersGemsController.ShowPopUp("test", new Dictionary<string, object> { { "productCode", "boosters_bundle" } });
         Host.Frame();
-        BuyBoostersGemsController pack = Shown<BuyBoostersGemsController>();
-        Assert.Equal("$2.99", pack.PriceTextMesh.text);
-        Assert.Equal("3", pack.AmountTextMeshes[1].text);
+        Assert.Equal("$2.99", Shown<BuyBoostersGemsController>().PriceTextMesh.text);
 
-        Click(pack.BuyButton);
+        Press("PackBuy");
         Assert.Equal(30, Player.Gems);
+        Assert.Equal(0, UserData.GetValueInt("ThreeBallsBooster"));
 
-        Singleton<PengiBillingManager>.Instance.ApproveNextPurchaseForTest();
-        Click(pack.BuyButton);
+        Approve("PackBuy");
         Assert.Equal(60, Player.Gems);
+        Assert.Equal(3, UserData.GetValueInt("ThreeBallsBooster"));
+        Assert.Equal(3, UserData.GetValueInt("BigBallBooster"));
+    }
+
+    [Fact]
+    public void ABoosterPickedBeforeALevelIsAppliedInIt()
+    {
+        Start(63);
+        UserData.SetValue("ThreeBallsBooster", 1);
+        Press("Level63");
+        Press("ThreeBallsBooster");
+        Press("Play");
+        Play.UntilPlaying();
+        Assert.Equal(0, UserData.GetValueInt("ThreeBallsBooster"));
+
+        Host.SetMouseWorld(new Vector2(-2f, 2f));
+        Host.Run(0.6f);
+        Play.Click(new Vector2(-2f, 2f));
+        int balls = 0;
+        for (float t = 0; t < 10f && Ball.IsActive; t += Time.fixedDeltaTime)
+        {
+            balls = Mathf.Max(balls, Object.FindObjectsOfType<Ball>().Length);
+            Host.Frame();
+        }
+        Assert.Equal(3, balls);
+    }
+
+    [Fact]
+    public void BuyingABombsTurnsWithTooFewGemsOpensTheStoreAndSpendsThemOnceBought()
+    {
+        Start(63);
+        Player.ReduceGems(25);
+        Press("Level63");
+        Press("Play");
+        Play.UntilPlaying();
+        Play.Shoot(new Vector2(3.2f, -4f));
+        Play.Shoot(new Vector2(3.2f, -4f));
+
+        Press("Buy");
+        Assert.NotNull(Shown<InAppScreenController>());
+        Assert.Equal(5, Player.Gems);
+
+        Press("Product1");
+        Approve("StoreBuy");
+        Host.AnswerNativeDialog("OK");
+        Press("StoreClose");
+        Press("Close");
+        Press("Buy");
+        Assert.Equal(16, Player.Gems);
+        Assert.Equal(5, Shown<TimeBomb>().Turns);
     }
 
     [Fact]
     public void WatchingAVideoGrantsItsGems()
     {
-        GameObject map = Start();
+        Start();
         OffersManager.Instance.EnableOfferWallButtonOnMap(null, new Dictionary<string, object> { { "dialogMode", "Dialog" } });
-        Click(map.GetComponentInChildren<FreeGemsController>().FreeGemsButton);
+        Press("FreeGems");
 
-        Click(Shown<FreeGemsDialogController>().WatchVideoButton);
+        Press("WatchVideo");
         Host.Frame();
 
         Assert.Equal(32, Player.Gems);
@@ -96,9 +155,9 @@ public class StoreTests
     [Fact]
     public void TheOfferWallGrantsOnlyTheCreditsItGives()
     {
-        GameObject map = Start();
+        Start();
         OffersManager.Instance.EnableOfferWallButtonOnMap(null, new Dictionary<string, object>());
-        Click(map.GetComponentInChildren<FreeGemsController>().FreeGemsButton);
+        Press("FreeGems");
         Assert.NotNull(SupersonicAds.OpenWall);
 
         SupersonicAds.OpenWall.Credit(5);
@@ -111,21 +170,43 @@ public class StoreTests
     }
 
     [Fact]
+    public void TheGemMachinesGemIsCollectedWhenItsTimeHasComeAndNotBefore()
+    {
+        Start();
+        Press("GemMachine");
+        Host.Run(3f);
+
+        Assert.True(Play.ClickButton("Collect"));
+        Host.Run(0.5f);
+        Assert.Equal(30, Player.Gems);
+        Host.Run(1f);
+        Assert.Equal(31, Player.Gems);
+
+        Press("Later");
+        Press("GemMachine");
+        Host.Run(3f);
+        Assert.False(Shown<GemMachine>().collectBtn.gameObject.activeSelf);
+        Assert.Equal("h", Shown<GemMachine>().dIndicator.text);
+        Assert.Equal(31, Player.Gems);
+    }
+
+    [Fact]
     public void TheGemMachineUpgradesForGemsAndOpensTheStoreWhenTheyAreShort()
     {
-        GameObject map = Start();
+        Start();
         Singleton<PengiClient>.Instance.ResetTimedEvent("GemMachineCollect", null, true, true);
         UserData.SetValue("GemMachineSeenTutorial", true);
-        Click(map.GetComponentInChildren<GemMachineMapButton>().Button);
-        GemMachine machine = Shown<GemMachine>();
-        Assert.False(machine.collectBtn.gameObject.activeSelf);
+        Press("GemMachine");
 
-        Click(machine.upgradeBtn);
+        Press("Upgrade");
         Assert.NotNull(Shown<InAppScreenController>());
         Assert.Equal(30, Player.Gems);
 
-        Player.IncrementGems(20);
-        Click(machine.upgradeBtn);
+        Press("Product1");
+        Approve("StoreBuy");
+        Host.AnswerNativeDialog("OK");
+        Press("StoreClose");
+        Press("Upgrade");
         Assert.Equal(10, Player.Gems);
         Assert.Equal(2, GemMachine.MachineLevel);
     }
@@ -133,8 +214,8 @@ public class StoreTests
     [Fact]
     public void ALimitedTimePromotionIsShownAndEndsWithItsTime()
     {
-        GameObject map = Start();
-        LimitedTimePromotionButtonController button = map.GetComponentInChildren<LimitedTimePromotionButtonController>(true);
+        Start();
+        LimitedTimePromotionButtonController button = LimitedTimePromotionButtonController.Instance;
         Assert.False(button.gameObject.activeSelf);
 
         OffersManager.Instance.SetLimitedTimeOffer("test", new Dictionary<string, object> { { "productCode", "gems_limited" }, { "minutesToEnd", "0.01" }, { "discount", "0.5" }, { "openPopup", "true" } }, null);

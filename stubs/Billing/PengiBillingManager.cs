@@ -1,4 +1,4 @@
-// Stand-in for the store billing (the app stores' in-app purchases, also called QuavilixBillingManager): not the real thing; no store is reached, the catalogue is read from Resources/Data/BillingProducts.json and every purchase answers unpaid unless a test approves it.
+// Stand-in for the store billing (the app stores' in-app purchases, also called QuavilixBillingManager): not the real thing; no store is reached, the catalogue is read from Resources/Data/BillingProducts.json and every purchase answers unpaid unless a test approves it; an approved one grants the product's gems and boosters (kept in the player's data under the booster's name).
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -53,6 +53,7 @@ public class PengiBillingManager : Singleton<PengiBillingManager> {
 		}
 		approveNextPurchase = false;
 		UserData.Instance.IncrementGems(GemsOf(product));
+		GrantBoosters(product as PengiInGameProduct);
 		if (handler != null) {
 			handler(PurchaseStatus.Purchased, sku, true, false);
 		}
@@ -91,6 +92,18 @@ public class PengiBillingManager : Singleton<PengiBillingManager> {
 			}
 		}
 		return gems;
+	}
+
+	private static void GrantBoosters(PengiInGameProduct product) {
+		if (product == null) {
+			return;
+		}
+		foreach (PengiInGameProduct.RewardItem reward in product.Rewards) {
+			if (reward.type != PengiInGameProduct.RewardType.Gems && reward.type != PengiInGameProduct.RewardType.FreeGems) {
+				string booster = reward.type.ToString();
+				UserData.SetValue(booster, UserData.GetValueInt(booster, 0) + reward.amonut, true);
+			}
+		}
 	}
 
 	private void LoadCatalog() {
