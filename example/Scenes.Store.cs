@@ -41,7 +41,7 @@ public static partial class Scenes
 
     static GameObject StorePopup(string name)
     {
-        return Make(name, null, new Vector3(0, 0, -2));
+        return Popup(name, -2f);
     }
 
     static void BuildStore()
@@ -150,13 +150,12 @@ public static partial class Scenes
         GameObject screen = StorePopup("GemMachine");
         Animator clip = Add<Animator>(screen);
         GemMachineClip timeline = ScriptableObject.CreateInstance<GemMachineClip>();
-        string[] parts = { "Start", "RollIn", "ShowGem", "GemIdle", "GemClaim", "Idle", "LevelUp", "LevelUpEnd" };
-        string[] events = { "AnimOnAnimationStart", "AnimOnRollInEnd", "AnimOnGemShowEnd", "AnimOnGemIdleEnd", "AnimOnGemCollectEnd", "AnimOnIdleEnd", "AnimOnChangeLevelUpText", "AnimOnLevelUpEnd" };
+        string[] parts = { "RollIn", "ShowGem", "GemIdle", "GemClaim", "Idle", "LevelUp", "LevelUpEnd" };
+        string[] events = { "AnimOnRollInEnd", "AnimOnGemShowEnd", "AnimOnGemIdleEnd", "AnimOnGemCollectEnd", "AnimOnIdleEnd", "AnimOnChangeLevelUpText", "AnimOnLevelUpEnd" };
         for (int i = 0; i < parts.Length; i++)
         {
             Host.AddState(clip, parts[i], events[i], timeline);
         }
-        Host.AddTransition(clip, "Start", null, "RollIn");
         Host.AddTransition(clip, "LevelUp", null, "LevelUpEnd");
         GemMachine machine = Add<GemMachine>(screen);
         GemMachineAnimationManager animations = Add<GemMachineAnimationManager>(screen);
@@ -208,6 +207,10 @@ public static partial class Scenes
             float time = stateInfo.normalizedTime * stateInfo.length;
             if (time <= 0f)
             {
+                if (stateInfo.IsName("RollIn"))
+                {
+                    animator.SendMessage("AnimOnAnimationStart");
+                }
                 return;
             }
             int part = 0;

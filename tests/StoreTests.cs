@@ -174,7 +174,7 @@ public class StoreTests : IDisposable
     {
         Start();
         Press("GemMachine");
-        Host.Run(3f);
+        Host.Run(1f);
 
         Assert.True(Play.ClickButton("Collect"));
         Host.Run(0.5f);
@@ -184,7 +184,7 @@ public class StoreTests : IDisposable
 
         Press("Later");
         Press("GemMachine");
-        Host.Run(3f);
+        Host.Run(1f);
         Assert.False(Shown<GemMachine>().collectBtn.gameObject.activeSelf);
         Assert.Equal("h", Shown<GemMachine>().dIndicator.text);
         Assert.Equal(31, Player.Gems);
