@@ -206,6 +206,7 @@ public class StoreTests : IDisposable
         Approve("StoreBuy");
         Host.AnswerNativeDialog("OK");
         Press("StoreClose");
+        Press("Close");
         Press("Upgrade");
         Assert.Equal(10, Player.Gems);
         Assert.Equal(2, GemMachine.MachineLevel);
