@@ -93,9 +93,9 @@ public class StoreTests : IDisposable
     [Fact]
     public void ABoosterPickedBeforeALevelIsAppliedInIt()
     {
-        Start(63);
+        Start(41);
         UserData.SetValue("ThreeBallsBooster", 1);
-        Press("Level63");
+        Press("Level41");
         Press("ThreeBallsBooster");
         Press("Play");
         Play.UntilPlaying();
@@ -116,9 +116,9 @@ public class StoreTests : IDisposable
     [Fact]
     public void BuyingABombsTurnsWithTooFewGemsOpensTheStoreAndSpendsThemOnceBought()
     {
-        Start(63);
+        Start(41);
         Player.ReduceGems(25);
-        Press("Level63");
+        Press("Level41");
         Press("Play");
         Play.UntilPlaying();
         Play.Shoot(new Vector2(3.2f, -4f));
