@@ -38,17 +38,29 @@ public static class Program
         Application.LoadLevel(0);
         Host.Run(1f);
         Console.WriteLine("Type \"x y\" to click a world point (in a level: aim and shoot), a button's name to click it, \"back\" for the back key.");
-        Console.WriteLine(Play.Describe());
+        Describe();
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         {
             string word = line.Trim();
             Vector2 point;
-            if (TryPoint(word, out point))
+            if (Host.NativeDialogs.Count > 0)
+            {
+                if (!Host.AnswerNativeDialog(word))
+                {
+                    continue;
+                }
+            }
+            else if (TryPoint(word, out point))
             {
                 if (Play.InProgress && UIManager.IsTopScreen(Scenes.Game))
                 {
                     Play.Shoot(point);
+                    if (!Play.InProgress)
+                    {
+                        Play.UntilEnded();
+                        Host.Run(4f);
+                    }
                 }
                 else
                 {
@@ -65,13 +77,22 @@ public static class Program
                 continue;
             }
             Host.Run(1.5f);
-            Console.WriteLine(Play.Describe());
+            Describe();
         }
         if (Application.quitRequested)
         {
             Console.WriteLine("Quit.");
         }
         return 0;
+    }
+
+    static void Describe()
+    {
+        Console.WriteLine(Play.Describe());
+        foreach (Host.NativeDialog dialog in Host.NativeDialogs.Reverse())
+        {
+            Console.WriteLine("  Native dialog \"{0}\"{1}: {2}", dialog.Title, string.IsNullOrEmpty(dialog.Message) ? "" : " (" + dialog.Message + ")", string.Join(" | ", dialog.Buttons));
+        }
     }
 
     static bool TryPoint(string line, out Vector2 point)

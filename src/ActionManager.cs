@@ -28,6 +28,11 @@ public class ActionManager : Singleton<ActionManager> {
 		{ "SonySelectDialog", (source, parameters, onComplete) => SonySelectDialogController.ShowPop(onComplete) },
 		{ "GooglePlayDialog", (source, parameters, onComplete) => ShowScreen("GooglePlayDialog", GooglePlayDialogController.Show, onComplete) },
 		{ "BoosterUnlock", (source, parameters, onComplete) => BoosterUnlockController.ShowPopUp(parameters["boosterName"].ToString(), Convert.ToBoolean(parameters["showUnlockTitle"]), onComplete) },
+		{ "BuyBoostersGems", (source, parameters, onComplete) => BuyBoostersGemsController.ShowPopUp(source, parameters, onComplete) },
+		{ "LimitedTimePromotion", (source, parameters, onComplete) => LimitedTimePromotionController.ShowPopUp(source, onComplete) },
+		{ "SetLimitedTimeOffer", (source, parameters, onComplete) => Singleton<OffersManager>.Instance.SetLimitedTimeOffer(source, parameters, onComplete) },
+		{ "FreeGemsDialog", (source, parameters, onComplete) => FreeGemsDialogController.Show(source, onComplete) },
+		{ "InviteFriends", (source, parameters, onComplete) => InviteFriendsController.ShowControllerByBehaviour(source, parameters.ContainsKey("behaviour") ? parameters["behaviour"].ToString() : null, onComplete) },
 		{ "UserDataSetter", (source, parameters, onComplete) => {
 			UserDataSetter.Exectue(parameters);
 			onComplete();

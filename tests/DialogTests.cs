@@ -99,7 +99,7 @@ public class DialogTests : IDisposable
         Host.AnswerNativeDialog("OK");
         Click("Close");
         Assert.Null(Object.FindObjectOfType<OneTimePromotionController>());
-        Assert.NotNull(Object.FindObjectOfType<CleanerDialogController>());
+        Assert.Equal("Top 5%!", Object.FindObjectOfType<ShareDialogController>().DialogTitle.text);
     }
 
     [Fact]
@@ -107,6 +107,7 @@ public class DialogTests : IDisposable
     {
         Win(2);
         Host.AnswerNativeDialog("OK");
+        Click("Close");
         Click("Close");
         CleanerDialogController cleaner = Object.FindObjectOfType<CleanerDialogController>();
         Assert.Equal("The Cleaner", cleaner.DialogTitle.text);
@@ -126,6 +127,7 @@ public class DialogTests : IDisposable
     public void ALevelTwoWinWithoutABetterScoreOffersTheTipVideo()
     {
         Win(2, 99999);
+        Click("Close");
         Click("Close");
 
         Assert.Equal("Stuck in level 2 ?", GameObject.Find("Title").GetComponent<tk2dTextMesh>().text);
@@ -181,17 +183,30 @@ public class DialogTests : IDisposable
         Host.Run(0.1f);
         Assert.Equal("Get 5 free gems", Object.FindObjectOfType<LoginRequestController>().RewardTextMesh.text);
         Click("Close");
+        Host.Run(0.1f);
+        Assert.Equal("Your next ball splits into three on its first hit", Object.FindObjectOfType<BoosterUnlockController>().UnlockMessage.text);
+        Assert.True(GameObject.Find("UnlockTitle").activeSelf);
+        Click("Continue");
         Assert.Equal(new[] { "3" }, done);
 
         actions.EvaluateRules("level_complete_dialog", () => done.Add("4"), new Dictionary<string, object> { { "level", 4 } });
         Host.Run(0.1f);
         Click("OK");
         Assert.Contains("currentActivity.registerForNotifications", Host.AndroidCalls);
+        Host.Run(0.1f);
+        Assert.Equal("Boosters Pack", GameObject.Find("Title").GetComponent<tk2dTextMesh>().text);
+        Click("PackClose");
 
         actions.EvaluateRules("level_complete_dialog", () => done.Add("5"), new Dictionary<string, object> { { "level", 5 } });
         Host.Run(0.1f);
         Assert.Equal("GooglePlayDialog", UIManager.TopScreen);
         Click("Close");
+        Host.Run(0.1f);
+        Click("FreeGemsClose");
+        Host.Run(0.1f);
+        Assert.Equal("Limited Time Offer", GameObject.Find("Title").GetComponent<tk2dTextMesh>().text);
+        Assert.Equal("110", GameObject.Find("Amount").GetComponent<tk2dTextMesh>().text);
+        Click("PromotionClose");
         Assert.Equal(new[] { "3", "4", "5" }, done);
     }
 

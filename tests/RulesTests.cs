@@ -40,7 +40,7 @@ public class RulesTests
 
         manager.HandleActionSynced(done => { log.Add("first"); firstDone = done; });
         manager.HandleActionSynced(done => { log.Add("second"); done(); });
-        manager.EvaluateRules("offers_closed", () => log.Add("rules done"));
+        manager.EvaluateRules("purchase_success", () => log.Add("rules done"));
         Assert.Equal(new[] { "first" }, log);
 
         firstDone();
