@@ -320,6 +320,7 @@ public class GameManager : Singleton<GameManager> {
 	private IEnumerator BuildLevel(LevelParams levelParams) {
 		yield return null;
 
+		Pinn.UpdatePegScores();
 		TextAsset levelData = Resources.Load<TextAsset>(LevelsPath + CurrentLevel);
 		if (levelData == null || SerializationManager.LoadLevelFromJSON(levelData.text, levelParams, true, MakeLevelElement) == null) {
 			Debug.LogError("GameManager - cannot load level data at Resources/" + LevelsPath + CurrentLevel);
@@ -517,6 +518,16 @@ public class GameManager : Singleton<GameManager> {
 		}
 
 		UserData.Save();
+		Singleton<SocialManager>.Instance.PostGooglePlayTotalScore(TotalScore());
+		Singleton<SocialManager>.Instance.PostGameCenterTotalScore(TotalScore());
+	}
+
+	private int TotalScore() {
+		int total = 0;
+		for (int level = 1; level <= LastLevel; level++) {
+			total += UserData.GetValueInt(LevelScoreKey + level, 0);
+		}
+		return total;
 	}
 
 	private void ReportLevelEnd(string result) {
