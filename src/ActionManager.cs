@@ -31,6 +31,8 @@ public class ActionManager : Singleton<ActionManager> {
 		{ "BuyBoostersGems", (source, parameters, onComplete) => BuyBoostersGemsController.ShowPopUp(source, parameters, onComplete) },
 		{ "LimitedTimePromotion", (source, parameters, onComplete) => LimitedTimePromotionController.ShowPopUp(source, onComplete) },
 		{ "SetLimitedTimeOffer", (source, parameters, onComplete) => Singleton<OffersManager>.Instance.SetLimitedTimeOffer(source, parameters, onComplete) },
+		{ "EnableOfferWallButtonOnMap", (source, parameters, onComplete) => Singleton<OffersManager>.Instance.EnableOfferWallButtonOnMap(onComplete, parameters) },
+		{ "EnableOfferWallButtonInStore", (source, parameters, onComplete) => Singleton<OffersManager>.Instance.EnableOfferWallButtonInStore(onComplete, parameters) },
 		{ "FreeGemsDialog", (source, parameters, onComplete) => FreeGemsDialogController.Show(source, onComplete) },
 		{ "InviteFriends", (source, parameters, onComplete) => InviteFriendsController.ShowControllerByBehaviour(source, parameters.ContainsKey("behaviour") ? parameters["behaviour"].ToString() : null, onComplete) },
 		{ "UserDataSetter", (source, parameters, onComplete) => {

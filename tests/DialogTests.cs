@@ -134,6 +134,7 @@ public class DialogTests : IDisposable
         Click("WatchTip");
         Assert.Contains("OpenURL https://www.example.com/tips/level-2", Application.Requests);
         Assert.Null(Object.FindObjectOfType<StuckInLevelDialogController>());
+        Assert.True(OffersManager.Instance.ShowOfferWallButtonOnMap);
     }
 
     [Fact]
