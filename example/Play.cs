@@ -86,6 +86,15 @@ public static class Play
         {
             text.AppendFormat("\n  Level {0} ({1}): balls left {2}, score {3}, red pegs left {4}", game.CurrentLevel, game.CurLevelState, game.NumberOfBalls, game.LevelScore, Pinn.NumberOfCompletePegs);
         }
+        InboxOutboxItem[] items = Object.FindObjectsOfType<InboxOutboxItem>();
+        if (items.Length > 0)
+        {
+            text.AppendFormat("\n  Listed: {0}", string.Join(", ", items.Select(i => i.FriendName + (i.Selected ? " (selected)" : string.Empty))));
+        }
+        if (SocialManager.IsLoggedIn)
+        {
+            text.AppendFormat("\n  Facebook: {0}; friends {1}", Singleton<SocialManager>.Instance.UserName, string.Join(", ", FriendsDataHelper.Instance.GetPlayerFriends(f => true).Select(f => f.Name + " at level " + f.LastLevel)));
+        }
         text.AppendFormat("\n  Lives {0}, last level open {1}", Singleton<UserData>.Instance.Lives, game.LastLevel);
         return text.ToString();
     }

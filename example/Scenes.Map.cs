@@ -75,6 +75,7 @@ public static partial class Scenes
         Spinner(hud.transform);
         Add<tk2dUILayout>(hud);
         Add<MainUIContainer>(hud);
+        SocialMapButtons(mapObject, hud.transform);
     }
 
     static SettingsController Settings(Transform parent, Vector3 position, SettingsController.SettingsPlace place)
@@ -162,7 +163,7 @@ public static partial class Scenes
     {
         GameObject board = Make("HighScores", parent, position);
         HighScoreView view = Add<HighScoreView>(board);
-        view.HighScoreFriendPrefab = Host.Prefab("HighScoreFriend", friend => FriendRow(friend)).GetComponent<HighScoreFriend>();
+        view.HighScoreFriendPrefab = Host.Prefab("HighScoreFriend", friend => FriendRow(friend).SendLifeButton = Button("SendLife", friend.transform, new Vector3(1.6f, 0, 0)).GetComponent<MAButton>()).GetComponent<HighScoreFriend>();
         view.HighScoreInvitePrefab = Host.Prefab("HighScoreInvite", invite =>
         {
             Add<BoxCollider>(invite).size = new Vector3(1.2f, 0.6f, 0.2f);

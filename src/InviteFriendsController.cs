@@ -6,9 +6,14 @@ public class InviteFriendsController : MonoBehaviour
 	private const string ScreenID = "InviteFriendsDialog";
 
 	private static Action onClosed;
+	private static string source;
 
 	public GameObject ScreenHolder;
 	public MAButton CloseButton;
+	public MAButton EmailButton;
+	public MAButton SMSButton;
+	public MAButton WhatsAppButton;
+	public MAButton FacebookButton;
 
 	void Start()
 	{
@@ -19,12 +24,56 @@ public class InviteFriendsController : MonoBehaviour
 	{
 		CloseButton.OnClicked += HandleOnCloseClicked;
 		AppHelper.OnBackPressed += HandleOnBackPressed;
+		if (EmailButton != null) EmailButton.OnClicked += HandleOnEmailClicked;
+		if (SMSButton != null) SMSButton.OnClicked += HandleOnSMSClicked;
+		if (WhatsAppButton != null) WhatsAppButton.OnClicked += HandleOnWhatsAppClicked;
+		if (FacebookButton != null) FacebookButton.OnClicked += HandleOnFacebookClicked;
 	}
 
 	void OnDisable()
 	{
 		CloseButton.OnClicked -= HandleOnCloseClicked;
 		AppHelper.OnBackPressed -= HandleOnBackPressed;
+		if (EmailButton != null) EmailButton.OnClicked -= HandleOnEmailClicked;
+		if (SMSButton != null) SMSButton.OnClicked -= HandleOnSMSClicked;
+		if (WhatsAppButton != null) WhatsAppButton.OnClicked -= HandleOnWhatsAppClicked;
+		if (FacebookButton != null) FacebookButton.OnClicked -= HandleOnFacebookClicked;
+	}
+
+	void HandleOnEmailClicked(GameObject gameObject)
+	{
+		EmailInviteHelper.InviteByEmail(source);
+	}
+
+	void HandleOnSMSClicked(GameObject gameObject)
+	{
+		SMSInviteHelper.InviteBySMS(source);
+	}
+
+	void HandleOnWhatsAppClicked(GameObject gameObject)
+	{
+		WhatsappInviteHelper.InviteByWhatsApp(source);
+	}
+
+	void HandleOnFacebookClicked(GameObject gameObject)
+	{
+		if (SocialManager.IsLoggedInVisual)
+		{
+			FacebookInviteHelper.InviteByFacebook(source, null);
+			return;
+		}
+
+		Singleton<SocialManager>.Instance.Login(source, (isSuccess, onLoginDone) =>
+		{
+			if (onLoginDone != null)
+			{
+				onLoginDone();
+			}
+			if (isSuccess)
+			{
+				FacebookInviteHelper.InviteByFacebook(source, null);
+			}
+		});
 	}
 
 	void HandleOnBackPressed()
@@ -49,6 +98,7 @@ public class InviteFriendsController : MonoBehaviour
 	public static void ShowControllerByBehaviour(string source, string behaviour, Action onComplete)
 	{
 		onClosed = onComplete;
+		InviteFriendsController.source = source;
 		Singleton<AnalyticsManager>.Instance.Track("invite_friends_show", new System.Collections.Generic.Dictionary<string, string> { { "source", source }, { "behaviour", behaviour ?? "default" } });
 		Application.LoadLevelAdditive(string.IsNullOrEmpty(behaviour) ? ScreenID : behaviour);
 	}

@@ -10,10 +10,12 @@ public class MapLevel : MonoBehaviour
 	public GameObject[] Stars;
 
 	private MAButton button;
+	private MapFriendsController friends;
 
 	void Awake()
 	{
 		button = GetComponent<MAButton>();
+		friends = GetComponentInChildren<MapFriendsController>();
 	}
 
 	void Start()
@@ -28,16 +30,41 @@ public class MapLevel : MonoBehaviour
 		{
 			Stars[i].SetActive(open && i < stars);
 		}
+		ShowFriends(true);
 	}
 
 	void OnEnable()
 	{
 		button.OnClicked += HandleOnClicked;
+		ScoresDataHelper.OnScoresUpdate += ShowFriends;
+		SocialManager.OnFacebookLogin += ShowFriends;
 	}
 
 	void OnDisable()
 	{
 		button.OnClicked -= HandleOnClicked;
+		ScoresDataHelper.OnScoresUpdate -= ShowFriends;
+		SocialManager.OnFacebookLogin -= ShowFriends;
+	}
+
+	void ShowFriends(bool isSuccess)
+	{
+		if (friends == null)
+		{
+			return;
+		}
+		friends.ClearProfiles();
+		friends.SetLevel(Level);
+		if (!SocialManager.IsLoggedIn)
+		{
+			return;
+		}
+		if (Level == Singleton<GameManager>.Instance.LastLevel)
+		{
+			GameObject me = friends.AddSelfProfile(null);
+			Singleton<SocialManager>.Instance.GetImage(Singleton<SocialManager>.Instance.UserFbId, (sprite, data) => friends.UpdateImage(me, sprite));
+		}
+		friends.UpdateFriendImages();
 	}
 
 	void HandleOnClicked(GameObject sender)

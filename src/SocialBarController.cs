@@ -36,7 +36,8 @@ public class SocialBarController : MonoBehaviour
 
     private void HandleInviteFriendsClicked(GameObject sender)
     {
-        WithFacebook(() => FacebookInviteHelper.InviteByFacebook(ScreenSource, null));
+        Singleton<ActionManager>.Instance.HandleActionSynced(onComplete =>
+            InviteFriendsController.ShowControllerByBehaviour(ScreenSource, null, onComplete));
     }
 
     private void HandleGooglePlayServicesClicked(GameObject sender)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AndroidJavaObject: there is no Android device here, a call is only recorded for the host (headless; not the real engine).
+// Stand-in for Unity's UnityEngine.AndroidJavaObject: there is no Android device here, a call is only recorded for the host; the game's device helper (getDeviceInfoJSON) describes this machine (headless; not the real engine).
 using System;
 
 namespace UnityEngine
@@ -46,6 +46,10 @@ namespace UnityEngine
             if (typeof(T) == typeof(AndroidJavaObject))
             {
                 return (T)(object)new AndroidJavaObject(member);
+            }
+            if (member == "getDeviceInfoJSON" && typeof(T) == typeof(string))
+            {
+                return (T)(object)("{\"os\":\"" + Application.platform + "\",\"os_version\":\"" + Environment.OSVersion.VersionString + "\",\"screen_width\":\"" + Screen.width + "\",\"screen_height\":\"" + Screen.height + "\",\"has_telephone\":\"false\"}");
             }
             return default(T);
         }
