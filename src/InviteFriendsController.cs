@@ -24,20 +24,44 @@ public class InviteFriendsController : MonoBehaviour
 	{
 		CloseButton.OnClicked += HandleOnCloseClicked;
 		AppHelper.OnBackPressed += HandleOnBackPressed;
-		if (EmailButton != null) EmailButton.OnClicked += HandleOnEmailClicked;
-		if (SMSButton != null) SMSButton.OnClicked += HandleOnSMSClicked;
-		if (WhatsAppButton != null) WhatsAppButton.OnClicked += HandleOnWhatsAppClicked;
-		if (FacebookButton != null) FacebookButton.OnClicked += HandleOnFacebookClicked;
+		if (EmailButton != null)
+		{
+			EmailButton.OnClicked += HandleOnEmailClicked;
+		}
+		if (SMSButton != null)
+		{
+			SMSButton.OnClicked += HandleOnSMSClicked;
+		}
+		if (WhatsAppButton != null)
+		{
+			WhatsAppButton.OnClicked += HandleOnWhatsAppClicked;
+		}
+		if (FacebookButton != null)
+		{
+			FacebookButton.OnClicked += HandleOnFacebookClicked;
+		}
 	}
 
 	void OnDisable()
 	{
 		CloseButton.OnClicked -= HandleOnCloseClicked;
 		AppHelper.OnBackPressed -= HandleOnBackPressed;
-		if (EmailButton != null) EmailButton.OnClicked -= HandleOnEmailClicked;
-		if (SMSButton != null) SMSButton.OnClicked -= HandleOnSMSClicked;
-		if (WhatsAppButton != null) WhatsAppButton.OnClicked -= HandleOnWhatsAppClicked;
-		if (FacebookButton != null) FacebookButton.OnClicked -= HandleOnFacebookClicked;
+		if (EmailButton != null)
+		{
+			EmailButton.OnClicked -= HandleOnEmailClicked;
+		}
+		if (SMSButton != null)
+		{
+			SMSButton.OnClicked -= HandleOnSMSClicked;
+		}
+		if (WhatsAppButton != null)
+		{
+			WhatsAppButton.OnClicked -= HandleOnWhatsAppClicked;
+		}
+		if (FacebookButton != null)
+		{
+			FacebookButton.OnClicked -= HandleOnFacebookClicked;
+		}
 	}
 
 	void HandleOnEmailClicked(GameObject gameObject)

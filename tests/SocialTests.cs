@@ -8,13 +8,8 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class SocialTests : IDisposable
+public class SocialTests
 {
-    public void Dispose()
-    {
-        Host.Reset();
-    }
-
     static void Start(int lastLevel = 1, RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
     {
         Host.Reset();
