@@ -17,7 +17,12 @@ public static partial class Scenes
         Host.RegisterAsset("LevelElements/RepositionContainer", Host.Prefab("RepositionContainer", c => Add<RepositionPowerUpContainer>(c).SoundEffect = new AudioClip()));
         Host.RegisterAsset("CannonRain", Host.Prefab("CannonRain", rain =>
         {
-            Add<Animator>(rain);
+            Animator animator = Add<Animator>(rain);
+            Host.AddState(animator, "Idle");
+            Host.AddTransition(animator, "Idle", "Enter", "Enter");
+            Host.AddTransition(animator, "Enter", null, "Shooting");
+            Host.AddTransition(animator, "Shooting", "Exit", "Exit");
+            Host.AddTransition(animator, "Exit", null, "EndState");
             CannonRainLogic logic = Add<CannonRainLogic>(rain);
             logic.shootingsSound = new[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
             logic.Cannons = new CRCannon[8];
@@ -26,7 +31,11 @@ public static partial class Scenes
                 float side = i < 4 ? -1f : 1f;
                 CRCannon cannon = Add<CRCannon>(Make("CRCannon", rain.transform, new Vector3(side * 3.2f, 3f - (i % 4) * 1.5f, 0)));
                 GameObject barrel = Sprited("Barrel", cannon.transform, Vector3.zero);
-                Add<Animator>(barrel);
+                Animator barrelAnimator = Add<Animator>(barrel);
+                Host.AddState(barrelAnimator, "Idle");
+                Host.AddState(barrelAnimator, "Shoot", "CreateBall");
+                Host.AddTransition(barrelAnimator, null, "Shoot", "Shoot");
+                Host.AddTransition(barrelAnimator, "Shoot", null, "EndState");
                 Add<CannonRainCannon>(barrel);
                 cannon.BallPrefab = Ball();
                 cannon.BallExitPosition = Make("Exit", cannon.transform, new Vector3(-side * 0.3f, 0, 0)).transform;
@@ -183,8 +192,14 @@ public static partial class Scenes
     static GameObject Drum(string name, Transform parent)
     {
         GameObject drum = Sprited(name, parent, Vector3.zero);
-        Add<BoxCollider2D>(drum).size = new Vector2(1.6f, 0.3f);
-        Add<Animator>(drum);
+        BoxCollider2D box = Add<BoxCollider2D>(drum);
+        box.size = new Vector2(1.6f, 0.3f);
+        box.sharedMaterial = new PhysicsMaterial2D { bounciness = 1f };
+        Animator animator = Add<Animator>(drum);
+        Host.AddState(animator, "DrumUpAnim");
+        Host.AddTransition(animator, "DrumUpAnim", null, "DrumIdle");
+        Host.AddTransition(animator, "DrumHitAnim", null, "DrumIdle");
+        Host.AddTransition(animator, "DrumDownAnim", null, "Finished");
         DrumObject drumObject = Add<DrumObject>(drum);
         drumObject.DrumEnter = new AudioClip();
         drumObject.DrumExit = new AudioClip();
@@ -234,13 +249,18 @@ public static partial class Scenes
             case PowerUpType.Fireworks:
                 return Host.Prefab("FireworksConfig", c =>
                 {
+                    Animator animator = Add<Animator>(c);
+                    Host.AddState(animator, "FireworksExplode", "DoFireworksPowerup");
+                    Host.AddState(animator, "FireworksFade", "UnActivateObject");
+                    Host.AddTransition(animator, "FireworksExplode", null, "FireworksFade");
+                    Host.AddTransition(animator, "FireworksFade", null, "FireworksExplode");
                     FireworksPowerupApplier applier = Add<FireworksPowerupApplier>(c);
                     applier.FireworkPrefab = Host.Prefab("Firework", f =>
                     {
                         Sprited("Spark", f.transform, Vector3.zero);
                         Add<FireworkColor>(f);
                     });
-                    applier.TotalTime = 1f;
+                    applier.TotalTime = 0.8f;
                     applier.SegmentSize = 1.5f;
                     applier.explosionSound = new AudioClip();
                     c.SetActive(false);
@@ -248,7 +268,11 @@ public static partial class Scenes
             case PowerUpType.TripleFireworks:
                 return Host.Prefab("TripleFireworksConfig", c =>
                 {
-                    Add<Animator>(c);
+                    Animator animator = Add<Animator>(c);
+                    Host.AddState(animator, "Powerup_TripleFireworksFuse", "FireNext");
+                    Host.AddTransition(animator, "Powerup_TripleFireworksFuse", null, "Powerup_TripleFireworksFuse");
+                    Host.AddTransition(animator, null, "Done", "Powerup_TripleFireworksOut");
+                    Host.AddTransition(animator, "Powerup_TripleFireworksOut", null, "Powerup_TripleFireworksEnd");
                     TripleFireworksPowerupApplier applier = Add<TripleFireworksPowerupApplier>(c);
                     applier.TailGameObject = Host.Prefab("FireworkTrail", f =>
                     {
@@ -368,7 +392,10 @@ public static partial class Scenes
         return Host.Prefab("Firework", f =>
         {
             Add<SpriteRenderer>(f).sprite = Blank();
-            Add<FireworkColor2>(f).animator = Add<Animator>(f);
+            Animator animator = Add<Animator>(f);
+            Host.AddState(animator, "Explode");
+            Host.AddTransition(animator, "Explode", null, "Finished");
+            Add<FireworkColor2>(f).animator = animator;
         }).GetComponent<FireworkColor2>();
     }
 

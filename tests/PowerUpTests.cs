@@ -100,16 +100,62 @@ public class PowerUpTests : IDisposable
         Assert.Equal(6, MostBallsWithin(2f));
     }
 
-    [Fact]
-    public void TheDrumComesUpWithItsHits()
+    [Theory]
+    [InlineData(9, "BunnyDrum")]
+    [InlineData(22, "ElephantDrum")]
+    public void TheDrumBouncesTheBallForItsHitsThenGoesDown(int level, string drum)
     {
-        Start(9);
+        Start(level);
         Fire(Peg(0f, 2f).transform.position);
         Host.Run(3f);
-        Assert.True(PowerUpBase.IsPowerUpActive(typeof(DrumPowerUp)));
-        Assert.True(GameObject.Find("BunnyDrum") != null);
+        Assert.True(GameObject.Find(drum) != null);
         Assert.Equal(DrumPowerUpManager.Hits.ToString(), Object.FindObjectOfType<DrumPowerUpManager>().HitsText.text);
-        Assert.True(DrumPowerUpManager.Hits > 0);
+
+        Play.UntilTurnEnds();
+
+        Assert.True(DrumPowerUpManager.Hits <= 0);
+        Assert.Null(GameObject.Find(drum));
+        Assert.False(PowerUpBase.IsActive);
+        Assert.False(Ball.IsActive);
+    }
+
+    [Fact]
+    public void FireworksHitEveryPegAndPutThemselvesAway()
+    {
+        GameManager game = Start(19);
+        ShootBlue();
+        Assert.Equal(0, Pinn.NumberOfCompletePegs);
+        Assert.Null(Object.FindObjectOfType<FireworksPowerupApplier>());
+        Assert.NotEqual(GameManager.PlayState.Playing, game.CurLevelState);
+    }
+
+    [Fact]
+    public void TripleFireworksShootThreeTrailsFromTheBluePeg()
+    {
+        GameManager game = Start(28);
+        Fire(Peg(0f, 2f).transform.position);
+        var trails = new System.Collections.Generic.HashSet<FireworkTrail>();
+        for (float t = 0; t < 5f; t += Time.fixedDeltaTime)
+        {
+            Host.Frame();
+            trails.UnionWith(Object.FindObjectsOfType<FireworkTrail>());
+        }
+        Play.UntilTurnEnds();
+        Assert.Equal(3, trails.Count);
+        Assert.Null(Object.FindObjectOfType<TripleFireworksPowerupApplier>());
+        Assert.Equal(GameManager.PlayState.Playing, game.CurLevelState);
+    }
+
+    [Fact]
+    public void TheCannonRainShootsBallsFromTheSidesAndLeaves()
+    {
+        GameManager game = Start(24);
+        Fire(Peg(0f, 2f).transform.position);
+        Assert.True(MostBallsWithin(8f) >= 3);
+        Play.UntilTurnEnds();
+        Assert.Null(Object.FindObjectOfType<CannonRainLogic>());
+        Assert.NotNull(GameObject.Find("TopUI"));
+        Assert.Equal(GameManager.PlayState.Playing, game.CurLevelState);
     }
 
     [Fact]

@@ -229,6 +229,11 @@ namespace UnityEngine
         {
             stateTime = 0f;
             clockAt = Time.time;
+            if (runtimeAnimatorController != null)
+            {
+                stateName = null;
+                stateHash = 0;
+            }
         }
 
         void Advance()
