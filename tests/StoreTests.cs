@@ -219,14 +219,14 @@ public class StoreTests : IDisposable
         LimitedTimePromotionButtonController button = LimitedTimePromotionButtonController.Instance;
         Assert.False(button.gameObject.activeSelf);
 
-        OffersManager.Instance.SetLimitedTimeOffer("test", new Dictionary<string, object> { { "productCode", "gems_limited" }, { "minutesToEnd", "0.01" }, { "discount", "0.5" }, { "openPopup", "true" } }, null);
+        OffersManager.Instance.SetLimitedTimeOffer("test", new Dictionary<string, object> { { "productCode", "gems_limited" }, { "minutesToEnd", "0.05" }, { "discount", "0.5" }, { "openPopup", "true" } }, null);
         Host.Frame();
         LimitedTimePromotionController promotion = Shown<LimitedTimePromotionController>();
         Assert.Equal("$4.99", promotion.NewPriceTextMesh.text);
         Assert.Equal("$10", promotion.OldPriceTextMesh.text);
         Assert.True(button.gameObject.activeSelf);
 
-        Thread.Sleep(700);
+        Thread.Sleep(3100);
         Host.Frame();
         Assert.False(button.gameObject.activeSelf);
     }
