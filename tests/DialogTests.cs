@@ -189,6 +189,7 @@ public class DialogTests : IDisposable
         Assert.True(GameObject.Find("UnlockTitle").activeSelf);
         Click("Continue");
         Assert.Equal(new[] { "3" }, done);
+        Assert.Equal(2, UserData.GetValueInt("ThreeBallsBooster"));
 
         actions.EvaluateRules("level_complete_dialog", () => done.Add("4"), new Dictionary<string, object> { { "level", 4 } });
         Host.Run(0.1f);
