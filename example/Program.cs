@@ -23,10 +23,19 @@ public static class Program
             Vector2 aim;
             if (!TryPoint(line, out aim))
             {
+                if (Play.ClickButton(line.Trim()))
+                {
+                    Host.Run(1.5f);
+                    Console.WriteLine(Play.Describe());
+                }
                 continue;
             }
             Play.Shoot(aim);
             Console.WriteLine("Balls left {0}, score {1}, red pegs left {2}", game.NumberOfBalls, game.LevelScore, Pinn.NumberOfCompletePegs);
+            if (game.CurLevelState == GameManager.PlayState.Paused)
+            {
+                Console.WriteLine(Play.Describe());
+            }
         }
         Play.UntilEnded();
         Console.WriteLine("Result: {0}, score {1}", game.CurLevelState, game.LevelScore);
