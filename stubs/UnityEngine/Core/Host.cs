@@ -425,9 +425,12 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject go in Objects().Where(g => g.transform.parent == null))
+            for (int pass = 0; pass < 10 && Objects().Any(); pass++)
             {
-                go.DestroyNow();
+                foreach (GameObject go in Objects().Where(g => g.transform.parent == null))
+                {
+                    go.DestroyNow();
+                }
             }
             objects.Clear();
             destroys.Clear();
