@@ -95,7 +95,7 @@ public static class Play
         {
             text.AppendFormat("\n  Facebook: {0}; friends {1}", Singleton<SocialManager>.Instance.UserName, string.Join(", ", FriendsDataHelper.Instance.GetPlayerFriends(f => true).Select(f => f.Name + " at level " + f.LastLevel)));
         }
-        text.AppendFormat("\n  Lives {0}, last level open {1}", Singleton<UserData>.Instance.Lives, game.LastLevel);
+        text.AppendFormat("\n  Lives {0}, gems {1}, last level open {2}", Singleton<UserData>.Instance.Lives, Singleton<UserData>.Instance.Gems, game.LastLevel);
         return text.ToString();
     }
 
