@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 using Xunit;
 
 public class ElementTests : IDisposable
@@ -24,13 +23,7 @@ public class ElementTests : IDisposable
 
     static GameManager Start(int level)
     {
-        Host.Reset();
-        Random.InitState(1);
-        Scenes.Register();
-        GameManager game = Singleton<GameManager>.Instance;
-        game.LoadLevel(level);
-        Play.UntilPlaying();
-        return game;
+        return GameTests.Start(level);
     }
 
     static T Element<T>(string name) where T : Component

@@ -12,7 +12,7 @@ public class GameTests : IDisposable
         Singleton<GameManager>.Instance.LoadMap("tests");
     }
 
-    static GameManager Start(int level)
+    internal static GameManager Start(int level)
     {
         Host.Reset();
         Random.InitState(1);

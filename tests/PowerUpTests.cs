@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 using Xunit;
 
 public class PowerUpTests : IDisposable
@@ -14,13 +13,8 @@ public class PowerUpTests : IDisposable
 
     static GameManager Start(int level)
     {
-        Host.Reset();
-        Random.InitState(1);
-        Scenes.Register();
+        GameManager game = GameTests.Start(level);
         UserData.SetValue("ball_in_bucket", 1, true);
-        GameManager game = Singleton<GameManager>.Instance;
-        game.LoadLevel(level);
-        Play.UntilPlaying();
         return game;
     }
 
