@@ -133,6 +133,10 @@ public class GameManager : Singleton<GameManager> {
 	}
 
 	public void RestartLevel() {
+		if (Singleton<UserData>.Instance.Lives <= 0) {
+			NoMoreLivesController.ShowPop("restart_level");
+			return;
+		}
 		LoadLevel(CurrentLevel);
 	}
 
@@ -401,8 +405,7 @@ public class GameManager : Singleton<GameManager> {
 		}
 
 		if (!HasLifeBeenDeductedThisLevel) {
-			HasLifeBeenDeductedThisLevel = true;
-			Singleton<UserData>.Instance.DeductLife();
+			HasLifeBeenDeductedThisLevel = Singleton<UserData>.Instance.DeductLife();
 		}
 	}
 

@@ -21,7 +21,8 @@ public class SplashController : MonoBehaviour
 			Singleton<SocialManager>.Instance.InitGooglePlayGames();
 		}
 
-		Singleton<UserData>.Instance.GrantInitialGems();
+		if (UserData.GetValueBool("GrantGems", true))
+			Singleton<UserData>.Instance.GrantInitialGems();
 		Singleton<GameManager>.Instance.LoadMap("splash");
 	}
 }

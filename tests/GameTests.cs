@@ -148,6 +148,26 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void WithNoLivesAWinGivesNoLifeBackAndRestartShowsTheNoMoreLivesScreen()
+    {
+        GameManager game = Start(1);
+        Singleton<UserData>.Instance.AddLives(-5);
+        for (int shot = 0; shot < 5 && Play.InProgress; shot++)
+        {
+            Play.Shoot(Pegs(Pinn.PegMode.Red).First().transform.position);
+        }
+        Play.UntilEnded();
+        Host.Run(3f);
+        Assert.Equal(0, Singleton<UserData>.Instance.Lives);
+
+        Play.Click(Object.FindObjectOfType<LevelCompleteController>().RestartButton.transform.position);
+        Host.Run(1.5f);
+
+        Assert.Equal("NoMoreLives", UIManager.TopScreen);
+        Assert.Equal(GameManager.PlayState.Complete, game.CurLevelState);
+    }
+
+    [Fact]
     public void RunningOutOfBallsWithRedPegsLeftFailsTheLevel()
     {
         GameManager game = Start(2);

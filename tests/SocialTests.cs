@@ -26,7 +26,7 @@ public class SocialTests
         Host.Run(1.5f);
     }
 
-    static void LogInFromTheMap()
+    internal static void LogInFromTheMap()
     {
         Press("Inbox");
         Press("Close");

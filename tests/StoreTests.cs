@@ -53,6 +53,20 @@ public class StoreTests : IDisposable
     }
 
     [Fact]
+    public void ALaterStartAfterALoginGrantsNoGemsAndNoLives()
+    {
+        Start();
+        SocialTests.LogInFromTheMap();
+        Player.AddLives(-2);
+
+        Application.LoadLevel(0);
+        Host.Run(1f);
+
+        Assert.Equal(30, Player.Gems);
+        Assert.Equal(3, Player.Lives);
+    }
+
+    [Fact]
     public void AStorePurchaseFailsUnpaidAndAnApprovedOneGrantsTheProductThenItsRules()
     {
         Start();
