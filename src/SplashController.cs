@@ -22,7 +22,9 @@ public class SplashController : MonoBehaviour
 		}
 
 		if (UserData.GetValueBool("GrantGems", true))
+		{
 			Singleton<UserData>.Instance.GrantInitialGems();
+		}
 		Singleton<GameManager>.Instance.LoadMap("splash");
 	}
 }
