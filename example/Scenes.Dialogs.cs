@@ -125,6 +125,10 @@ public static partial class Scenes
             controller.UnlockMessage = Text("Message", controller);
             controller.ContinueButton = DialogButton("Continue", controller, 0f);
         });
+        foreach (string booster in new[] { "ThreeBallsBooster", "BigBallBooster", "GhostBooster", "LaserBooster" })
+        {
+            Host.RegisterAsset("Boosters/" + booster, Blank());
+        }
         Host.RegisterScene("QuestComplete", () =>
         {
             QuestCompleteController controller = Dialog<QuestCompleteController>("QuestComplete");
@@ -135,6 +139,7 @@ public static partial class Scenes
         Host.RegisterAsset("Dialogs/CanvasNativeNotification", Host.Prefab("CanvasNativeNotification", root =>
         {
             root.transform.position = new Vector3(0, 0, -8);
+            Dim(root.transform);
             CanvasNativeNotificationController controller = Add<CanvasNativeNotificationController>(root);
             controller.ScreenHolder = root;
             controller.TitleText = Text("Title", controller);
@@ -152,12 +157,13 @@ public static partial class Scenes
 
     static T Dialog<T>(string name) where T : Component
     {
-        return Dialog<T>(Make(name, null, Vector3.zero));
+        return Add<T>(Popup(name, -5f));
     }
 
     static T Dialog<T>(GameObject root) where T : Component
     {
         root.transform.position = new Vector3(0, 0, -5);
+        Dim(root.transform);
         return Add<T>(root);
     }
 

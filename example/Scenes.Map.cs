@@ -120,8 +120,13 @@ public static partial class Scenes
         {
             screen.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, z);
         }
-        Add<BoxCollider>(Make("Dim", screen.transform, new Vector3(0, 0, 0.5f))).size = new Vector3(20f, 20f, 0.1f);
+        Dim(screen.transform);
         return screen;
+    }
+
+    static void Dim(Transform screen)
+    {
+        Add<BoxCollider>(Make("Dim", screen, new Vector3(0, 0, 0.5f))).size = new Vector3(20f, 20f, 0.1f);
     }
 
     static tk2dTextMesh Text(string name, Transform parent, Vector3 position)

@@ -39,14 +39,14 @@ public static partial class Scenes
         return Add<tk2dTextMesh>(Make(name, parent, position));
     }
 
-    static GameObject StorePopup(string name)
+    static GameObject StorePopup(string name, float z = -2f)
     {
-        return Popup(name, -2f);
+        return Popup(name, z);
     }
 
     static void BuildStore()
     {
-        GameObject screen = StorePopup("InAppsGems");
+        GameObject screen = StorePopup("InAppsGems", -3f);
         InAppScreenController store = Add<InAppScreenController>(screen);
         store.ScreenHolder = screen;
         store.RadioButtons = new GameObject[5];
@@ -71,7 +71,7 @@ public static partial class Scenes
 
     static void BuildStoreVer2()
     {
-        GameObject screen = StorePopup("InAppsGemsVer2");
+        GameObject screen = StorePopup("InAppsGemsVer2", -3f);
         InAppScreenVer2Controller store = Add<InAppScreenVer2Controller>(screen);
         store.ScreenHolder = screen;
         store.SimpleButtons = new SimpleButtonInApp[5];
@@ -112,7 +112,7 @@ public static partial class Scenes
 
     static void BuildLimitedTimePromotion()
     {
-        GameObject screen = StorePopup("LimitedTimePromotion");
+        GameObject screen = StorePopup("LimitedTimePromotion", -4f);
         LimitedTimePromotionController promotion = Add<LimitedTimePromotionController>(screen);
         promotion.ScreenHolder = screen;
         promotion.CloseButton = Button("PromotionClose", screen.transform, new Vector3(2.5f, 4f, 0)).GetComponent<MAButton>();
@@ -128,7 +128,7 @@ public static partial class Scenes
 
     static void BuildFreeGemsDialog()
     {
-        GameObject screen = StorePopup("FreeGemsDialog");
+        GameObject screen = StorePopup("FreeGemsDialog", -4f);
         FreeGemsDialogController dialog = Add<FreeGemsDialogController>(screen);
         dialog.ScreenHolder = screen;
         dialog.SeeOfferButton = Button("SeeOffer", screen.transform, new Vector3(0, 1f, 0)).GetComponent<MAButton>();
@@ -138,7 +138,7 @@ public static partial class Scenes
 
     static void BuildReceivedGems()
     {
-        GameObject screen = StorePopup("ReceivedGems");
+        GameObject screen = StorePopup("ReceivedGems", -5f);
         ReceivedGemsController received = Add<ReceivedGemsController>(screen);
         received.ScreenHolder = screen;
         received.GemsText = StoreText("Gems", screen.transform, new Vector3(0, 1f, 0));

@@ -104,7 +104,10 @@ public class ActionManager : Singleton<ActionManager> {
 		}
 		foreach (KeyValuePair<string, object> condition in rule.conditions) {
 			object value;
-			if (context == null || !context.TryGetValue(condition.Key, out value) || Convert.ToString(value, CultureInfo.InvariantCulture) != Convert.ToString(condition.Value, CultureInfo.InvariantCulture)) {
+			if (context == null || !context.TryGetValue(condition.Key, out value)) {
+				value = condition.Value is bool ? (object)UserData.GetValueBool(condition.Key) : UserData.GetValueInt(condition.Key);
+			}
+			if (Convert.ToString(value, CultureInfo.InvariantCulture) != Convert.ToString(condition.Value, CultureInfo.InvariantCulture)) {
 				return false;
 			}
 		}

@@ -56,8 +56,10 @@ public class UIManager : Singleton<UIManager> {
 
 	private static void SyncWithScene() {
 		if (sceneMarker == null) {
-			screens.Clear();
 			sceneMarker = new GameObject("UIManagerSceneMarker");
+			while (screens.Count > 0) {
+				PopScreen();
+			}
 		}
 	}
 }

@@ -41,7 +41,7 @@ public class DialogTests : IDisposable
     }
 
     [Fact]
-    public void AfterLevelOneRateUsThenLikeUsOpenOneAfterTheOther()
+    public void AfterLevelOneRateUsThenLikeUsOpenOneAfterTheOtherUntilAnswered()
     {
         Win(1);
         Assert.Equal("Enjoying Wonderball Heroes?", Top);
@@ -60,6 +60,11 @@ public class DialogTests : IDisposable
         Assert.Equal(1, UserData.GetValueInt("like_us_clicked"));
         Assert.Null(Object.FindObjectOfType<LikeUsController>());
         Assert.Equal("Allow push notifications", Top);
+        Host.AnswerNativeDialog("OK");
+
+        bool done = false;
+        Singleton<ActionManager>.Instance.EvaluateRules("level_complete_dialog", () => done = true, new Dictionary<string, object> { { "level", 1 }, { "score_improved", true } });
+        Assert.True(done);
     }
 
     [Theory]
@@ -183,12 +188,16 @@ public class DialogTests : IDisposable
         Click("Close");
         Host.Run(0.1f);
         Assert.Equal("Get 5 free gems", Object.FindObjectOfType<LoginRequestController>().RewardTextMesh.text);
-        Click("Close");
+        Click("Login");
         Host.Run(0.1f);
         Assert.Equal("Your next ball splits into three on its first hit", Object.FindObjectOfType<BoosterUnlockController>().UnlockMessage.text);
         Assert.True(GameObject.Find("UnlockTitle").activeSelf);
         Click("Continue");
         Assert.Equal(new[] { "3" }, done);
+        Assert.Equal(2, UserData.GetValueInt("ThreeBallsBooster"));
+
+        actions.EvaluateRules("level_complete_dialog", () => done.Add("3 again"), new Dictionary<string, object> { { "level", 3 }, { "score_improved", false } });
+        Assert.Equal(new[] { "3", "3 again" }, done);
         Assert.Equal(2, UserData.GetValueInt("ThreeBallsBooster"));
 
         actions.EvaluateRules("level_complete_dialog", () => done.Add("4"), new Dictionary<string, object> { { "level", 4 } });
@@ -202,14 +211,15 @@ public class DialogTests : IDisposable
         actions.EvaluateRules("level_complete_dialog", () => done.Add("5"), new Dictionary<string, object> { { "level", 5 } });
         Host.Run(0.1f);
         Assert.Equal("GooglePlayDialog", UIManager.TopScreen);
-        Click("Close");
-        Host.Run(0.1f);
+        Host.PressKey(KeyCode.Escape);
+        Host.Run(0.5f);
+        Assert.Equal("Map", Application.loadedLevelName);
         Click("FreeGemsClose");
         Host.Run(0.1f);
         Assert.Equal("Limited Time Offer", GameObject.Find("Title").GetComponent<tk2dTextMesh>().text);
         Assert.Equal("110", GameObject.Find("Amount").GetComponent<tk2dTextMesh>().text);
         Click("PromotionClose");
-        Assert.Equal(new[] { "3", "4", "5" }, done);
+        Assert.Equal(new[] { "3", "3 again", "4", "5" }, done);
     }
 
     [Fact]
