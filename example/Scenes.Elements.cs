@@ -143,7 +143,7 @@ public static partial class Scenes
         skin.radius = 0.45f;
         skin.sharedMaterial = Bouncy(0.8f);
         CircleCollider2D core = Add<CircleCollider2D>(bubble);
-        core.radius = 0.1f;
+        core.radius = 0.45f;
         core.isTrigger = true;
         Add<Animator>(bubble);
         BubbleObstacle script = Add<BubbleObstacle>(bubble);
@@ -283,7 +283,7 @@ public static partial class Scenes
 
     static void BuildBombAboutToExplode()
     {
-        GameObject screen = Make("BombAboutToExplode", null, new Vector3(0, 0, -1));
+        GameObject screen = Popup("BombAboutToExplode", -1.2f);
         BombAboutToExplodeController controller = Add<BombAboutToExplodeController>(screen);
         controller.ScreenHolder = screen;
         controller.TurnsText = Add<tk2dTextMesh>(Make("Turns", screen.transform, new Vector3(0, 1, 0)));

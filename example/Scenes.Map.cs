@@ -334,7 +334,7 @@ public static partial class Scenes
         anim.TurnScoreTextCounter = Add<TextCounter>(turnScore);
         anim.TurnScoreTextCounter.TextMesh = Add<tk2dTextMesh>(turnScore);
         anim.LevelScoreTextMesh = Text("LevelScore", score.transform, new Vector3(0, -0.5f, 0));
-        anim.BallsLeftTextMesh = Text("BallsLeft", score.transform, new Vector3(0, -1f, 0));
+        anim.BallsLeftTextMesh = Text("BallsLeft", parent, new Vector3(0, 0.5f, 0));
         anim.SpecialsList = new tk2dTextMesh[3];
         for (int i = 0; i < anim.SpecialsList.Length; i++)
         {

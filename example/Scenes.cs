@@ -118,6 +118,9 @@ public static partial class Scenes
             Add<Rigidbody2D>(ball);
             Add<CircleCollider2D>(ball).radius = 0.15f;
             Add<Ball>(ball).RegularTrail = Add<ParticleSystem>(Make("Trail", ball.transform, Vector3.zero));
+            BallRebound rebound = Add<BallRebound>(ball);
+            rebound.AttachedBall = ball.GetComponent<Ball>();
+            rebound.FakeBall = Host.Prefab("FakeBall", fake => Add<FakeBallAnimation>(fake).FakeSpriteRenderer = Add<SpriteRenderer>(fake)).GetComponent<FakeBallAnimation>();
             BallCombos(ball);
         });
     }
@@ -207,9 +210,7 @@ public static partial class Scenes
         Add<Rigidbody2D>(bucketObject).isKinematic = true;
         GameObject inside = Make("InBucket", bucketObject.transform, Vector3.zero);
         inside.tag = "InBucket";
-        BoxCollider2D trigger = Add<BoxCollider2D>(inside);
-        trigger.size = new Vector2(width, 0.2f);
-        trigger.isTrigger = true;
+        Add<BoxCollider2D>(inside).size = new Vector2(width, 0.2f);
         foreach (float side in new[] { -0.5f, 0.5f })
         {
             GameObject edge = Make("Side", bucketObject.transform, new Vector3(side * (width + 0.2f), 0.1f, 0));
@@ -223,7 +224,7 @@ public static partial class Scenes
         bucket.DurationInSeconds = 3f;
         bucket.FreeBallTextMesh = Make("FreeBall", bucketObject.transform, Vector3.zero);
         bucket.ScoreTextMesh = Add<tk2dTextMesh>(Make("BucketScore", bucketObject.transform, Vector3.zero));
-        bucket.FirstTimeInBucket = Make("FirstTimeInBucket", bucketObject.transform, Vector3.zero);
+        bucket.FirstTimeInBucket = Make("FirstTimeInBucket", null, new Vector3(0, -4.6f, 0));
         FirstTimeInBucket(bucket.FirstTimeInBucket);
         bucket.FirstTimeInBucket.SetActive(false);
         GameObject badge = Make("PowerUpImage", bucketObject.transform, Vector3.zero);

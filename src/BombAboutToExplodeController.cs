@@ -31,12 +31,14 @@ public class BombAboutToExplodeController : MonoBehaviour {
 	}
 
 	void OnEnable() {
+		Singleton<GameManager>.Instance.SetGamePaused(true);
 		BuyButton.OnClicked += HandleOnBuyClicked;
 		CloseButton.OnClicked += HandleOnCloseClicked;
 		AppHelper.OnBackPressed += Close;
 	}
 
 	void OnDisable() {
+		Singleton<GameManager>.Instance.SetGamePaused(false);
 		BuyButton.OnClicked -= HandleOnBuyClicked;
 		CloseButton.OnClicked -= HandleOnCloseClicked;
 		AppHelper.OnBackPressed -= Close;

@@ -33,7 +33,7 @@ public class ElementTests : IDisposable
 
     static int mostBalls;
 
-    static List<(Vector2 position, Vector2 velocity)> Fire(Vector2 aim, float seconds)
+    internal static List<(Vector2 position, Vector2 velocity)> Fire(Vector2 aim, float seconds)
     {
         Host.SetMouseWorld(aim);
         Host.Run(0.6f);
@@ -86,6 +86,17 @@ public class ElementTests : IDisposable
         path = Fire(bubble.transform.position, 2f);
         Assert.True(bubble.GetComponent<Animator>().GetBool("VerticalHit"));
         Assert.Contains(path.SkipWhile(p => p.position.y > 1.2f), p => p.velocity.y > 1f);
+    }
+
+    [Fact]
+    public void AFastBallPopsTheBubble()
+    {
+        Start(Bouncers);
+        BubbleObstacle bubble = Element<BubbleObstacle>("BubbleObstacle");
+
+        Fire(bubble.transform.position, 2f);
+
+        Assert.All(bubble.GetComponents<Collider2D>(), c => Assert.False(c.enabled));
     }
 
     [Fact]
@@ -238,6 +249,46 @@ public class ElementTests : IDisposable
         Host.Run(2f);
         Assert.Equal(GameManager.PlayState.Failure, game.CurLevelState);
         Assert.NotNull(Object.FindObjectOfType<LevelFailedController>());
+    }
+
+    [Fact]
+    public void AShotWithTheBombsScreenOpenDoesNotFire()
+    {
+        GameManager game = Start(Bomb);
+        TimeBomb bomb = Object.FindObjectOfType<TimeBomb>();
+        Play.Shoot(new Vector2(3.2f, -4f));
+        Play.Shoot(new Vector2(3.2f, -4f));
+        BombAboutToExplodeController screen = Object.FindObjectOfType<BombAboutToExplodeController>();
+        int balls = game.NumberOfBalls;
+
+        Play.Shoot(new Vector2(0f, 1f));
+
+        Assert.Equal(balls, game.NumberOfBalls);
+        Assert.Equal(0, bomb.Turns);
+        Assert.Equal(GameManager.PlayState.Paused, game.CurLevelState);
+        Play.Click(screen.CloseButton.transform.position);
+        Host.Run(2f);
+        Assert.Equal(GameManager.PlayState.Failure, game.CurLevelState);
+    }
+
+    [Fact]
+    public void TheFallingBombCaughtInTheBucketScores()
+    {
+        GameManager game = Start(FallingBomb);
+        FallingTimeBomb bomb = Object.FindObjectOfType<FallingTimeBomb>();
+        Bucket bucket = Bucket.MainBucket;
+        Play.Shoot(new Vector2(0.7f, 1.5f));
+        int score = game.LevelScore;
+        bucket.StopMovement();
+        bucket.transform.position = new Vector3(bomb.transform.position.x, bucket.transform.position.y, 0f);
+        for (float t = 0; t < 5f && bomb != null; t += Time.fixedDeltaTime)
+        {
+            Host.Frame();
+        }
+
+        Play.Shoot(new Vector2(3.2f, -4f));
+
+        Assert.True(game.LevelScore >= score + SettingsData.GetDefaultInt("falling_bomb_bucket_score", 20000));
     }
 
     [Fact]

@@ -102,6 +102,18 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void ABallThatComesToRestEndsItsTurnWithAFreeBall()
+    {
+        GameManager game = Start(38);
+
+        Play.Shoot(new Vector2(0f, -1.8f));
+
+        Assert.False(global::Ball.IsActive);
+        Assert.Equal(10, game.NumberOfBalls);
+        Assert.Equal("Rebound!", Bucket.MainBucket.PowerUpImage.PowerUpFreeBallTextMesh.text);
+    }
+
+    [Fact]
     public void ClearingTheLastRedPegWinsAndRecordsProgress()
     {
         GameManager game = Start(1);

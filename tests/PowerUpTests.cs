@@ -195,6 +195,25 @@ public class PowerUpTests : IDisposable
     }
 
     [Fact]
+    public void TheBoomerangLeavesAPegOnAnotherPathThanAPlainBall()
+    {
+        Start(14);
+        Vector2 plain = Leaving(Peg(-1.5f, 0f).transform.position);
+        Dispose();
+        Start(14);
+        ShootBlue();
+        Vector2 boomerang = Leaving(Peg(-1.5f, 0f).transform.position);
+        Assert.True(Vector2.Angle(plain, boomerang) > 10f);
+    }
+
+    static Vector2 Leaving(Vector2 peg)
+    {
+        var path = ElementTests.Fire(peg, 1.5f);
+        int hit = path.FindIndex(p => Vector2.Distance(p.position, peg) < 0.4f);
+        return path[hit + 5].velocity;
+    }
+
+    [Fact]
     public void TheGrenadeBlowsUpWhereItLandsWithoutCostingABall()
     {
         GameManager game = Start(15);

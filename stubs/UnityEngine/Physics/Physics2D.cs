@@ -9,6 +9,7 @@ namespace UnityEngine
         const float ContactSkin = 0.005f;
         const float VelocityThreshold = 1f;
         const float AngularDrag = 0.05f;
+        const float DefaultFriction = 0.4f;
         const float InfiniteCast = 100000f;
         const int MaxSubsteps = 16;
 
@@ -325,7 +326,39 @@ namespace UnityEngine
                 }
                 Spin(rbA, point, n * -impulse);
                 Spin(rbB, point, n * impulse);
+                Rub(rbA, invA, rbB, invB, point, n, impulse);
             }
+        }
+
+        static void Rub(Rigidbody2D rbA, float invA, Rigidbody2D rbB, float invB, Vector2 point, Vector2 n, float normalImpulse)
+        {
+            Vector2 t = new Vector2(-n.y, n.x);
+            Vector2 rA = invA > 0f ? point - rbA.position : Vector2.zero;
+            Vector2 rB = invB > 0f ? point - rbB.position : Vector2.zero;
+            float iA = invA > 0f ? 1f / rbA.Inertia() : 0f;
+            float iB = invB > 0f ? 1f / rbB.Inertia() : 0f;
+            float armA = rA.x * t.y - rA.y * t.x;
+            float armB = rB.x * t.y - rB.y * t.x;
+            float slip = Vector2.Dot(PointVelocity(rbB, rB) - PointVelocity(rbA, rA), t);
+            float limit = DefaultFriction * normalImpulse;
+            float impulse = Mathf.Clamp(-slip / (invA + invB + iA * armA * armA + iB * armB * armB), -limit, limit);
+            if (invA > 0f)
+            {
+                rbA.velocity -= t * (impulse * invA);
+                rbA.angularVelocity -= iA * armA * impulse * Mathf.Rad2Deg;
+            }
+            if (invB > 0f)
+            {
+                rbB.velocity += t * (impulse * invB);
+                rbB.angularVelocity += iB * armB * impulse * Mathf.Rad2Deg;
+            }
+            Spin(rbA, point, t * -impulse);
+            Spin(rbB, point, t * impulse);
+        }
+
+        static Vector2 PointVelocity(Rigidbody2D rb, Vector2 arm)
+        {
+            return rb != null ? rb.velocity + new Vector2(-arm.y, arm.x) * (rb.angularVelocity * Mathf.Deg2Rad) : Vector2.zero;
         }
 
         static bool Hinged(Rigidbody2D rb)
