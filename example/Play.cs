@@ -89,11 +89,15 @@ public static class Play
         InboxOutboxItem[] items = Object.FindObjectsOfType<InboxOutboxItem>();
         if (items.Length > 0)
         {
-            text.AppendFormat("\n  Listed: {0}", string.Join(", ", items.Select(i => i.FriendName + (i.Selected ? " (selected)" : string.Empty))));
+            text.AppendFormat("\n  Listed: {0}", string.Join(", ", items.Select(i => i.FriendName.Replace("\n", " ") + (i.Selected ? " (selected)" : string.Empty))));
         }
         if (SocialManager.IsLoggedIn)
         {
             text.AppendFormat("\n  Facebook: {0}; friends {1}", Singleton<SocialManager>.Instance.UserName, string.Join(", ", FriendsDataHelper.Instance.GetPlayerFriends(f => true).Select(f => f.Name + " at level " + f.LastLevel)));
+        }
+        if (Singleton<SocialManager>.Instance.IsLoggedInGooglePlayGames())
+        {
+            text.AppendFormat("\n  Google Play: achievements unlocked {0}; scores {1}", string.Join(", ", GooglePlayManager.instance.achievements.Where(a => a.Value.state == GP_AchievementState.STATE_UNLOCKED).Select(a => a.Key).DefaultIfEmpty("none")), string.Join(", ", Host.GooglePlayScores.Select(s => s.Key + " " + s.Value).DefaultIfEmpty("none")));
         }
         text.AppendFormat("\n  Lives {0}, gems {1}, last level open {2}", Singleton<UserData>.Instance.Lives, Singleton<UserData>.Instance.Gems, game.LastLevel);
         return text.ToString();

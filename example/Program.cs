@@ -44,8 +44,10 @@ public static class Program
 
     static int Interactive()
     {
+        Host.SetPlatform(RuntimePlatform.Android);
         Application.LoadLevel(0);
         Host.Run(1f);
+        Host.SetPlatform(RuntimePlatform.WindowsPlayer);
         Console.WriteLine("Type \"x y\" to click a world point (in a level: aim and shoot), a button's name to click it, \"back\" for the back key.");
         Describe();
         string line;

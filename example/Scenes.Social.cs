@@ -20,6 +20,7 @@ public static partial class Scenes
         Host.RegisterAsset("Data/UnlockData", unlockData);
         Host.GiveFacebookAccount(ExampleFacebookAccount());
         Host.SendFacebookRequest("1002", "1001", "I ran out of lives!", "{\"action\":\"askfor\",\"item\":\"Live\",\"data\":\"\"}");
+        Host.SendFacebookRequest("1003", "1001", "Here's a life!", "{\"action\":\"send\",\"item\":\"Live\",\"data\":\"\"}");
         Host.DeclareGooglePlayGame(new AchievementIds().GetAchievementIds(), ("quest_first_world", "First world"));
         Host.RegisterScene("FacebookRequests", () => BuildRequests<FacebookRequestsController>("FacebookRequests"));
         Host.RegisterScene("FacebookInvites", () => BuildRequests<FacebookInvitesController>("FacebookInvites"));

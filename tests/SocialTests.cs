@@ -18,6 +18,7 @@ public class SocialTests
         Host.SetPlatform(platform);
         Application.LoadLevel(0);
         Host.Run(1f);
+        Host.SetPlatform(RuntimePlatform.WindowsPlayer);
     }
 
     static void Press(string button)
@@ -100,7 +101,6 @@ public class SocialTests
         Assert.True(Sent("1002", "send"));
         Assert.True(Sent("1002", "askfor"));
         int lives = user.Lives;
-        Host.SendFacebookRequest("1002", "1001", "Here's a life!", "{\"action\":\"send\",\"item\":\"Live\",\"data\":\"\"}");
         Press("Inbox");
         Press("Done");
 
@@ -157,7 +157,7 @@ public class SocialTests
     }
 
     [Fact]
-    public void GooglePlayGetsTheWorldAchievementAndShowsACompletedQuest()
+    public void GooglePlayFromTheMapGetsTheWorldAchievementShowsACompletedQuestAndTheTotalScoreAfterALevel()
     {
         Start(25, RuntimePlatform.Android);
 
@@ -176,6 +176,13 @@ public class SocialTests
         Press("Complete");
 
         Assert.True(done);
+        Press("Level1");
+        Press("Play");
+        Play.Shoot(new Vector2(0, 1));
+        Play.Shoot(new Vector2(-1, 0.5f));
+        Play.UntilEnded();
+
+        Assert.Equal(Singleton<GameManager>.Instance.LevelScore, Host.GooglePlayScores[SocialManager.LEADERBOARD_NAME]);
     }
 
     [Fact]
