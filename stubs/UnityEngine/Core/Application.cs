@@ -59,8 +59,6 @@ namespace UnityEngine
             get { return requests; }
         }
 
-        public static int targetFrameRate { get; set; }
-
         public static void LoadLevel(string name)
         {
             Host.LoadScene(name, false);

@@ -9,8 +9,6 @@ namespace UnityEngine
 
         public float orthographicSize { get; set; } = 5f;
 
-        public Color backgroundColor { get; set; }
-
         public float depth { get; set; }
 
         public float aspect

@@ -53,8 +53,6 @@ namespace UnityEngine
         {
             get { return isDone ? 1f : 0f; }
         }
-
-        public bool allowSceneActivation { get; set; }
     }
 
     public sealed class Coroutine : YieldInstruction

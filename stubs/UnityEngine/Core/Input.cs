@@ -18,8 +18,6 @@ namespace UnityEngine
             get { return touches.Length; }
         }
 
-        public static bool multiTouchEnabled { get; set; }
-
         public static Touch GetTouch(int index)
         {
             return touches[index];

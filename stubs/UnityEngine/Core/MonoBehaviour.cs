@@ -11,9 +11,7 @@ namespace UnityEngine
         internal bool started;
         internal bool enabledCalled;
         internal List<Coroutine> routines = new List<Coroutine>();
-        internal List<(string method, float time, float repeat)> invokes = new List<(string, float, float)>();
-
-        public bool useGUILayout { get; set; }
+        internal List<(string method, float time)> invokes = new List<(string, float)>();
 
         internal override void ResetState()
         {
@@ -22,7 +20,7 @@ namespace UnityEngine
             started = false;
             enabledCalled = false;
             routines = new List<Coroutine>();
-            invokes = new List<(string, float, float)>();
+            invokes = new List<(string, float)>();
         }
 
         internal void Activate()
@@ -158,27 +156,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            invokes.Add((methodName, Time.time + time, -1f));
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            invokes.Add((methodName, Time.time + time, repeatRate));
-        }
-
-        public void CancelInvoke()
-        {
-            invokes.Clear();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            invokes.RemoveAll(i => i.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return invokes.Any(i => i.method == methodName);
+            invokes.Add((methodName, Time.time + time));
         }
 
         internal void RunInvokes()
@@ -194,21 +172,12 @@ namespace UnityEngine
                     continue;
                 }
                 invokes.Remove(invoke);
-                if (invoke.repeat > 0f)
-                {
-                    invokes.Add((invoke.method, invoke.time + invoke.repeat, invoke.repeat));
-                }
                 Messages.Send(this, invoke.method, null);
                 if (destroyed)
                 {
                     return;
                 }
             }
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

@@ -13,7 +13,5 @@ namespace UnityEngine
         {
             get { return 160f; }
         }
-
-        public static int sleepTimeout { get; set; }
     }
 }

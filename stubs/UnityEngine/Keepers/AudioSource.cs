@@ -7,8 +7,6 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
 
-        public float volume { get; set; } = 1f;
-
         public bool mute { get; set; }
 
         public bool loop { get; set; }
