@@ -352,7 +352,9 @@ public static partial class Scenes
         GameObject combos = Make("Combos", parent, Vector3.zero);
         Add<ComboHitStockManager>(combos).AnimationTemplate = ComboAnimation("ComboHit");
         Add<ComboHitSameStockManager>(combos).AnimationTemplate = ComboAnimation("ComboHitSame");
-        Add<ComboLongshotStockManager>(combos).AnimationTemplate = ComboAnimation("ComboLongshot");
+        ComboLongshotStockManager longshot = Add<ComboLongshotStockManager>(combos);
+        longshot.AnimationTemplate = ComboAnimation("ComboLongshot");
+        longshot.SuperAnimationTemplate = ComboAnimation("ComboSuperLongshot");
         Add<ComboSideBucketStockManager>(combos).AnimationTemplate = ComboAnimation("ComboSideBucket");
         Add<ComboSwooshStockManager>(combos).AnimationTemplate = ComboAnimation("ComboSwoosh");
         Add<ComboHitGetLimit>(combos).Text = Text("ComboHitLimit", combos.transform, Vector3.zero);

@@ -6,14 +6,5 @@ public class ComboLongshotStockManager : ComboStockManager<ComboLongshotStockMan
 
 	public static void PlayAnimation(List<Vector3> ballPositions, Vector3 position, Pinn fromPeg, Pinn toPeg, bool isSuper) {
 		PlayAt(isSuper ? Instance.SuperAnimationTemplate : Instance.AnimationTemplate, position);
-		List<Vector3> path = new List<Vector3>();
-		if (fromPeg != null) {
-			path.Add(fromPeg.transform.position);
-		}
-		path.AddRange(ballPositions);
-		if (toPeg != null) {
-			path.Add(toPeg.transform.position);
-		}
-		PlayTrail(path);
 	}
 }
