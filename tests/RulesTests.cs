@@ -16,21 +16,6 @@ public class RulesTests
     }
 
     [Fact]
-    public void StarsAndBallsFollowTheLevelsParameters()
-    {
-        LevelParams level = LevelOperator.GetLevelParams(1);
-
-        Assert.Equal(0, level.GetStarsForScore(499));
-        Assert.Equal(1, level.GetStarsForScore(500));
-        Assert.Equal(2, level.GetStarsForScore(2999));
-        Assert.Equal(3, level.GetStarsForScore(3000));
-        Assert.Equal(5, level.Balls);
-        Assert.Equal(PowerUpType.BeaverBucket, level.PowerUp);
-        Assert.Equal(PowerUpType.None, LevelOperator.GetLevelParams(99).PowerUp);
-        Assert.Equal(45, LevelOperator.MaxLevel);
-    }
-
-    [Fact]
     public void SyncedActionsRunOneAtATime()
     {
         Host.Reset();

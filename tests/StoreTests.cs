@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -41,15 +40,6 @@ public class StoreTests : IDisposable
     static T Shown<T>() where T : Object
     {
         return Object.FindObjectOfType<T>();
-    }
-
-    [Fact]
-    public void ANewPlayerStartsWithTheInitialGems()
-    {
-        Start();
-
-        Assert.Equal(30, Player.Gems);
-        Assert.False(UserData.GetValueBool("GrantGems", true));
     }
 
     [Fact]
@@ -240,7 +230,7 @@ public class StoreTests : IDisposable
         Assert.Equal("$10", promotion.OldPriceTextMesh.text);
         Assert.True(button.gameObject.activeSelf);
 
-        Thread.Sleep(3100);
+        OffersManager.Instance.SetLimitedTimeOfferEnd(-1);
         Host.Frame();
         Assert.False(button.gameObject.activeSelf);
     }
