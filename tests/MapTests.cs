@@ -11,19 +11,20 @@ public class MapTests : IDisposable
         Singleton<GameManager>.Instance.LoadMap("tests");
     }
 
-    static GameManager Start(int lastLevel = 1)
+    internal static GameManager Start(int lastLevel = 1, RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
     {
         Host.Reset();
         Scenes.Register();
         UserData.SetValue("LastOpenLevel", lastLevel);
+        Host.SetPlatform(platform);
         Application.LoadLevel(0);
         Host.Run(1f);
         return Singleton<GameManager>.Instance;
     }
 
-    static void Press(string button)
+    internal static void Press(string button)
     {
-        Assert.True(Play.ClickButton(button), button);
+        Assert.True(Play.ClickButton(button), button + "\n" + Play.Describe());
         Host.Run(1.5f);
     }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
+using static MapTests;
 
 public class StoreTests : IDisposable
 {
@@ -14,21 +15,6 @@ public class StoreTests : IDisposable
     static UserData Player
     {
         get { return Singleton<UserData>.Instance; }
-    }
-
-    static void Start(int lastLevel = 1)
-    {
-        Host.Reset();
-        Scenes.Register();
-        UserData.SetValue("LastOpenLevel", lastLevel);
-        Application.LoadLevel(0);
-        Host.Run(1f);
-    }
-
-    static void Press(string button)
-    {
-        Assert.True(Play.ClickButton(button), button + "\n" + Play.Describe());
-        Host.Run(1.5f);
     }
 
     static void Approve(string button)
