@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -31,7 +30,7 @@ public static partial class Scenes
         {
             StuckInLevelDialogController controller = Dialog<StuckInLevelDialogController>("StuckInLevelDialog");
             controller.RootElement = controller.gameObject;
-            Serialized(controller, "Title", Text("Title", controller));
+            Set(controller, "Title", Text("Title", controller));
             controller.CloseButton = DialogButton("Close", controller, -1f);
             controller.WatchTipButton = DialogButton("WatchTip", controller, 1f);
         });
@@ -175,10 +174,5 @@ public static partial class Scenes
     static tk2dTextMesh Text(string name, Component parent)
     {
         return Add<tk2dTextMesh>(Make(name, parent.transform, Vector3.zero));
-    }
-
-    static void Serialized(Component component, string field, object value)
-    {
-        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
     }
 }

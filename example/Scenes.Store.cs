@@ -30,13 +30,8 @@ public static partial class Scenes
         GameObject promotion = Button("Promotion", hud, new Vector3(2.6f, 2.8f, 0));
         LimitedTimePromotionButtonController promotionButton = Add<LimitedTimePromotionButtonController>(promotion);
         promotionButton.OpenWindowButton = promotion.GetComponent<MAButton>();
-        promotionButton.CounterTextMesh = StoreText("Counter", promotion.transform, Vector3.zero);
+        promotionButton.CounterTextMesh = Text("Counter", promotion.transform, Vector3.zero);
         buttons.SetActive(true);
-    }
-
-    static tk2dTextMesh StoreText(string name, Transform parent, Vector3 position)
-    {
-        return Add<tk2dTextMesh>(Make(name, parent, position));
     }
 
     static GameObject StorePopup(string name, float z = -2f)
@@ -54,8 +49,8 @@ public static partial class Scenes
         {
             GameObject radio = Button("Product" + (i + 1), screen.transform, new Vector3(0, 2.4f - i * 0.9f, 0));
             RadioInApp product = Add<RadioInApp>(radio);
-            product.PriceTextMesh = StoreText("Price", radio.transform, new Vector3(0.4f, 0, 0));
-            product.AmountTextMesh = StoreText("Amount", radio.transform, new Vector3(-0.4f, 0, 0));
+            product.PriceTextMesh = Text("Price", radio.transform, new Vector3(0.4f, 0, 0));
+            product.AmountTextMesh = Text("Amount", radio.transform, new Vector3(-0.4f, 0, 0));
             product.CheckedMark = Make("Checked", radio.transform, Vector3.zero);
             product.CheckedMark.SetActive(false);
             store.RadioButtons[i] = radio;
@@ -79,8 +74,8 @@ public static partial class Scenes
         {
             SimpleButtonInApp product = Add<SimpleButtonInApp>(Sprited("Product" + (i + 1), screen.transform, new Vector3(0, 2.4f - i * 0.9f, 0)));
             product.IconRenderer = product.GetComponent<SpriteRenderer>();
-            product.PriceTextMesh = StoreText("Price", product.transform, new Vector3(0.4f, 0, 0));
-            product.AmountTextMesh = StoreText("Amount", product.transform, new Vector3(-0.4f, 0, 0));
+            product.PriceTextMesh = Text("Price", product.transform, new Vector3(0.4f, 0, 0));
+            product.AmountTextMesh = Text("Amount", product.transform, new Vector3(-0.4f, 0, 0));
             product.BuyButton = Button("Buy", product.transform, new Vector3(1.5f, 0, 0)).GetComponent<MAButton>();
             store.SimpleButtons[i] = product;
         }
@@ -96,17 +91,17 @@ public static partial class Scenes
         pack.ScreenHolder = screen;
         pack.CloseButton = Button("PackClose", screen.transform, new Vector3(2.5f, 4f, 0)).GetComponent<MAButton>();
         pack.BuyButton = Button("PackBuy", screen.transform, new Vector3(0, -2.6f, 0)).GetComponent<MAButton>();
-        pack.TitleTextMeshes = new[] { StoreText("Title", screen.transform, new Vector3(0, 3f, 0)) };
-        pack.DiscountTextMeshes = new[] { StoreText("Discount", screen.transform, new Vector3(0, 2.4f, 0)) };
+        pack.TitleTextMeshes = new[] { Text("Title", screen.transform, new Vector3(0, 3f, 0)) };
+        pack.DiscountTextMeshes = new[] { Text("Discount", screen.transform, new Vector3(0, 2.4f, 0)) };
         pack.AmountTextMeshes = new tk2dTextMesh[3];
         pack.ItemsSpriteRenderers = new SpriteRenderer[3];
         for (int i = 0; i < 3; i++)
         {
             GameObject item = Sprited("Item" + (i + 1), screen.transform, new Vector3(i - 1, 0.5f, 0));
             pack.ItemsSpriteRenderers[i] = item.GetComponent<SpriteRenderer>();
-            pack.AmountTextMeshes[i] = StoreText("Amount", item.transform, new Vector3(0, -0.5f, 0));
+            pack.AmountTextMeshes[i] = Text("Amount", item.transform, new Vector3(0, -0.5f, 0));
         }
-        pack.PriceTextMesh = StoreText("Price", pack.BuyButton.transform, Vector3.zero);
+        pack.PriceTextMesh = Text("Price", pack.BuyButton.transform, Vector3.zero);
         pack.GemsIconScale = Vector3.one;
     }
 
@@ -117,12 +112,12 @@ public static partial class Scenes
         promotion.ScreenHolder = screen;
         promotion.CloseButton = Button("PromotionClose", screen.transform, new Vector3(2.5f, 4f, 0)).GetComponent<MAButton>();
         promotion.BuyButton = Button("PromotionBuy", screen.transform, new Vector3(0, -2.6f, 0)).GetComponent<MAButton>();
-        promotion.TitleTextMeshes = new[] { StoreText("Title", screen.transform, new Vector3(0, 3f, 0)) };
-        promotion.DiscountTextMeshes = new[] { StoreText("Discount", screen.transform, new Vector3(0, 2.4f, 0)) };
-        promotion.AmountTextMesh = StoreText("Amount", screen.transform, new Vector3(0, 1f, 0));
-        promotion.OldPriceTextMesh = StoreText("OldPrice", screen.transform, new Vector3(-1f, -1f, 0));
-        promotion.NewPriceTextMesh = StoreText("NewPrice", screen.transform, new Vector3(1f, -1f, 0));
-        promotion.CounterTextMesh = StoreText("Counter", screen.transform, new Vector3(0, -1.8f, 0));
+        promotion.TitleTextMeshes = new[] { Text("Title", screen.transform, new Vector3(0, 3f, 0)) };
+        promotion.DiscountTextMeshes = new[] { Text("Discount", screen.transform, new Vector3(0, 2.4f, 0)) };
+        promotion.AmountTextMesh = Text("Amount", screen.transform, new Vector3(0, 1f, 0));
+        promotion.OldPriceTextMesh = Text("OldPrice", screen.transform, new Vector3(-1f, -1f, 0));
+        promotion.NewPriceTextMesh = Text("NewPrice", screen.transform, new Vector3(1f, -1f, 0));
+        promotion.CounterTextMesh = Text("Counter", screen.transform, new Vector3(0, -1.8f, 0));
         promotion.GemsIcon = Blank();
     }
 
@@ -141,7 +136,7 @@ public static partial class Scenes
         GameObject screen = StorePopup("ReceivedGems", -5f);
         ReceivedGemsController received = Add<ReceivedGemsController>(screen);
         received.ScreenHolder = screen;
-        received.GemsText = StoreText("Gems", screen.transform, new Vector3(0, 1f, 0));
+        received.GemsText = Text("Gems", screen.transform, new Vector3(0, 1f, 0));
         received.ContinueButton = Button("ReceivedContinue", screen.transform, new Vector3(0, -1f, 0)).GetComponent<MAButton>();
     }
 
@@ -167,26 +162,26 @@ public static partial class Scenes
             Add<WhiteScreen>(white);
         });
         Transform clock = Make("Clock", screen.transform, new Vector3(0, 3f, 0)).transform;
-        machine.dayTens = StoreText("DayTens", clock, Vector3.zero);
-        machine.day = StoreText("Day", clock, Vector3.zero);
-        machine.hourTens = StoreText("HourTens", clock, Vector3.zero);
-        machine.hour = StoreText("Hour", clock, Vector3.zero);
-        machine.minuteTens = StoreText("MinuteTens", clock, Vector3.zero);
-        machine.minute = StoreText("Minute", clock, Vector3.zero);
-        machine.dIndicator = StoreText("D", clock, Vector3.zero);
-        machine.hIndicator = StoreText("H", clock, Vector3.zero);
-        machine.mIndicator = StoreText("M", clock, Vector3.zero);
-        machine.UnderMachineTextParent = StoreText("UnderMachine", screen.transform, new Vector3(0, -1.5f, 0));
-        machine.UnderMachineTextChild = StoreText("UnderMachineShadow", machine.UnderMachineTextParent.transform, Vector3.zero);
-        machine.BoardText = StoreText("Board", screen.transform, new Vector3(0, 2f, 0));
+        machine.dayTens = Text("DayTens", clock, Vector3.zero);
+        machine.day = Text("Day", clock, Vector3.zero);
+        machine.hourTens = Text("HourTens", clock, Vector3.zero);
+        machine.hour = Text("Hour", clock, Vector3.zero);
+        machine.minuteTens = Text("MinuteTens", clock, Vector3.zero);
+        machine.minute = Text("Minute", clock, Vector3.zero);
+        machine.dIndicator = Text("D", clock, Vector3.zero);
+        machine.hIndicator = Text("H", clock, Vector3.zero);
+        machine.mIndicator = Text("M", clock, Vector3.zero);
+        machine.UnderMachineTextParent = Text("UnderMachine", screen.transform, new Vector3(0, -1.5f, 0));
+        machine.UnderMachineTextChild = Text("UnderMachineShadow", machine.UnderMachineTextParent.transform, Vector3.zero);
+        machine.BoardText = Text("Board", screen.transform, new Vector3(0, 2f, 0));
         machine.collectBtn = Button("Collect", screen.transform, new Vector3(0, -2.6f, 0)).GetComponent<MAButton>();
         machine.laterBtn = Button("Later", screen.transform, new Vector3(-1.5f, -2.6f, 0)).GetComponent<MAButton>();
         machine.upgradeBtn = Button("Upgrade", screen.transform, new Vector3(1.5f, -2.6f, 0)).GetComponent<MAButton>();
         machine.laterCenteredButton = Button("LaterCentered", screen.transform, new Vector3(0, -3.6f, 0)).GetComponent<MAButton>();
-        machine.UpgradeCostTextParent = StoreText("UpgradeCost", machine.upgradeBtn.transform, Vector3.zero);
-        machine.UpgradeCostTextChild = StoreText("UpgradeCostShadow", machine.upgradeBtn.transform, Vector3.zero);
-        animations.machineLevelUp = StoreText("LevelUp", screen.transform, new Vector3(0, 1f, 0));
-        animations.machineLevelDown = StoreText("LevelDown", screen.transform, new Vector3(0, 1f, 0));
+        machine.UpgradeCostTextParent = Text("UpgradeCost", machine.upgradeBtn.transform, Vector3.zero);
+        machine.UpgradeCostTextChild = Text("UpgradeCostShadow", machine.upgradeBtn.transform, Vector3.zero);
+        animations.machineLevelUp = Text("LevelUp", screen.transform, new Vector3(0, 1f, 0));
+        animations.machineLevelDown = Text("LevelDown", screen.transform, new Vector3(0, 1f, 0));
         animations.bgMusic = new AudioClip { name = "GemMachineMusic" };
         animations.rollIn = new AudioClip { name = "GemMachineRollIn" };
         animations.upgrade = new AudioClip { name = "GemMachineUpgrade" };

@@ -117,9 +117,12 @@ public static partial class Scenes
             Add<SpriteRenderer>(ball).sprite = Blank();
             Add<Rigidbody2D>(ball);
             Add<CircleCollider2D>(ball).radius = 0.15f;
-            Add<Ball>(ball).RegularTrail = Add<ParticleSystem>(Make("Trail", ball.transform, Vector3.zero));
+            Ball script = Add<Ball>(ball);
+            script.RegularTrail = Add<ParticleSystem>(Make("Trail", ball.transform, Vector3.zero));
+            script.StarryTrail = Add<ParticleSystem>(Make("StarryTrail", ball.transform, Vector3.zero));
+            script.StarryTrail.gameObject.SetActive(false);
             BallRebound rebound = Add<BallRebound>(ball);
-            rebound.AttachedBall = ball.GetComponent<Ball>();
+            rebound.AttachedBall = script;
             rebound.FakeBall = Host.Prefab("FakeBall", fake => Add<FakeBallAnimation>(fake).FakeSpriteRenderer = Add<SpriteRenderer>(fake)).GetComponent<FakeBallAnimation>();
             BallCombos(ball);
         });

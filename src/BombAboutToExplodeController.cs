@@ -2,7 +2,8 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-public class BombAboutToExplodeController : MonoBehaviour {
+public class BombAboutToExplodeController : MonoBehaviour
+{
 	private const string ScreenID = "BombAboutToExplode";
 
 	public GameObject ScreenHolder;
@@ -17,12 +18,14 @@ public class BombAboutToExplodeController : MonoBehaviour {
 	private int turns;
 	private int price;
 
-	public static IEnumerator Show(bool fallingBomb) {
+	public static IEnumerator Show(bool fallingBomb)
+	{
 		isFallingBomb = fallingBomb;
 		yield return Application.LoadLevelAdditiveAsync(ScreenID);
 	}
 
-	void Start() {
+	void Start()
+	{
 		UIManager.PushScreen(ScreenID, false);
 		turns = SettingsData.GetDefaultInt("timebomb_turns_number", 5);
 		price = SettingsData.GetDefaultInt("timebomb_turns_price", 9);
@@ -30,33 +33,42 @@ public class BombAboutToExplodeController : MonoBehaviour {
 		PriceText.SetTextRecursive(price.ToString());
 	}
 
-	void OnEnable() {
+	void OnEnable()
+	{
 		Singleton<GameManager>.Instance.SetGamePaused(true);
 		BuyButton.OnClicked += HandleOnBuyClicked;
 		CloseButton.OnClicked += HandleOnCloseClicked;
 		AppHelper.OnBackPressed += Close;
 	}
 
-	void OnDisable() {
+	void OnDisable()
+	{
 		Singleton<GameManager>.Instance.SetGamePaused(false);
 		BuyButton.OnClicked -= HandleOnBuyClicked;
 		CloseButton.OnClicked -= HandleOnCloseClicked;
 		AppHelper.OnBackPressed -= Close;
 	}
 
-	private void HandleOnBuyClicked(GameObject sender) {
-		if (Singleton<UserData>.Instance.Gems < price) {
+	private void HandleOnBuyClicked(GameObject sender)
+	{
+		if (Singleton<UserData>.Instance.Gems < price)
+		{
 			Singleton<UIManager>.Instance.ShowScreenInAppGems(ScreenID);
 			return;
 		}
 		Singleton<UserData>.Instance.ReduceGems(price, false);
-		if (isFallingBomb) {
-			foreach (FallingTimeBomb bomb in FindObjectsOfType<FallingTimeBomb>()) {
+		if (isFallingBomb)
+		{
+			foreach (FallingTimeBomb bomb in FindObjectsOfType<FallingTimeBomb>())
+			{
 				bomb.Turns += turns;
 				bomb.UpdateTurns();
 			}
-		} else {
-			foreach (TimeBomb bomb in FindObjectsOfType<TimeBomb>()) {
+		}
+		else
+		{
+			foreach (TimeBomb bomb in FindObjectsOfType<TimeBomb>())
+			{
 				bomb.Turns += turns;
 				bomb.UpdateTurns();
 			}
@@ -64,15 +76,18 @@ public class BombAboutToExplodeController : MonoBehaviour {
 		Close();
 	}
 
-	private void HandleOnCloseClicked(GameObject sender) {
+	private void HandleOnCloseClicked(GameObject sender)
+	{
 		Close();
 	}
 
-	private void Close() {
+	private void Close()
+	{
 		UIManager.PopScreen();
 		ScreenHolder.SetActive(false);
 		Destroy(ScreenHolder);
-		if (OnClosed != null) {
+		if (OnClosed != null)
+		{
 			OnClosed();
 		}
 	}

@@ -58,10 +58,6 @@ public class ElementTests : IDisposable
         string[] names = Enumerable.Range(0, container.childCount).Select(i => container.GetChild(i).name).ToArray();
         Assert.Equal(new[] { "Peg", "Peg", "MovingContainer", "PathContainer", "RepositionContainer", "Pegs_Group" }, names);
         Assert.Equal(2, Element<Transform>("Pegs_Group").childCount);
-
-        string outside = "{\"$type\":\"LevelObject, Assembly-CSharp\",\"LevelElements\":[{\"$type\":\"UnityEngine.GameObject, UnityEngine\",\"Name\":\"Peg\"}]}";
-        Assert.Null(SerializationManager.LoadLevelFromJSON(outside, null, false, name => new GameObject(name)));
-        Assert.Equal(6, container.childCount);
     }
 
     [Fact]

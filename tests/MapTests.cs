@@ -19,6 +19,7 @@ public class MapTests : IDisposable
         Host.SetPlatform(platform);
         Application.LoadLevel(0);
         Host.Run(1f);
+        Host.SetPlatform(RuntimePlatform.WindowsPlayer);
         return Singleton<GameManager>.Instance;
     }
 

@@ -7,26 +7,10 @@ using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using static MapTests;
 
 public class SocialTests
 {
-    static void Start(int lastLevel = 1, RuntimePlatform platform = RuntimePlatform.WindowsPlayer)
-    {
-        Host.Reset();
-        Scenes.Register();
-        UserData.SetValue("LastOpenLevel", lastLevel);
-        Host.SetPlatform(platform);
-        Application.LoadLevel(0);
-        Host.Run(1f);
-        Host.SetPlatform(RuntimePlatform.WindowsPlayer);
-    }
-
-    static void Press(string button)
-    {
-        Assert.True(Play.ClickButton(button), button);
-        Host.Run(1.5f);
-    }
-
     internal static void LogInFromTheMap()
     {
         Press("Inbox");

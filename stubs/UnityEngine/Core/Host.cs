@@ -360,11 +360,6 @@ namespace UnityEngine
             }
         }
 
-        public static void SetMouse(Vector3 screenPosition)
-        {
-            Input.mousePosition = screenPosition;
-        }
-
         public static void SetMouseButton(int button, bool pressed)
         {
             Input.SetButton(button, pressed);
@@ -373,11 +368,6 @@ namespace UnityEngine
         public static void SetMouseWorld(Vector2 world)
         {
             Input.mousePosition = Camera.main.WorldToScreenPoint(world);
-        }
-
-        public static void SetTouches(params Touch[] touches)
-        {
-            Input.touches = touches;
         }
 
         public static void PressKey(KeyCode key)
@@ -405,11 +395,6 @@ namespace UnityEngine
         internal static void RecordAndroidCall(string call)
         {
             androidCalls.Add(call);
-        }
-
-        public static void SetReachability(NetworkReachability reachability)
-        {
-            Application.internetReachability = reachability;
         }
 
         public static void SetPlatform(RuntimePlatform platform)
