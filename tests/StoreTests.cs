@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
+using static MapTests;
 
 public class StoreTests : IDisposable
 {
@@ -17,21 +17,6 @@ public class StoreTests : IDisposable
         get { return Singleton<UserData>.Instance; }
     }
 
-    static void Start(int lastLevel = 1)
-    {
-        Host.Reset();
-        Scenes.Register();
-        UserData.SetValue("LastOpenLevel", lastLevel);
-        Application.LoadLevel(0);
-        Host.Run(1f);
-    }
-
-    static void Press(string button)
-    {
-        Assert.True(Play.ClickButton(button), button + "\n" + Play.Describe());
-        Host.Run(1.5f);
-    }
-
     static void Approve(string button)
     {
         Singleton<PengiBillingManager>.Instance.ApproveNextPurchaseForTest();
@@ -41,15 +26,6 @@ public class StoreTests : IDisposable
     static T Shown<T>() where T : Object
     {
         return Object.FindObjectOfType<T>();
-    }
-
-    [Fact]
-    public void ANewPlayerStartsWithTheInitialGems()
-    {
-        Start();
-
-        Assert.Equal(30, Player.Gems);
-        Assert.False(UserData.GetValueBool("GrantGems", true));
     }
 
     [Fact]
@@ -240,7 +216,7 @@ public class StoreTests : IDisposable
         Assert.Equal("$10", promotion.OldPriceTextMesh.text);
         Assert.True(button.gameObject.activeSelf);
 
-        Thread.Sleep(3100);
+        OffersManager.Instance.SetLimitedTimeOfferEnd(-1);
         Host.Frame();
         Assert.False(button.gameObject.activeSelf);
     }
