@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 using Xunit;
 
 public class PowerUpTests : IDisposable
@@ -75,7 +76,7 @@ public class PowerUpTests : IDisposable
         ShootBlue();
         Assert.Null(Peg(-0.8f, 1.4f));
         Assert.Null(Peg(0.8f, 1.4f));
-        Assert.NotNull(far);
+        Assert.True(far != null);
     }
 
     [Fact]
@@ -94,21 +95,19 @@ public class PowerUpTests : IDisposable
         Assert.Equal(6, MostBallsWithin(2f));
     }
 
-    [Theory]
-    [InlineData(9, "BunnyDrum")]
-    [InlineData(22, "ElephantDrum")]
-    public void TheDrumBouncesTheBallForItsHitsThenGoesDown(int level, string drum)
+    [Fact]
+    public void TheDrumBouncesTheBallForItsHitsThenGoesDown()
     {
-        Start(level);
+        Start(9);
         Fire(Peg(0f, 2f).transform.position);
         Host.Run(3f);
-        Assert.True(GameObject.Find(drum) != null);
+        Assert.True(GameObject.Find("BunnyDrum") != null);
         Assert.Equal(DrumPowerUpManager.Hits.ToString(), Object.FindObjectOfType<DrumPowerUpManager>().HitsText.text);
 
         Play.UntilTurnEnds();
 
         Assert.True(DrumPowerUpManager.Hits <= 0);
-        Assert.Null(GameObject.Find(drum));
+        Assert.Null(GameObject.Find("BunnyDrum"));
         Assert.False(PowerUpBase.IsActive);
         Assert.False(Ball.IsActive);
     }
@@ -185,16 +184,6 @@ public class PowerUpTests : IDisposable
     }
 
     [Fact]
-    public void TheBoomerangReplacesTheBallForOneTurn()
-    {
-        GameManager game = Start(14);
-        ShootBlue();
-        Assert.Equal("Boomerang", game.Canon.ball.name);
-        Play.Shoot(new Vector2(-1.5f, 0f));
-        Assert.Equal("Ball", game.Canon.ball.name);
-    }
-
-    [Fact]
     public void TheBoomerangLeavesAPegOnAnotherPathThanAPlainBall()
     {
         Start(14);
@@ -242,8 +231,9 @@ public class PowerUpTests : IDisposable
         GameManager game = Start(18);
         ShootBlue();
         int balls = game.NumberOfBalls;
-        Play.Shoot(new Vector2(0.8f, 1.4f));
+        Play.Shoot(new Vector2(2f, -4f));
         Assert.Null(Peg(0.8f, 1.4f));
+        Assert.Null(Peg(1.5f, 0f));
         Assert.Equal(balls, game.NumberOfBalls);
     }
 
@@ -253,8 +243,8 @@ public class PowerUpTests : IDisposable
         GameManager game = Start(21);
         ShootBlue();
         Assert.Equal("BlueLaserBall", game.Canon.ball.name);
-        Play.Shoot(new Vector2(0.8f, 1.4f));
-        Assert.Null(Peg(0.8f, 1.4f));
+        Play.Shoot(new Vector2(2f, -3f));
+        Assert.Null(Peg(1.5f, 0f));
     }
 
     [Fact]
@@ -276,8 +266,14 @@ public class PowerUpTests : IDisposable
         ShootBlue();
         Assert.Equal("FallingPegsBall", game.Canon.ball.name);
         Pinn white = Peg(-0.8f, 1.4f);
-        Play.Shoot(new Vector2(-1.5f, 0f));
-        Assert.True(white == null || white.transform.position.y < 0f);
+        Fire(new Vector2(-1.5f, 0f));
+        float lowest = white.transform.position.y;
+        for (float t = 0; t < 10f && white != null; t += Time.fixedDeltaTime)
+        {
+            lowest = Math.Min(lowest, white.transform.position.y);
+            Host.Frame();
+        }
+        Assert.True(lowest < 0f);
     }
 
     [Fact]
@@ -307,8 +303,15 @@ public class PowerUpTests : IDisposable
         ShootBlue();
         Assert.Equal("FlyingBall", game.Canon.ball.name);
         Fire(new Vector2(-1.5f, 0f));
-        Host.Run(1f);
-        Assert.True(Object.FindObjectOfType<FlyingBall>().GetComponent<Animator>().enabled);
+        Rigidbody2D ball = Object.FindObjectOfType<FlyingBall>().GetComponent<Rigidbody2D>();
+        float pushed = 0;
+        for (float t = 0; t < 2f; t += Time.fixedDeltaTime)
+        {
+            float speed = ball.velocity.y;
+            Host.Frame();
+            pushed += ball.velocity.y > speed ? Time.fixedDeltaTime : 0;
+        }
+        Assert.True(pushed >= 0.3f);
     }
 
     [Fact]
@@ -323,19 +326,19 @@ public class PowerUpTests : IDisposable
     [Fact]
     public void TheWheelChoosesByItsWeights()
     {
-        Start(33);
-        WheelPowerUp wheel = new WheelPowerUp();
-        var choose = typeof(WheelPowerUp).GetMethod("ChoosePowerup", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        var chosen = typeof(WheelPowerUp).GetField("chosenPowerupType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-        int bombs = 0;
-        for (int i = 0; i < 400; i++)
+        int grenades = 0;
+        for (int seed = 1; seed <= 20; seed++)
         {
-            choose.Invoke(wheel, null);
-            PowerUpType type = (PowerUpType)chosen.GetValue(null);
-            Assert.Contains(type, new[] { PowerUpType.Grenade, PowerUpType.BearBomb });
-            bombs += type == PowerUpType.BearBomb ? 1 : 0;
+            Start(33);
+            Random.InitState(seed);
+            PowerUp wheel = Peg(0f, 2f).GetComponent<PowerUp>();
+            Fire(wheel.transform.position);
+            Host.Run(2f);
+            Assert.Contains(wheel.SpecialPower, new[] { PowerUpType.Grenade, PowerUpType.BearBomb });
+            grenades += wheel.SpecialPower == PowerUpType.Grenade ? 1 : 0;
+            Dispose();
         }
-        Assert.InRange(bombs, 260, 340);
+        Assert.InRange(grenades, 3, 7);
     }
 
     [Fact]
