@@ -27,6 +27,7 @@ public class ActionManager : Singleton<ActionManager> {
 		{ "LoginRequest", (source, parameters, onComplete) => LoginRequestController.ShowPop(onComplete) },
 		{ "SonySelectDialog", (source, parameters, onComplete) => SonySelectDialogController.ShowPop(onComplete) },
 		{ "GooglePlayDialog", (source, parameters, onComplete) => ShowScreen("GooglePlayDialog", GooglePlayDialogController.Show, onComplete) },
+		{ "ShowCompletedQuests", (source, parameters, onComplete) => Singleton<SocialManager>.Instance.ShowCompletedQuests(onComplete) },
 		{ "BoosterUnlock", (source, parameters, onComplete) => BoosterUnlockController.ShowPopUp(parameters["boosterName"].ToString(), Convert.ToBoolean(parameters["showUnlockTitle"]), onComplete) },
 		{ "BuyBoostersGems", (source, parameters, onComplete) => BuyBoostersGemsController.ShowPopUp(source, parameters, onComplete) },
 		{ "LimitedTimePromotion", (source, parameters, onComplete) => LimitedTimePromotionController.ShowPopUp(source, onComplete) },

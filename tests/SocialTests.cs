@@ -141,7 +141,7 @@ public class SocialTests
     }
 
     [Fact]
-    public void GooglePlayFromTheMapGetsTheWorldAchievementShowsACompletedQuestAndTheTotalScoreAfterALevel()
+    public void GooglePlayFromTheMapGetsTheWorldAchievementAndAfterALevelTheTotalScoreAndACompletedQuest()
     {
         Start(25, RuntimePlatform.Android);
 
@@ -153,20 +153,17 @@ public class SocialTests
         Assert.Equal(GP_AchievementState.STATE_REVEALED, GooglePlayManager.instance.achievements["YOUR_ACHIEVEMENT_ID_WORLD_CANDY_LAND"].state);
 
         Host.CompleteGooglePlayQuest("quest_first_world");
-        bool done = false;
-        Singleton<SocialManager>.Instance.ShowCompletedQuests(() => done = true);
-        Host.Frame();
-        Assert.Equal("First world", GameObject.Find("QuestName").GetComponent<tk2dTextMesh>().text);
-        Press("Complete");
-
-        Assert.True(done);
         Press("Level1");
         Press("Play");
         Play.Shoot(new Vector2(0, 1));
         Play.Shoot(new Vector2(-1, 0.5f));
         Play.UntilEnded();
+        Host.Run(4f);
 
         Assert.Equal(Singleton<GameManager>.Instance.LevelScore, Host.GooglePlayScores[SocialManager.LEADERBOARD_NAME]);
+        Assert.Equal("First world", GameObject.Find("QuestName").GetComponent<tk2dTextMesh>().text);
+        Press("Complete");
+        Assert.Null(GameObject.Find("QuestName"));
     }
 
     [Fact]
