@@ -333,7 +333,11 @@ public static partial class Scenes
     {
         GameObject score = Make("EndTurnScore", parent, new Vector3(0, 1.5f, 0));
         Add<AudioSource>(score);
-        Add<Animator>(score);
+        Animator animator = Add<Animator>(score);
+        Host.AddState(animator, "TurnScoreIn", "DoScoreChangedAnim");
+        Host.AddTransition(animator, "TurnScoreIn", null, "TurnScoreCount");
+        Host.AddTransition(animator, "TurnScoreCount", null, "TurnScoreOut");
+        Host.AddState(animator, "TurnScoreOut", null, ScriptableObject.CreateInstance<TurnScoreClipEnd>());
         EndTurnScoreAnim anim = Add<EndTurnScoreAnim>(score);
         GameObject turnScore = Make("TurnScore", score.transform, Vector3.zero);
         anim.TurnScoreTextCounter = Add<TextCounter>(turnScore);
@@ -344,6 +348,16 @@ public static partial class Scenes
         for (int i = 0; i < anim.SpecialsList.Length; i++)
         {
             anim.SpecialsList[i] = Text("Special" + (i + 1), score.transform, new Vector3(0, 0.5f + i * 0.4f, 0));
+        }
+    }
+
+    class TurnScoreClipEnd : StateMachineBehaviour
+    {
+        public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+            EndTurnScoreAnim anim = animator.GetComponent<EndTurnScoreAnim>();
+            anim.scoreGiven = true;
+            anim.animationFinished = true;
         }
     }
 

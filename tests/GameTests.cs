@@ -180,6 +180,22 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void AScoringTurnCountsItsScoreIntoTheLevelsThenShowsTheBallsLeft()
+    {
+        GameManager game = Start(2);
+        UserData.SetValue("ball_in_bucket", 1, true);
+        EndTurnScoreAnim score = EndTurnScoreAnim.Instance;
+
+        Play.Shoot(new Vector2(-2f, 2f));
+        Host.Run(3f);
+
+        Assert.True(game.LevelScore > 0);
+        Assert.Equal(string.Format("{0:n0}", game.LevelScore), score.LevelScoreTextMesh.text);
+        Assert.False(score.gameObject.activeSelf);
+        Assert.Equal("2 Balls Left!", score.BallsLeftTextMesh.text);
+    }
+
+    [Fact]
     public void RunningOutOfBallsWithRedPegsLeftFailsTheLevel()
     {
         GameManager game = Start(2);
