@@ -88,6 +88,10 @@ public static class Program
                 continue;
             }
             Host.Run(1.5f);
+            if (Application.loadedLevelName == "RestartScreen")
+            {
+                Host.Run(2f);
+            }
             Describe();
         }
         if (Application.quitRequested)
