@@ -34,14 +34,9 @@ public static partial class Scenes
         buttons.SetActive(true);
     }
 
-    static GameObject StorePopup(string name, float z = -2f)
-    {
-        return Popup(name, z);
-    }
-
     static void BuildStore()
     {
-        GameObject screen = StorePopup("InAppsGems", -3f);
+        GameObject screen = Popup("InAppsGems", -3f);
         InAppScreenController store = Add<InAppScreenController>(screen);
         store.ScreenHolder = screen;
         store.RadioButtons = new GameObject[5];
@@ -66,7 +61,7 @@ public static partial class Scenes
 
     static void BuildStoreVer2()
     {
-        GameObject screen = StorePopup("InAppsGemsVer2", -3f);
+        GameObject screen = Popup("InAppsGemsVer2", -3f);
         InAppScreenVer2Controller store = Add<InAppScreenVer2Controller>(screen);
         store.ScreenHolder = screen;
         store.SimpleButtons = new SimpleButtonInApp[5];
@@ -85,7 +80,7 @@ public static partial class Scenes
 
     static void BuildBoostersPack()
     {
-        GameObject screen = StorePopup("BuyBoostersGemsPack");
+        GameObject screen = Popup("BuyBoostersGemsPack", -2f);
         BuyBoostersGemsController pack = Add<BuyBoostersGemsController>(screen);
         Add<PngToSprite>(screen).PngImage = new TextAsset(string.Empty);
         pack.ScreenHolder = screen;
@@ -107,7 +102,7 @@ public static partial class Scenes
 
     static void BuildLimitedTimePromotion()
     {
-        GameObject screen = StorePopup("LimitedTimePromotion", -4f);
+        GameObject screen = Popup("LimitedTimePromotion", -4f);
         LimitedTimePromotionController promotion = Add<LimitedTimePromotionController>(screen);
         promotion.ScreenHolder = screen;
         promotion.CloseButton = Button("PromotionClose", screen.transform, new Vector3(2.5f, 4f, 0)).GetComponent<MAButton>();
@@ -123,7 +118,7 @@ public static partial class Scenes
 
     static void BuildFreeGemsDialog()
     {
-        GameObject screen = StorePopup("FreeGemsDialog", -4f);
+        GameObject screen = Popup("FreeGemsDialog", -4f);
         FreeGemsDialogController dialog = Add<FreeGemsDialogController>(screen);
         dialog.ScreenHolder = screen;
         dialog.SeeOfferButton = Button("SeeOffer", screen.transform, new Vector3(0, 1f, 0)).GetComponent<MAButton>();
@@ -133,7 +128,7 @@ public static partial class Scenes
 
     static void BuildReceivedGems()
     {
-        GameObject screen = StorePopup("ReceivedGems", -5f);
+        GameObject screen = Popup("ReceivedGems", -5f);
         ReceivedGemsController received = Add<ReceivedGemsController>(screen);
         received.ScreenHolder = screen;
         received.GemsText = Text("Gems", screen.transform, new Vector3(0, 1f, 0));
@@ -142,7 +137,7 @@ public static partial class Scenes
 
     static void BuildGemMachine()
     {
-        GameObject screen = StorePopup("GemMachine");
+        GameObject screen = Popup("GemMachine", -2f);
         Animator clip = Add<Animator>(screen);
         GemMachineClip timeline = ScriptableObject.CreateInstance<GemMachineClip>();
         string[] parts = { "RollIn", "ShowGem", "GemIdle", "GemClaim", "Idle", "LevelUp", "LevelUpEnd" };
