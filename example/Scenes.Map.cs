@@ -67,7 +67,7 @@ public static partial class Scenes
             }
         }
 
-        GameObject hud = Make("MapHud", camera.transform, new Vector3(0, 0, 5));
+        GameObject hud = Make("MapHud", camera.transform, new Vector3(0, 0, 9.5f));
         Settings(hud.transform, new Vector3(-2.6f, 4.4f, 0), SettingsController.SettingsPlace.Map);
         Add<GemMachineMapButton>(Button("GemMachine", hud.transform, new Vector3(2.6f, 4.4f, 0)));
         StoreMapButtons(hud.transform);

@@ -82,16 +82,6 @@ public class ElementTests : IDisposable
         path = Fire(bubble.transform.position, 2f);
         Assert.True(bubble.GetComponent<Animator>().GetBool("VerticalHit"));
         Assert.Contains(path.SkipWhile(p => p.position.y > 1.2f), p => p.velocity.y > 1f);
-    }
-
-    [Fact]
-    public void AFastBallPopsTheBubble()
-    {
-        Start(Bouncers);
-        BubbleObstacle bubble = Element<BubbleObstacle>("BubbleObstacle");
-
-        Fire(bubble.transform.position, 2f);
-
         Assert.All(bubble.GetComponents<Collider2D>(), c => Assert.False(c.enabled));
     }
 
@@ -230,6 +220,11 @@ public class ElementTests : IDisposable
 
         BombAboutToExplodeController screen = Object.FindObjectOfType<BombAboutToExplodeController>();
         Assert.NotNull(screen);
+        int balls = game.NumberOfBalls;
+        Play.Shoot(new Vector2(0f, 1f));
+        Assert.Equal(balls, game.NumberOfBalls);
+        Assert.Equal(0, bomb.Turns);
+        Assert.Equal(GameManager.PlayState.Paused, game.CurLevelState);
         Play.Click(screen.BuyButton.transform.position);
         Host.Run(0.5f);
         Assert.Equal(5, bomb.Turns);
@@ -245,26 +240,6 @@ public class ElementTests : IDisposable
         Host.Run(2f);
         Assert.Equal(GameManager.PlayState.Failure, game.CurLevelState);
         Assert.NotNull(Object.FindObjectOfType<LevelFailedController>());
-    }
-
-    [Fact]
-    public void AShotWithTheBombsScreenOpenDoesNotFire()
-    {
-        GameManager game = Start(Bomb);
-        TimeBomb bomb = Object.FindObjectOfType<TimeBomb>();
-        Play.Shoot(new Vector2(3.2f, -4f));
-        Play.Shoot(new Vector2(3.2f, -4f));
-        BombAboutToExplodeController screen = Object.FindObjectOfType<BombAboutToExplodeController>();
-        int balls = game.NumberOfBalls;
-
-        Play.Shoot(new Vector2(0f, 1f));
-
-        Assert.Equal(balls, game.NumberOfBalls);
-        Assert.Equal(0, bomb.Turns);
-        Assert.Equal(GameManager.PlayState.Paused, game.CurLevelState);
-        Play.Click(screen.CloseButton.transform.position);
-        Host.Run(2f);
-        Assert.Equal(GameManager.PlayState.Failure, game.CurLevelState);
     }
 
     [Fact]

@@ -58,6 +58,18 @@ public class MapTests : IDisposable
     }
 
     [Fact]
+    public void APopupOnTheMapCoversTheMapsHud()
+    {
+        Start();
+
+        Press("Level1");
+        Press("GemMachine");
+
+        Assert.Equal("PreLevelScreen", UIManager.TopScreen);
+        Assert.Null(Object.FindObjectOfType<GemMachine>());
+    }
+
+    [Fact]
     public void WithNoLivesLeftPlayShowsTheNoMoreLivesScreen()
     {
         GameManager game = Start();

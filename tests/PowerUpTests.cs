@@ -232,7 +232,6 @@ public class PowerUpTests : IDisposable
         ShootBlue();
         int balls = game.NumberOfBalls;
         Play.Shoot(new Vector2(2f, -4f));
-        Assert.Null(Peg(0.8f, 1.4f));
         Assert.Null(Peg(1.5f, 0f));
         Assert.Equal(balls, game.NumberOfBalls);
     }

@@ -209,7 +209,7 @@ public class StoreTests : IDisposable
         LimitedTimePromotionButtonController button = LimitedTimePromotionButtonController.Instance;
         Assert.False(button.gameObject.activeSelf);
 
-        OffersManager.Instance.SetLimitedTimeOffer("test", new Dictionary<string, object> { { "productCode", "gems_limited" }, { "minutesToEnd", "0.05" }, { "discount", "0.5" }, { "openPopup", "true" } }, null);
+        OffersManager.Instance.SetLimitedTimeOffer("test", new Dictionary<string, object> { { "productCode", "gems_limited" }, { "minutesToEnd", "60" }, { "discount", "0.5" }, { "openPopup", "true" } }, null);
         Host.Frame();
         LimitedTimePromotionController promotion = Shown<LimitedTimePromotionController>();
         Assert.Equal("$4.99", promotion.NewPriceTextMesh.text);
