@@ -174,7 +174,7 @@ public static partial class Scenes
         machine.upgradeBtn = Button("Upgrade", screen.transform, new Vector3(1.5f, -2.6f, 0)).GetComponent<MAButton>();
         machine.laterCenteredButton = Button("LaterCentered", screen.transform, new Vector3(0, -3.6f, 0)).GetComponent<MAButton>();
         machine.UpgradeCostTextParent = Text("UpgradeCost", machine.upgradeBtn.transform, Vector3.zero);
-        machine.UpgradeCostTextChild = Text("UpgradeCostShadow", machine.upgradeBtn.transform, Vector3.zero);
+        machine.UpgradeCostTextChild = Text("UpgradeCostShadow", machine.UpgradeCostTextParent.transform, Vector3.zero);
         animations.machineLevelUp = Text("LevelUp", screen.transform, new Vector3(0, 1f, 0));
         animations.machineLevelDown = Text("LevelDown", screen.transform, new Vector3(0, 1f, 0));
         animations.bgMusic = new AudioClip { name = "GemMachineMusic" };

@@ -501,7 +501,7 @@ public class GemMachine : MonoBehaviour
 			string underMachineText = SettingsData.GetDefault("gem_machine_showing_gem_text", "Great!{linebreak}your machine will make {0} every {1}").Replace("{linebreak}","\n");
 			if(secondsBetweenGemClaims.Days > 1)
 			{
-				timeText = secondsBetweenGemClaims.TotalDays + " days";
+				timeText = secondsBetweenGemClaims.Days + " days";
 			}
 			else if (secondsBetweenGemClaims.Days == 1)
 			{

@@ -52,6 +52,10 @@ public class GemMachineAnimationManager : MonoBehaviour {
 		GemMachine.onComplete += HandleCloseScene;
 	}
 	
+	void OnDestroy(){
+		GemMachine.onComplete -= HandleCloseScene;
+	}
+	
 	IEnumerator InitiateSounds(){
 		previousBackgroundMusic = FindObjectOfType<MusicManager>().MusicClip;
 		Singleton<GameManager>.Instance.PlayBackgroundMusic(bgMusic);

@@ -42,6 +42,7 @@ public class OffersManager : Singleton<OffersManager>
 		LimitedOfferProductCode = UserData.GetValueStr ( "LimitedOfferProductCode", string.Empty + LimitedOfferProductCode );
 		LimitedOfferScreenTitle = UserData.GetValueStr ( "LimitedOfferScreenTitle", string.Empty + LimitedOfferScreenTitle );
 		LimitedOfferGemsAmount = UserData.GetValueStr ( "LimitedOfferGemsAmount", string.Empty + LimitedOfferGemsAmount );
+		LimitedOfferGemsAmountTotal = UserData.GetValueStr ( "LimitedOfferGemsAmountTotal", string.Empty + LimitedOfferGemsAmountTotal );
 		LimitedOfferDiscount = UserData.GetValueStr ( "LimitedOfferDiscount", string.Empty + LimitedOfferDiscount );
 		LimitedOfferDiscountString = UserData.GetValueStr ( "LimitedOfferDiscountString", string.Empty + LimitedOfferDiscountString );
 	}
@@ -196,6 +197,7 @@ public class OffersManager : Singleton<OffersManager>
 				LimitedOfferGemsAmount = paidGems.ToString();
 				LimitedOfferGemsAmountTotal = (paidGems + freeGems).ToString();
 				UserData.SetValue("LimitedOfferGemsAmount", LimitedOfferGemsAmount, false);
+				UserData.SetValue("LimitedOfferGemsAmountTotal", LimitedOfferGemsAmountTotal, false);
 			}
 			if( parameters.ContainsKey("openPopup") && parameters["openPopup"].ToString() == "true" ) 
 			{

@@ -108,6 +108,8 @@ public class SettingsController : MonoBehaviour {
         {
             BackToMenuButton.OnClicked -= HandleOnBackToMenuClicked;
         }
+
+        GameManager.OnPauseStateChanged -= HandlePauseStateChanged;
     }
 
     void OnDestroy()

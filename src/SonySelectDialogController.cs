@@ -33,8 +33,8 @@ public class SonySelectDialogController : MonoBehaviour
 	}
 
 	void Start() {
-		int oldMax = SettingsData.GetDefaultInt("lives_amount", 0);
-		int newMax = SettingsData.GetDefaultInt("lives_amount_sony", 0);
+		int oldMax = SettingsData.GetDefaultInt("lives_amount", 5);
+		int newMax = SettingsData.GetDefaultInt("lives_amount_sony", 5);
 
 		Singleton<UserData>.Instance.SetMaxLives(newMax);
 		Singleton<UserData>.Instance.AddLives(newMax - Singleton<UserData>.Instance.Lives);
@@ -64,7 +64,7 @@ public class SonySelectDialogController : MonoBehaviour
 
 	public static void ShowPop(Action onComplete = null)
 	{
-		completeHandler = onComplete;	
+		completeHandler += onComplete;	
 		if (UIManager.TopScreen.Equals(ScreenID))
 			return;
 		Application.LoadLevelAdditive(ScreenID);

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -137,6 +138,22 @@ public class MapTests : IDisposable
         SettingsController settings = Object.FindObjectOfType<SettingsController>();
         Assert.Same(settings.MusicSpriteOff, settings.MusicButton.GetComponent<SpriteRenderer>().sprite);
         Assert.Same(settings.FxSpriteOff, settings.FxButton.GetComponent<SpriteRenderer>().sprite);
+    }
+
+    [Fact]
+    public void TheSettingsOfAScreenLeftStopHearingThePause()
+    {
+        Start();
+        Press("Level1");
+        Press("Play");
+        Play.UntilPlaying();
+        Press("Settings");
+        Press("Settings");
+        Press("Menu");
+        Assert.Equal("Map", Application.loadedLevelName);
+
+        Delegate paused = (Delegate)typeof(GameManager).GetField("OnPauseStateChanged", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.DoesNotContain(paused.GetInvocationList(), h => h.Target is SettingsController s && s == null);
     }
 
     [Fact]
