@@ -101,5 +101,6 @@ public class BackgroundSetup : MonoBehaviour {
         else {
             handler(null);
         }
+        www.Dispose();
     }
 }

@@ -28,7 +28,7 @@ public class MagnetObject : GameObjectWrapper {
             }
 
             element.transform.localScale = LocalScale;
-            element.transform.localRotation = Rotation;
+            element.transform.rotation = Rotation;
 
             Magnet magnet = element.GetComponent<Magnet> ();
             magnet.TurnedOn = TurnedOn;

@@ -54,6 +54,7 @@ public class PortalObject :  GameObjectWrapper  {
       if (parent != null) {
         gameObject.transform.parent = parent.transform;
       }
+      gameObject.transform.localScale = LocalScale;
     } else {
       Debug.Log("Error loading asset: " + Name);
     }

@@ -35,6 +35,9 @@ public class QuaternionConverter : JsonConverter {
         if (reader.TokenType == JsonToken.None) {
             return null;
         }
+        if (reader.TokenType == JsonToken.Null) {
+            return default(Quaternion);
+        }
 
         reader.Read ();//property name x
         reader.Read ();//first x value

@@ -65,12 +65,14 @@ public class RepositionContainerObject : GameObjectWrapper {
 
     if (gameObject != null) {
       gameObject.transform.position = Position;
+      gameObject.transform.rotation = Rotation;
       
       RepositionPowerUpContainer movablePegContainer = gameObject.GetComponent<RepositionPowerUpContainer>();
       
       if (parent != null) {
         gameObject.transform.parent = parent.transform;
       }
+      gameObject.transform.localScale = LocalScale;
       
       movablePegContainer.StartPosition = StartPosition;
       movablePegContainer.ContainerID = ContainerID;
@@ -81,7 +83,11 @@ public class RepositionContainerObject : GameObjectWrapper {
       for (int i = 0; i < Child.Count; ++i)
       {
         RepositionPowerUpContainer.RTransform temp;
-        temp.Child = Child[i].Create(levelParams, gameObject, makeGameObject).transform;
+        GameObject childObject = Child[i].Create(levelParams, gameObject, makeGameObject);
+        if (childObject == null) {
+          continue;
+        }
+        temp.Child = childObject.transform;
         temp.LocalPosition1 = LocalPosition1[i];
         temp.LocalRotation1 = LocalRotation1[i];
         temp.LocalScale1 = LocalScale1[i];

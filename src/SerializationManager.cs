@@ -22,7 +22,7 @@ public class SerializationManager {
 
       Transform cnt = container.transform;
         for (int i = cnt.childCount - 1; i >= 0; i--) {
-          GameObject.Destroy(cnt.GetChild(i).gameObject);
+          GameObject.DestroyImmediate(cnt.GetChild(i).gameObject);
         }
     }
   }

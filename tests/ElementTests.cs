@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using Newtonsoft.Json;
 using Xunit;
 
 public class ElementTests : IDisposable
@@ -122,6 +123,28 @@ public class ElementTests : IDisposable
     }
 
     [Fact]
+    public void ATurnedAndScaledRepositionContainerSavedAndLoadedAgainKeepsItsTurnAndScale()
+    {
+        Start(Containers);
+        GameObject saved = Element<RepositionPowerUpContainer>("RepositionContainer").gameObject;
+        saved.transform.rotation = Quaternion.Euler(0f, 0f, 90f);
+        saved.transform.localScale = new Vector3(2f, 2f, 1f);
+
+        LevelObject level = new LevelObject();
+        IGameObjectSerializer serializer = LevelSerialization.GetSerializer(saved);
+        serializer.AppendToLevel(serializer.Serialize(saved), level);
+        JsonSerializerSettings settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.All };
+        settings.Converters.Add(new VectorConverter());
+        settings.Converters.Add(new QuaternionConverter());
+        SerializationManager.LoadLevelFromJSON(JsonConvert.SerializeObject(level, settings), LevelOperator.GetLevelParams(Containers), false, LevelElement);
+        Host.Frame();
+
+        Transform loaded = Element<RepositionPowerUpContainer>("RepositionContainer").transform;
+        Assert.True(loaded.rotation == Quaternion.Euler(0f, 0f, 90f));
+        Assert.Equal(new Vector3(2f, 2f, 1f), loaded.localScale);
+    }
+
+    [Fact]
     public void APortalSendsTheBallOnFromItsPair()
     {
         Start(Forces);
@@ -133,6 +156,27 @@ public class ElementTests : IDisposable
         int jump = path.FindIndex(p => Vector2.Distance(p.position, entry.Target.transform.position) < 0.1f);
         Assert.True(jump > 0);
         Assert.True(Vector2.Distance(path[jump - 1].position, entry.transform.position) < 0.6f);
+    }
+
+    internal static GameObject LevelElement(string name)
+    {
+        GameObject element = Object.Instantiate(Resources.Load<GameObject>("LevelElements/" + name));
+        element.name = name;
+        return element;
+    }
+
+    [Fact]
+    public void PortalsLoadOverThePortalsOfTheLevelBefore()
+    {
+        Start(Forces);
+        string data = Resources.Load<TextAsset>("Levels/" + Forces).text;
+
+        Assert.NotNull(SerializationManager.LoadLevelFromJSON(data, LevelOperator.GetLevelParams(Forces), true, LevelElement));
+        Host.Frame();
+
+        Portal[] portals = Object.FindObjectsOfType<Portal>();
+        Assert.Equal(2, portals.Length);
+        Assert.All(portals, p => Assert.Contains(p.Target, portals));
     }
 
     [Fact]

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly object gate = new object();
@@ -87,6 +87,10 @@ namespace UnityEngine
                 result.LoadImage(bytes);
                 return result;
             }
+        }
+
+        public void Dispose()
+        {
         }
 
         public override bool keepWaiting
