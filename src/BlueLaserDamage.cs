@@ -89,6 +89,14 @@ public class BlueLaserDamage : MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		for (int i = 0; i < damageSegments.Length; i++)
+		{
+			Destroy(damageSegments[i]);
+		}
+	}
+
 	private void ShowDamage(int i, Vector2 start, Vector2 end)
 	{
 		damageSegments[i].SetActive(true);

@@ -57,6 +57,7 @@ public class BlueLaserTrajectory : MonoBehaviour, ICannonLogic {
 		//Hit Markers for the pegs
 		for (int i = 0; i < NumberOfLaserSplits + 1; i++) {
 			pegHighlights[i] = Instantiate(PegHighlight) as GameObject;
+			pegHighlights[i].transform.parent = gameObject.transform;
 			pegHighlights[i].name = "PegHighlight" + i;
 			pegHighlights[i].SetActive(false);
 		}
@@ -64,6 +65,7 @@ public class BlueLaserTrajectory : MonoBehaviour, ICannonLogic {
 		//Hit Markers for the tips
 		for(int i = 0; i < NumberOfLaserSplits + 1; i++) {
 			tipHighlights[i] = Instantiate(LaserSightSegment) as GameObject;
+			tipHighlights[i].transform.parent = gameObject.transform;
 			tipHighlights[i].name = "TipHighlight" + i;
 			tipHighlights[i].SetActive(false);
 		}
@@ -78,6 +80,11 @@ public class BlueLaserTrajectory : MonoBehaviour, ICannonLogic {
 		hitPoints.Clear();
 
 		RaycastHit2D hitInfo = Physics2D.Raycast(initialPosition, direction);
+
+		if (!hitInfo.collider) {
+			HideTrajectory();
+			return;
+		}
 
 		hitPoints.Add(new LaserData(hitInfo.point, hitInfo.collider.transform.position, hitInfo.collider.gameObject, hitInfo.collider.gameObject.GetComponent<Pinn>() != null));
 
@@ -192,6 +199,10 @@ public class BlueLaserTrajectory : MonoBehaviour, ICannonLogic {
 
 		for (int i = 0; i < nextPegHighlightIndex; i++) {
 			pegHighlights[i].SetActive(true);
+		}
+
+		for (int i = 0; i < nextTipHighlightIndex; i++) {
+			tipHighlights[i].SetActive(true);
 		}
 
 		foreach (GameObject aimSegment in aimSegments) {

@@ -46,7 +46,7 @@ public class BlueTrajectoryLogic : MonoBehaviour, ICannonLogic
 		
 		for (int i = 1; i < segmentCount; ++i)
 		{
-			segVelocity += Physics.gravity*Singleton<GameManager>.Instance.Canon.ball.GetComponent<Rigidbody2D>().gravityScale*Canon.segTime;
+			segVelocity += (Vector3)Physics2D.gravity*Singleton<GameManager>.Instance.Canon.ball.GetComponent<Rigidbody2D>().gravityScale*Canon.segTime;
 			segments[i] = segments[i - 1] + segVelocity*Canon.segTime;
 
 			Physics2D.raycastsHitTriggers = false;

@@ -98,6 +98,7 @@ public class Canon : MonoBehaviour, ICannonLogic
 
     public void ShowCannon()
     {
+        gameObject.SetActive(true);
         for (int i = 0; i < cannonSight.Length; i++)
         {
             cannonSight[i].SetActive(true);

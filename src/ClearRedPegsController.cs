@@ -28,6 +28,7 @@ public class ClearRedPegsController : MonoBehaviour
 	void OnEnable ()
 	{
 		GameManager.OnLevelStarted += HandleOnLevelStarted;
+		CanvasGotItBtn.OnClicked += GotItClicked;
 		IsShowing = true;
 
 	}
@@ -76,7 +77,7 @@ public class ClearRedPegsController : MonoBehaviour
 	{	
 		IsShowing = false;
 		GameManager.OnLevelStarted -= HandleOnLevelStarted;
-		CanvasGotItBtn.OnClicked += GotItClicked;
+		CanvasGotItBtn.OnClicked -= GotItClicked;
 	}
 
 	public void OnComplete()

@@ -82,12 +82,14 @@ public class ComboSwoosh : ComboBase {
                     ComboSwooshStockManager.PlayAnimation(Utils.ClampPositionWithScreenMargin(peg.transform.position, 3.2f));                    
                     GameManager.Instance.AddTurnScore(ComboSwooshPoints);
                     currentPegsCount = 0;
+                    currentGoldenPegCount = 0;
                 }
                     
             }
             else
             {
                 currentPegsCount = 0;
+                currentGoldenPegCount = 0;
             }
 
             prevPeg = peg;

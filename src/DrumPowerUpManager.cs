@@ -46,11 +46,12 @@ public class DrumPowerUpManager : MonoBehaviour {
 	}
 					   	
 	public static void SetPowerUp(int hits, PowerUpType powerupType, PowerUpBase powerUpBase) {
+		bool drumActive = instance.DrumSprite && instance.DrumSprite.activeSelf;
 		//assign one of the sprites
-		if (powerupType == PowerUpType.BunnyDrum) {
+		if (powerupType == PowerUpType.BunnyDrum && !drumActive) {
 			instance.DrumSprite = instance.BunnyDrumSprite;
 		}
-		else if (powerupType == PowerUpType.ElephantDrum) {
+		else if (powerupType == PowerUpType.ElephantDrum && !drumActive) {
 			instance.DrumSprite = instance.ElephantDrumSprite;
 		}
 

@@ -36,6 +36,8 @@ public class FTUESwipeTut : MonoBehaviour {
             Ball.OnDestroyed += HandleBallDestroyed;
             Pinn.OnPegHit += HandleOnPegHit;
             Singleton<AnalyticsManager>.Instance.Track("FTUE_show_swipe", new Dictionary<string, string> { { "again", showSwipeAgain.ToString() } });
+        } else {
+            ftueState = FTUEState.playing;
         }
         
     }

@@ -10,6 +10,7 @@ public class GameAnimationPause : MonoBehaviour
     void OnEnable()
     {
         PauseGameAnimation = false;
+        Update();
         lastPauseGameAnimation = false;
     }
 

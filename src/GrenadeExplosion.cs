@@ -38,7 +38,7 @@ public class GrenadeExplosion : MonoBehaviour
 			if ((bool)shaker)
 			{
 				Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
-				float clampedSpeed = Mathf.Clamp(velocity.sqrMagnitude, 0f, 6f);
+				float clampedSpeed = Mathf.Clamp(velocity.magnitude, 0f, 6f);
 				float magnitude = clampedSpeed / 6f * 0.1f;
 				shaker.Shake(new Vector3(0.01f, 0f), 0.5f, magnitude, 20f);
 			}

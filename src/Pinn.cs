@@ -606,6 +606,7 @@ public class Pinn : MonoBehaviour
         {
             ChangeGoldenPeg();
 			Ball.OnDestroyed -= OneTimeChangeGoldenPeg;
+			GameManager.ExitingLevel -= OneTimeChangeGoldenPegDisable;
         }
 	}
 
@@ -735,6 +736,8 @@ public class Pinn : MonoBehaviour
 				hitOrder = turnPegsHitCount;
 				turnPegsHitCount++;
 			}
+
+			didCalculateHit = true;
 		}
 
 		if (LastPeg != this && !destroyed)
@@ -1021,7 +1024,7 @@ public class Pinn : MonoBehaviour
 
 	void OnCollisionStay2D(Collision2D coll)
 	{
-		if (IsHit)
+		if (hitCount > 0)
 		{
 			return;
 		}

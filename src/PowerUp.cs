@@ -49,7 +49,8 @@ public class PowerUp : MonoBehaviour
 				animationPrefeb = descriptor.AnimationPrefab;
 				if (animationPrefeb == null)
 				{
-					yield return null;
+					canLoadAnimationObject = true;
+					yield break;
 				}
 				AnimationGameObject = Object.Instantiate(animationPrefeb) as GameObject;
 				AnimationGameObject.SetActive(false);

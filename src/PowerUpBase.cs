@@ -4,7 +4,7 @@ using UnityEngine;
 public abstract class PowerUpBase
 {
 	private static PowerUpBase	powerUp;
-	private static bool			useTurnsIndicator;
+	private bool				useTurnsIndicator;
 	private static BlueTrajectoryLogic blueTrajectory;
 	private static bool			shouldDeductBalls;
 	private static bool			handleTurnEnd;
@@ -23,7 +23,7 @@ public abstract class PowerUpBase
 		TurnsLeft = 0;
 		GameManager.ExitingLevel += ResetOnLevelExit;
 
-		PowerUpBase.useTurnsIndicator = useTurnsIndicator;
+		this.useTurnsIndicator = useTurnsIndicator;
 
 		if (useTurnsIndicator)
 		{

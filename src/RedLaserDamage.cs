@@ -117,6 +117,14 @@ public class RedLaserDamage : MonoBehaviour
 			damageSegments[i].SetActive(false);
 		}
 	}
+
+	void OnDestroy()
+	{
+		for (int i = 0; i < damageSegments.Length; i++)
+		{
+			Destroy(damageSegments[i]);
+		}
+	}
 	
 	void ShowDamage(int i, Vector2 start, Vector2 end)
 	{

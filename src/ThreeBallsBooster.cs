@@ -82,6 +82,7 @@ public class ThreeBallsBooster : BoosterBase
             activated = false;
             BoostFinished();
             Ball.OnDestroyed -= OnBallDestroyed;
+            Pinn.OnPegHit -= HandleOnPegHit;
         }
     }
 }

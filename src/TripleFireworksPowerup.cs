@@ -88,6 +88,7 @@ public class TripleFireworksPowerupApplier : MonoBehaviour
     {
         Animator anim = GetComponent<Animator>();
 
+        yield return null;
         while (anim.GetCurrentAnimatorStateInfo(0).IsName("Powerup_TripleFireworksOut")) { yield return null; }
 
         Finished();

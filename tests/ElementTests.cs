@@ -243,6 +243,26 @@ public class ElementTests : IDisposable
     }
 
     [Fact]
+    public void ABombAtZeroWithTheLastBallGoneStillAsksInTheNextLevel()
+    {
+        GameManager game = Start(Bomb);
+        game.AddBalls(2 - game.NumberOfBalls);
+        Play.Shoot(new Vector2(3.2f, -4f));
+        Play.Shoot(new Vector2(3.2f, -4f));
+        Play.UntilEnded();
+        Host.Run(2f);
+        Assert.Equal(GameManager.PlayState.Failure, game.CurLevelState);
+        Play.Click(GameObject.Find("Map").transform.position);
+        Host.Run(2f);
+
+        Start(Bomb);
+        Play.Shoot(new Vector2(3.2f, -4f));
+        Play.Shoot(new Vector2(3.2f, -4f));
+
+        Assert.NotNull(Object.FindObjectOfType<BombAboutToExplodeController>());
+    }
+
+    [Fact]
     public void TheFallingBombCaughtInTheBucketScores()
     {
         GameManager game = Start(FallingBomb);

@@ -252,6 +252,28 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void AClickOnTheEditorsMouseOutsideTheFirstLevelLeavesTheSwipeTutorialAlone()
+    {
+        GameManager game = Start(1);
+        Host.SetPlatform(RuntimePlatform.OSXEditor);
+        var errors = new System.IO.StringWriter();
+        var stderr = Console.Error;
+        Console.SetError(errors);
+        try
+        {
+            Play.Shoot(new Vector2(-3f, -2f));
+        }
+        finally
+        {
+            Console.SetError(stderr);
+            Host.SetPlatform(RuntimePlatform.WindowsPlayer);
+        }
+        Assert.DoesNotContain("NullReferenceException", errors.ToString());
+        Assert.Equal(4, game.NumberOfBalls);
+        Assert.Equal(GameManager.PlayState.Playing, game.CurLevelState);
+    }
+
+    [Fact]
     public void HittingABluePegStartsTheLevelsPowerUp()
     {
         GameManager game = Start(1);

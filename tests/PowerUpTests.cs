@@ -247,6 +247,21 @@ public class PowerUpTests : IDisposable
     }
 
     [Fact]
+    public void TheBlueLaserAimedOverTheWallsShowsNoSightAndHitsNothing()
+    {
+        Start(21);
+        ShootBlue();
+        Host.SetMouseWorld(new Vector2(2f, -3f));
+        Host.Run(0.6f);
+        Host.SetMouseWorld(new Vector2(1.2f, 4.9f));
+        Host.Run(0.6f);
+        Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("AimSegment"));
+        int pegs = Object.FindObjectsOfType<Pinn>().Length;
+        Play.Shoot(new Vector2(1.2f, 4.9f));
+        Assert.Equal(pegs, Object.FindObjectsOfType<Pinn>().Length);
+    }
+
+    [Fact]
     public void TheTriangleBallDestroysThePegsInsideItsTriangle()
     {
         GameManager game = Start(25);
