@@ -15,7 +15,7 @@ public class AnalyticsManager : Singleton<AnalyticsManager> {
 		defaultParams["device_id"] = UserData.DeviceID;
 
 		if (string.IsNullOrEmpty(SettingsData.GetAnalyticParam(InstallDateKey, null))) {
-			string installDate = DateTimeOffset.UtcNow.ToString(DateFormat) + DateTimeOffset.Now.ToString("zzz");
+			string installDate = DateTimeOffset.UtcNow.ToString(DateFormat) + DateTimeOffset.UtcNow.ToString("zzz");
 			UserData.SetUserAnalyticValue(InstallDateKey, installDate, true);
 		}
 

@@ -14,7 +14,24 @@ public class FBWebAPILoader : Singleton<FBWebAPILoader>
 
     private IEnumerator LoadAsyncInternal(string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)
     {
-        WWW www = new WWW(baseUrl + query);
+        WWW www;
+        if (method == HttpMethod.GET && formData == null)
+        {
+            www = new WWW(baseUrl + query);
+        }
+        else
+        {
+            WWWForm form = new WWWForm();
+            form.AddField("method", method.ToString().ToLower());
+            if (formData != null)
+            {
+                foreach (KeyValuePair<string, string> field in formData)
+                {
+                    form.AddField(field.Key, field.Value);
+                }
+            }
+            www = new WWW(baseUrl + query, form);
+        }
         yield return www;
 
         if (!string.IsNullOrEmpty(www.error))

@@ -29,7 +29,7 @@ public class InviteFriendsSingleButton : MonoBehaviour
 
     private void ShowInvite(System.Action onComplete)
     {
-        InviteFriendsController.ShowControllerByBehaviour(ScreenSource,
+        InviteFriendsController.ShowControllerByBehaviour(string.IsNullOrEmpty(ScreenSource) ? "leaderboard" : ScreenSource,
             SettingsData.GetDefault("invite_leaderboard_behavior", null), onComplete);
     }
 }

@@ -24,6 +24,10 @@ public class ShareHelper
                             gemsReward, gemsReward == 1 ? "Gem" : "Gems"));
                         resultHandler(true);
                     }
+                    else
+                    {
+                        resultHandler(false);
+                    }
                 });
             },
             () =>

@@ -108,7 +108,7 @@ public class SupersonicAdsNativeCallbacks : MonoBehaviour{
 		string[] arr = result.Split(',');
 		int credits = int.Parse( arr[0] );
 		int totalCredits = int.Parse( arr[1] );
-		listener.onOWAdCredited(totalCredits, credits);
+		listener.onOWAdCredited(credits, totalCredits);
 	}	
 	public void ssaOfferWallDidClose(){
 		listener.OnOWClosed();

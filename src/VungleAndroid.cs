@@ -54,7 +54,7 @@ public class VungleAndroid : IVunglePlugin, IVideoAdProvider
 	
 	public void ShowVideo ( IVungleAdConfiguration configuration )
 	{
-		vungleJavaObject.Call ( "playAd", ((AndroidVungleAdConfig)GlobalAdConfig).JniReference );
+		vungleJavaObject.Call ( "playAd", ((AndroidVungleAdConfig)configuration).JniReference );
 	}
 
 	public void Dispose()

@@ -29,11 +29,13 @@ public class VunglePlugin : Singleton<VunglePlugin>, IDisposable,
 	{
 		workQueue = new WorkQueue();
 #if UNITY_EDITOR
+		vunglePlugin = new FakeVungle();
 #elif UNITY_ANDROID
 		vunglePlugin = new VungleAndroid( new InternalVungleListener( this ), 
 			workQueue);
 #elif UNITY_IOS
 		vunglePlugin = gameObject.AddComponent<VungleIOS>();
+		vunglePlugin.SetEventListener( new InternalVungleListener( this ) );
 #else
 		vunglePlugin = new VungleAds( new InternalVungleListener( this ) );
 #endif

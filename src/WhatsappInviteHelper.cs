@@ -22,7 +22,7 @@ public static class WhatsappInviteHelper
             SettingsData.GetDefault("invite_message_whatsapp", "Click here to play:"),
             inviteUrl
         );
-        var escapedMessage = System.Uri.EscapeUriString(string.Format(WHATSAPP_URL_FORMAT, inviteMessage));
+        var escapedMessage = string.Format(WHATSAPP_URL_FORMAT, System.Uri.EscapeDataString(inviteMessage));
         if (PlatformHelper.CanOpenURL(escapedMessage))
         {
             Singleton<AnalyticsManager>.Instance.Track("invite_whatsapp", trackingDictionary);

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -167,6 +168,19 @@ public class SocialTests
     }
 
     [Fact]
+    public void AGooglePlayPlayerWithAOneWordNameKeepsItAsTheFirstName()
+    {
+        Start(1, RuntimePlatform.Android);
+        GooglePlayManager.instance.player = new GP_Player { playerId = "g-pat", name = "Pat" };
+
+        Press("GooglePlay");
+        Press("Achievements");
+
+        Assert.Equal("Pat", Singleton<UserData>.Instance.FirstName);
+        Assert.Equal(string.Empty, Singleton<UserData>.Instance.LastName);
+    }
+
+    [Fact]
     public void TrackedEventsArePostedAndRemovedAfterA200AndKeptWhenTheServerIsDown()
     {
         Start();
@@ -189,6 +203,36 @@ public class SocialTests
         using (Listen(port, posted))
         {
             Until(() => posted.Any(body => body.Contains("\"event\":\"test_second\"")) && !Stored().Contains("test_second"));
+        }
+    }
+
+    [Fact]
+    public void ATrackedEventIsPostedWithTheInstantItHappenedInAnyTimeZone()
+    {
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            Start();
+            int port = FreePort();
+            Host.ServerAddress = "127.0.0.1:" + port;
+            ConcurrentQueue<string> posted = new ConcurrentQueue<string>();
+
+            using (Listen(port, posted))
+            {
+                Until(() => Posted(posted, "test_zone"));
+                Until(() => !Stored().Contains("test_zone"));
+            }
+
+            string report = posted.SelectMany(body => body.Split('\n')).First(line => line.Contains("\"event\":\"test_zone\""));
+            DateTimeOffset time = DateTimeOffset.Parse(Regex.Match(report, "\"time\":\"([^\"]+)\"").Groups[1].Value);
+            Assert.InRange(time, DateTimeOffset.UtcNow.AddMinutes(-5), DateTimeOffset.UtcNow);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
         }
     }
 
