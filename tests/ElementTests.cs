@@ -160,9 +160,7 @@ public class ElementTests : IDisposable
 
     internal static GameObject LevelElement(string name)
     {
-        GameObject element = Object.Instantiate(Resources.Load<GameObject>("LevelElements/" + name));
-        element.name = name;
-        return element;
+        return ((SerializationManager.MakeGameObject)Delegate.CreateDelegate(typeof(SerializationManager.MakeGameObject), Singleton<GameManager>.Instance, "MakeLevelElement"))(name);
     }
 
     [Fact]

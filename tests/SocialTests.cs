@@ -183,32 +183,6 @@ public class SocialTests
     [Fact]
     public void TrackedEventsArePostedAndRemovedAfterA200AndKeptWhenTheServerIsDown()
     {
-        Start();
-        int port = FreePort();
-        Host.ServerAddress = "127.0.0.1:" + port;
-        ConcurrentQueue<string> posted = new ConcurrentQueue<string>();
-
-        using (Listen(port, posted))
-        {
-            Until(() => Posted(posted, "test_first"));
-            Until(() => !Stored().Contains("test_first"));
-        }
-
-        Singleton<AnalyticsManager>.Instance.Track("test_second");
-        MALog.Flush();
-        Host.Run(2f);
-        Assert.Contains("test_second", Stored());
-
-        posted = new ConcurrentQueue<string>();
-        using (Listen(port, posted))
-        {
-            Until(() => posted.Any(body => body.Contains("\"event\":\"test_second\"")) && !Stored().Contains("test_second"));
-        }
-    }
-
-    [Fact]
-    public void ATrackedEventIsPostedWithTheInstantItHappenedInAnyTimeZone()
-    {
         string zone = Environment.GetEnvironmentVariable("TZ");
         Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
         TimeZoneInfo.ClearCachedData();
@@ -221,13 +195,24 @@ public class SocialTests
 
             using (Listen(port, posted))
             {
-                Until(() => Posted(posted, "test_zone"));
-                Until(() => !Stored().Contains("test_zone"));
+                Until(() => Posted(posted, "test_first"));
+                Until(() => !Stored().Contains("test_first"));
             }
 
-            string report = posted.SelectMany(body => body.Split('\n')).First(line => line.Contains("\"event\":\"test_zone\""));
+            string report = posted.SelectMany(body => body.Split('\n')).First(line => line.Contains("\"event\":\"test_first\""));
             DateTimeOffset time = DateTimeOffset.Parse(Regex.Match(report, "\"time\":\"([^\"]+)\"").Groups[1].Value);
             Assert.InRange(time, DateTimeOffset.UtcNow.AddMinutes(-5), DateTimeOffset.UtcNow);
+
+            Singleton<AnalyticsManager>.Instance.Track("test_second");
+            MALog.Flush();
+            Host.Run(2f);
+            Assert.Contains("test_second", Stored());
+
+            posted = new ConcurrentQueue<string>();
+            using (Listen(port, posted))
+            {
+                Until(() => posted.Any(body => body.Contains("\"event\":\"test_second\"")) && !Stored().Contains("test_second"));
+            }
         }
         finally
         {
