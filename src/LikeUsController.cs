@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityCanvasKit;
 using UnityEngine;
 
 public class LikeUsController : MonoBehaviour

@@ -1,7 +1,0 @@
-// Stand-in for the UnityCanvasKit namespace, which src/ only imports (headless; not the real thing).
-namespace UnityCanvasKit
-{
-    internal static class UnityCanvasKitNamespace
-    {
-    }
-}
