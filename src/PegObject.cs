@@ -116,7 +116,7 @@ public class PegObject : GameObjectWrapper
         pinn.IsMiddleBounce = IsMiddleBounce;
         
         // Forcibly disable and then enable collider so that its material can refresh
-        (gameObject.GetComponent<Collider2D>() as Collider2D).enabled = false;
+        gameObject.GetComponent<Collider2D>().enabled = false;
         switch (Bounciness) {
         case "Bounce":
           pinn.Bounciness = Pinn.PhysicsMode.Bounce;
@@ -135,7 +135,7 @@ public class PegObject : GameObjectWrapper
           gameObject.GetComponent<Collider2D>().sharedMaterial = pinn.BounceMaterial;
           break;
         }
-        (gameObject.GetComponent<Collider2D>() as Collider2D).enabled = true;
+        gameObject.GetComponent<Collider2D>().enabled = true;
 
         if (RandomMode == Pinn.RandomType.Normal.ToString()) {
           pinn.RandomMode = Pinn.RandomType.Normal;
