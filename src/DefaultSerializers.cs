@@ -217,7 +217,7 @@ public static class DefaultSerializers {
         }
 
         public void AppendToLevel(GameObjectWrapper serializedObject, LevelObject levelObject) {
-            levelObject.LevelElements.Add((KeyElementObject)serializedObject);
+            levelObject.LevelElements.Add(serializedObject);
         }
     }
 
@@ -231,7 +231,7 @@ public static class DefaultSerializers {
         }
 
         public void AppendToLevel(GameObjectWrapper serializedObject, LevelObject levelObject) {
-            levelObject.LevelElements.Add((KeyPegObstacleObject)serializedObject);
+            levelObject.LevelElements.Add(serializedObject);
         }
     }
 
