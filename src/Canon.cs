@@ -42,7 +42,7 @@ public class Canon : MonoBehaviour, ICannonLogic
     public float segmentScale = 1;
     private Vector2[] segments = null;
     private Vector3 lastShootDirection = new Vector3();
-    public static float segTime = 0.02f;
+    public static float segTime = GameManager.FIXED_DELTA_TIME;
     private float lastShotTime = ShotTimeDelay;
     private bool allowMultipleBalls;
 
