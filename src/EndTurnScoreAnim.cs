@@ -85,7 +85,7 @@ public class EndTurnScoreAnim : MonoBehaviour
 
 	private void ShowBallsLeft()
 	{
-		if (Singleton<GameManager>.Instance.NumberOfBalls < 4 && Singleton<GameManager>.Instance.CurLevelState == GameManager.PlayState.Playing)
+		if (Singleton<GameManager>.Instance.NumberOfBalls < SHOW_BALLS_LEFT_THRESHOLD && Singleton<GameManager>.Instance.CurLevelState == GameManager.PlayState.Playing)
 		{
 			BallsLeftTextMesh.gameObject.SetActive(true);
 			BallsLeftTextMesh.StartCoroutine(DoBallsLeftAnim());
