@@ -623,8 +623,8 @@ public class Pinn : MonoBehaviour
 			var pins = new List<Pinn>(FindObjectsOfType<Pinn>());
 			while (pins.Count > 0)
 			{
-				int level = UnityEngine.Random.Range(0, pins.Count);
-				Pinn pin = pins[level];
+				int index = UnityEngine.Random.Range(0, pins.Count);
+				Pinn pin = pins[index];
 				if (pin != null && pin.Mode == PegMode.White && !pin.IsHit)
 				{
 					if (this != null)
@@ -636,7 +636,7 @@ public class Pinn : MonoBehaviour
 					break;
 				}
 
-				pins.RemoveAt(level);
+				pins.RemoveAt(index);
 			}
 		}
 		catch (Exception e)
