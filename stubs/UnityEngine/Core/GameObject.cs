@@ -8,7 +8,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf0 = true;
+        internal bool isSelfActive = true;
         internal bool inScene;
         internal bool keepOnLoad;
         readonly Transform ownTransform;
@@ -58,22 +58,22 @@ namespace UnityEngine
 
         public bool activeSelf
         {
-            get { return activeSelf0; }
+            get { return isSelfActive; }
         }
 
         public bool activeInHierarchy
         {
-            get { return activeSelf0 && (ownTransform.parent == null || ownTransform.parent.gameObject.activeInHierarchy); }
+            get { return isSelfActive && (ownTransform.parent == null || ownTransform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
         {
-            if (activeSelf0 == value)
+            if (isSelfActive == value)
             {
                 return;
             }
             bool before = activeInHierarchy;
-            activeSelf0 = value;
+            isSelfActive = value;
             if (!inScene || before == activeInHierarchy)
             {
                 return;
@@ -115,7 +115,7 @@ namespace UnityEngine
         {
             foreach (Transform child in ownTransform.children.ToList())
             {
-                if (child.gameObject.activeSelf0)
+                if (child.gameObject.isSelfActive)
                 {
                     child.gameObject.DisableTree();
                 }

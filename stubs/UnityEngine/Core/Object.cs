@@ -203,7 +203,7 @@ namespace UnityEngine
         {
             GameObject clone = new GameObject(source.name, false);
             map[source] = clone;
-            clone.activeSelf0 = source.activeSelf;
+            clone.isSelfActive = source.activeSelf;
             clone.tag = source.tag;
             clone.layer = source.layer;
             Transform st = source.transform;
