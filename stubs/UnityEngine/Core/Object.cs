@@ -171,7 +171,7 @@ namespace UnityEngine
             GameObject sourceGo = original as GameObject ?? (original as Component)?.gameObject;
             if (sourceGo == null)
             {
-                Object copy = (Object)ShallowCopy(original);
+                Object copy = ShallowCopy(original);
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
@@ -236,7 +236,7 @@ namespace UnityEngine
             return clone;
         }
 
-        static object ShallowCopy(Object source)
+        static Object ShallowCopy(Object source)
         {
             MethodInfo memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
             Object copy = (Object)memberwise.Invoke(source, null);
