@@ -214,7 +214,7 @@ namespace UnityEngine
             }
             bool was = composingScene;
             composingScene = true;
-            List<GameObject> before = Objects().ToList();
+            IEnumerable<GameObject> before = Objects();
             try
             {
                 build();

@@ -178,7 +178,7 @@ namespace UnityEngine
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject cloneGo = CloneHierarchy(sourceGo, map);
             cloneGo.name = sourceGo.name + "(Clone)";
-            foreach (KeyValuePair<object, object> pair in map.ToList())
+            foreach (KeyValuePair<object, object> pair in map)
             {
                 if (pair.Value is Component c && !(c is Transform))
                 {
