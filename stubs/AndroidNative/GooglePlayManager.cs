@@ -1,4 +1,4 @@
-// Stand-in for Stan's Assets' GooglePlayManager: records the achievements unlocked and the scores submitted, among the achievements the host declared (Host.DeclareGooglePlayAchievements) (headless; not the real thing).
+// Stand-in for Stan's Assets' GooglePlayManager: records the achievements unlocked and the scores submitted, among the achievements the host declared (Host.DeclareGooglePlayGame) (headless; not the real thing).
 using System.Collections.Generic;
 
 public class GooglePlayManager : SA_Singleton<GooglePlayManager>

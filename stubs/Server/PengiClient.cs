@@ -1,4 +1,4 @@
-// Stand-in for the game's own servers, seen through their client (PengiClient, also called QuavilixClient): not the real thing; no server is reached, it answers from local state on this machine (the player's Facebook data and friends from the Facebook stand-in, the scores the game reported).
+// Stand-in for the game's own servers, seen through their client: not the real thing; no server is reached, it answers from local state on this machine (the player's Facebook data and friends from the Facebook stand-in, the scores the game reported).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
