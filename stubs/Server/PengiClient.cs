@@ -45,7 +45,7 @@ public class PengiClient : Singleton<PengiClient> {
 				UserData.SetValue("Server:UserFB:" + userId, facebookId, true);
 			}
 			if (handler != null) {
-				handler(true, JsonConvert.SerializeObject(new { code = "200", data = new { userId = userId, fbUserId = (string)me["id"], fbData = me } }));
+				handler(true, JsonConvert.SerializeObject(new { code = "200", data = new { userId = userId, fbUserId = facebookId, fbData = me } }));
 			}
 		});
 	}
