@@ -162,7 +162,7 @@ namespace UnityEngine
 
         public static GameObject Prefab(string name, Action<GameObject> compose)
         {
-            bool was = composingAsset;
+            bool wasComposing = composingAsset;
             composingAsset = true;
             try
             {
@@ -172,7 +172,7 @@ namespace UnityEngine
             }
             finally
             {
-                composingAsset = was;
+                composingAsset = wasComposing;
             }
         }
 
@@ -212,7 +212,7 @@ namespace UnityEngine
                 Application.loadedLevelName = name;
                 Application.loadedLevel = sceneOrder.IndexOf(name);
             }
-            bool was = composingScene;
+            bool wasComposing = composingScene;
             composingScene = true;
             IEnumerable<GameObject> before = Objects();
             try
@@ -221,9 +221,9 @@ namespace UnityEngine
             }
             finally
             {
-                composingScene = was;
+                composingScene = wasComposing;
             }
-            if (!was)
+            if (!wasComposing)
             {
                 foreach (GameObject go in Objects().Except(before).Where(g => g.transform.parent == null).ToList())
                 {

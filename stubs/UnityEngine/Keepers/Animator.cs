@@ -134,7 +134,7 @@ namespace UnityEngine
 
         void Enter(string name, int hash, float normalizedTime)
         {
-            bool was = changing;
+            bool wasChanging = changing;
             changing = true;
             CallBehaviours(false);
             stateName = name;
@@ -143,7 +143,7 @@ namespace UnityEngine
             clockAt = Time.time;
             endSent = false;
             CallBehaviours(true);
-            changing = was;
+            changing = wasChanging;
         }
 
         void CallBehaviours(bool enter)
