@@ -171,14 +171,14 @@ namespace UnityEngine
             GameObject sourceGo = original as GameObject ?? (original as Component)?.gameObject;
             if (sourceGo == null)
             {
-                Object copy = (Object)ShallowCopy(original);
+                Object copy = ShallowCopy(original);
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject cloneGo = CloneHierarchy(sourceGo, map);
             cloneGo.name = sourceGo.name + "(Clone)";
-            foreach (KeyValuePair<object, object> pair in map.ToList())
+            foreach (KeyValuePair<object, object> pair in map)
             {
                 if (pair.Value is Component c && !(c is Transform))
                 {
@@ -203,7 +203,7 @@ namespace UnityEngine
         {
             GameObject clone = new GameObject(source.name, false);
             map[source] = clone;
-            clone.activeSelf0 = source.activeSelf;
+            clone.isSelfActive = source.activeSelf;
             clone.tag = source.tag;
             clone.layer = source.layer;
             Transform st = source.transform;
@@ -236,7 +236,7 @@ namespace UnityEngine
             return clone;
         }
 
-        static object ShallowCopy(Object source)
+        static Object ShallowCopy(Object source)
         {
             MethodInfo memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
             Object copy = (Object)memberwise.Invoke(source, null);
