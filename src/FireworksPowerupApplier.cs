@@ -99,7 +99,7 @@ public class FireworksPowerupApplier : MonoBehaviour
 	{
 		float delay = Mathf.Floor(peg.transform.position.x / SegmentSize + 1.5f);
 		delay = (int)delay / 2 + delay % 2f * 2f;
-		delay = delay * TotalTime / 4f;
+		delay = delay * TotalTime / Segments;
 		yield return new WaitForSeconds(Mathf.Clamp(delay, 0f, TotalTime));
 		peg.FireworkHit();
 	}
@@ -108,7 +108,7 @@ public class FireworksPowerupApplier : MonoBehaviour
 	{
 		float delay = Mathf.Floor(bomb.transform.position.x / SegmentSize + 1.5f);
 		delay = (int)delay / 2 + delay % 2f * 2f;
-		delay = delay * TotalTime / 4f;
+		delay = delay * TotalTime / Segments;
 		yield return new WaitForSeconds(Mathf.Clamp(delay, 0f, TotalTime));
 		bomb.Disarm();
 	}

@@ -38,8 +38,8 @@ public class GrenadeExplosion : MonoBehaviour
 			if ((bool)shaker)
 			{
 				Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
-				float clampedSpeed = Mathf.Clamp(velocity.magnitude, 0f, 6f);
-				float magnitude = clampedSpeed / 6f * 0.1f;
+				float clampedSpeed = Mathf.Clamp(velocity.magnitude, 0f, MAX_VELOCITY_FOR_CAMERA_SHAKE);
+				float magnitude = clampedSpeed / MAX_VELOCITY_FOR_CAMERA_SHAKE * MAX_SHAKE_MAGNITUDE;
 				shaker.Shake(new Vector3(0.01f, 0f), 0.5f, magnitude, 20f);
 			}
 			StartCoroutine(SelfDestroy());

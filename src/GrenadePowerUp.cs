@@ -13,7 +13,7 @@ public class GrenadePowerUp : NextTurnPowerUp
 	private static GameObject originalBallPrefab;
 
 	public GrenadePowerUp()
-		: base(1, true)
+		: base(POWERUP_TURNS, true)
 	{
 		grenadePrefab = Resources.Load<GameObject>("Grenade");
 		PowerUpBase.ShouldDeductBalls = false;
@@ -35,8 +35,8 @@ public class GrenadePowerUp : NextTurnPowerUp
 		}
 		animator.runtimeAnimatorController = grenadePrefab.GetComponent<Animator>().runtimeAnimatorController;
 		animator.enabled = true;
-		cannonTip.transform.Translate(0f, -0.12f, 0f);
-		cannonTip.transform.localScale = new Vector3(1.5f, 1.5f, 1f);
+		cannonTip.transform.Translate(0f, -CANON_TIP_OFFSET, 0f);
+		cannonTip.transform.localScale = new Vector3(CANON_TIP_SCALE, CANON_TIP_SCALE, 1f);
 		if ((bool)Bucket.MainBucket && Bucket.MainBucket.gameObject.activeSelf)
 		{
 			Bucket.MainBucket.SetBucketDown();
