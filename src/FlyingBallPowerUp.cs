@@ -18,7 +18,7 @@ public class FlyingBallPowerUp : NextTurnPowerUp
 		Canon canon = Singleton<GameManager>.Instance.Canon;
 		canon.RestoreBall();
 		canon.ReplaceBall(ballPrefab);
-		canon.cannonTip.transform.Translate(0f, 0f - cannonOffset, 0f);
+		canon.cannonTip.transform.Translate(0f, -cannonOffset, 0f);
 	}
 
 	protected override void OnPowerUpDeactivated()

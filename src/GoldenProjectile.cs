@@ -28,7 +28,7 @@ public class GoldenProjectile : MonoBehaviour
 	private void MoveTowardsTarget()
 	{
 		base.transform.position = base.transform.position + (currentTarget.transform.position - base.transform.position).normalized * speed * Time.deltaTime;
-		if ((double)Vector2.Distance(base.transform.position, currentTarget.transform.position) < 0.1)
+		if (Vector2.Distance(base.transform.position, currentTarget.transform.position) < 0.1)
 		{
 			currentTarget.HitByGoldenBallPowerUp();
 			PlayHitAnimation();

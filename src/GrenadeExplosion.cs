@@ -35,7 +35,7 @@ public class GrenadeExplosion : MonoBehaviour
 			Singleton<GameManager>.Instance.PlayFx(explosionSound);
 			Object.Instantiate(ExplosionPrefab, coll.contacts[0].point, Quaternion.identity);
 			CameraShaker shaker = Camera.main.GetComponent<CameraShaker>();
-			if ((bool)shaker)
+			if (shaker)
 			{
 				Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
 				float clampedSpeed = Mathf.Clamp(velocity.magnitude, 0f, MAX_VELOCITY_FOR_CAMERA_SHAKE);
@@ -55,11 +55,11 @@ public class GrenadeExplosion : MonoBehaviour
 	{
 		GetComponent<Rigidbody2D>().isKinematic = true;
 		GetComponent<SpriteRenderer>().sprite = null;
-		if ((bool)GetComponent<Animator>())
+		if (GetComponent<Animator>())
 		{
 			Object.Destroy(GetComponent<Animator>());
 		}
-		if ((bool)BallTrail)
+		if (BallTrail)
 		{
 			BallTrail.SetActive(false);
 		}

@@ -37,7 +37,7 @@ public class GrenadePowerUp : NextTurnPowerUp
 		animator.enabled = true;
 		cannonTip.transform.Translate(0f, -CANON_TIP_OFFSET, 0f);
 		cannonTip.transform.localScale = new Vector3(CANON_TIP_SCALE, CANON_TIP_SCALE, 1f);
-		if ((bool)Bucket.MainBucket && Bucket.MainBucket.gameObject.activeSelf)
+		if (Bucket.MainBucket && Bucket.MainBucket.gameObject.activeSelf)
 		{
 			Bucket.MainBucket.SetBucketDown();
 		}
@@ -52,7 +52,7 @@ public class GrenadePowerUp : NextTurnPowerUp
 			Singleton<GameManager>.Instance.Canon.SetDefaultLogic();
 			Singleton<GameManager>.Instance.Canon.RestoreBall();
 		}
-		if ((bool)Bucket.MainBucket)
+		if (Bucket.MainBucket)
 		{
 			Bucket.MainBucket.SetBucketUp();
 		}

@@ -30,7 +30,7 @@ public class HorizontalBlowDamage : MonoBehaviour
 				}
 			}
 			CameraShaker shaker = Camera.main.GetComponent<CameraShaker>();
-			if ((bool)shaker)
+			if (shaker)
 			{
 				shaker.Shake(new Vector3(0.01f, 0.01f), 2f, 0.1f, 20f);
 			}

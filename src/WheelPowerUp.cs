@@ -60,7 +60,7 @@ public class WheelPowerUp : PowerUpBase
 		int powerupnum=0;
         foreach (string  powerUpStr in powerUpChances.Keys)
         {
-            if (powerUpStr != pch.ToString())
+            if (powerUpStr != pch)
             {
                 otherPowerupTypes[powerupnum++] = (PowerUpType)Enum.Parse(typeof(PowerUpType), powerUpStr);
                 if (powerupnum >= 3) break;
@@ -71,11 +71,11 @@ public class WheelPowerUp : PowerUpBase
     void SetUpPowerup()
     {
         PowerUpDescriptor desc = PowerUpFactory.GetDescriptor(chosenPowerupType);
-        PowerUp.AnimationGameObject = (GameObject)GameObject.Instantiate(desc.AnimationPrefab);
+        PowerUp.AnimationGameObject = GameObject.Instantiate(desc.AnimationPrefab);
         PowerUp.AnimationGameObject.SetActive(false);
         if (desc.ConfigurationPrefab != null)
         {
-            PowerUp.ConfigurationGameObject = (GameObject)GameObject.Instantiate(desc.ConfigurationPrefab);
+            PowerUp.ConfigurationGameObject = GameObject.Instantiate(desc.ConfigurationPrefab);
         }
     }
 
