@@ -17,9 +17,9 @@ public class FallingPegsPowerUp : NextTurnPowerUp
 		base.OnPowerUpActivated();
 		Canon canon = Singleton<GameManager>.Instance.Canon;
 		canon.ReplaceBall(newBall);
-		SpriteRenderer component = canon.cannonTip.GetComponent<SpriteRenderer>();
-		component.sprite = newBall.GetComponent<SpriteRenderer>().sprite;
-		component.color = newBall.GetComponent<SpriteRenderer>().color;
+		SpriteRenderer tipRenderer = canon.cannonTip.GetComponent<SpriteRenderer>();
+		tipRenderer.sprite = newBall.GetComponent<SpriteRenderer>().sprite;
+		tipRenderer.color = newBall.GetComponent<SpriteRenderer>().color;
 	}
 
 	protected override void OnPowerUpDeactivated()

@@ -56,8 +56,8 @@ public class GoldenBallPowerUp : PowerUpBase
 				projectile.GetComponent<GoldenProjectile>().onReachedPeg += HandlePegHitByGoldParticle;
 				pegs.Remove(target);
 			}
-			GameObject original = Resources.Load<GameObject>("GoldenAppear");
-			Object.Instantiate(original, Position, Quaternion.identity);
+			GameObject appearPrefab = Resources.Load<GameObject>("GoldenAppear");
+			Object.Instantiate(appearPrefab, Position, Quaternion.identity);
 		}
 	}
 

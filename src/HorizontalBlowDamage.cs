@@ -70,8 +70,8 @@ public class HorizontalBlowDamage : MonoBehaviour
 
 	private void CreateNewBall(Vector3 position)
 	{
-		GameObject original = Resources.Load("Ball") as GameObject;
-		GameObject newBall = Object.Instantiate(original);
+		GameObject ballPrefab = Resources.Load("Ball") as GameObject;
+		GameObject newBall = Object.Instantiate(ballPrefab);
 		newBall.transform.position = position;
 		newBall.GetComponent<Rigidbody2D>().velocity = new Vector3(2f, Random.Range(4f, 8f));
 		newBall.GetComponent<Rigidbody2D>().gravityScale = 1f;

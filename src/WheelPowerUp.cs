@@ -45,22 +45,22 @@ public class WheelPowerUp : PowerUpBase
         double prand = UnityEngine.Random.value * sumProb;
 
         //Finally, iterate through the powerups and pick the first one whose probability is higher than the generated value
-        string pch = string.Empty;
+        string chosenPowerUpName = string.Empty;
         foreach (string powerUpStr in powerUpChances.Keys)
         {
             prand -= powerUpChances[powerUpStr];
-            pch = powerUpStr;
+            chosenPowerUpName = powerUpStr;
             if(prand <= 0)
             {
                 break;
             }
         }
 
-        chosenPowerupType = (PowerUpType)Enum.Parse(typeof(PowerUpType), pch);
+        chosenPowerupType = (PowerUpType)Enum.Parse(typeof(PowerUpType), chosenPowerUpName);
 		int powerupnum=0;
         foreach (string  powerUpStr in powerUpChances.Keys)
         {
-            if (powerUpStr != pch)
+            if (powerUpStr != chosenPowerUpName)
             {
                 otherPowerupTypes[powerupnum++] = (PowerUpType)Enum.Parse(typeof(PowerUpType), powerUpStr);
                 if (powerupnum >= 3) break;
