@@ -35,11 +35,11 @@ public class GrenadeExplosion : MonoBehaviour
 			Singleton<GameManager>.Instance.PlayFx(explosionSound);
 			Object.Instantiate(ExplosionPrefab, coll.contacts[0].point, Quaternion.identity);
 			CameraShaker shaker = Camera.main.GetComponent<CameraShaker>();
-			if ((bool)shaker)
+			if (shaker)
 			{
 				Vector2 velocity = GetComponent<Rigidbody2D>().velocity;
-				float clampedSpeed = Mathf.Clamp(velocity.magnitude, 0f, 6f);
-				float magnitude = clampedSpeed / 6f * 0.1f;
+				float clampedSpeed = Mathf.Clamp(velocity.magnitude, 0f, MAX_VELOCITY_FOR_CAMERA_SHAKE);
+				float magnitude = clampedSpeed / MAX_VELOCITY_FOR_CAMERA_SHAKE * MAX_SHAKE_MAGNITUDE;
 				shaker.Shake(new Vector3(0.01f, 0f), 0.5f, magnitude, 20f);
 			}
 			StartCoroutine(SelfDestroy());
@@ -55,11 +55,11 @@ public class GrenadeExplosion : MonoBehaviour
 	{
 		GetComponent<Rigidbody2D>().isKinematic = true;
 		GetComponent<SpriteRenderer>().sprite = null;
-		if ((bool)GetComponent<Animator>())
+		if (GetComponent<Animator>())
 		{
 			Object.Destroy(GetComponent<Animator>());
 		}
-		if ((bool)BallTrail)
+		if (BallTrail)
 		{
 			BallTrail.SetActive(false);
 		}
@@ -83,8 +83,8 @@ public class GrenadeExplosion : MonoBehaviour
 
 	private void CreateNewBall(Vector3 position)
 	{
-		GameObject original = Resources.Load("Ball") as GameObject;
-		GameObject newBall = Object.Instantiate(original);
+		GameObject ballPrefab = Resources.Load("Ball") as GameObject;
+		GameObject newBall = Object.Instantiate(ballPrefab);
 		newBall.transform.position = position;
 		newBall.GetComponent<Rigidbody2D>().velocity = new Vector3(2f, Random.Range(4f, 8f));
 		newBall.GetComponent<Rigidbody2D>().gravityScale = 1f;
