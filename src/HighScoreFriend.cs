@@ -64,7 +64,7 @@ public class HighScoreFriend : MonoBehaviour
         {
             if (FriendImageObject)
             {
-                FriendImageObject.sprite = (Sprite)value;
+                FriendImageObject.sprite = value;
             }
         }
     }
@@ -140,7 +140,7 @@ public class HighScoreFriend : MonoBehaviour
 
     private void SendLife(Action<bool> onComplete)
     {
-        string[] toIDs = (string[])(new string[] { FacebookId });
+        string[] toIDs = new string[] { FacebookId };
 
         SocialRequestsManager.Instance.SendSendRequest(
             "leaderboard",
@@ -171,7 +171,7 @@ public class HighScoreFriend : MonoBehaviour
 
     private void RequestLife(Action<bool> onComplete)
     {
-        string[] askIds = (string[])(new string[] { FacebookId });
+        string[] askIds = new string[] { FacebookId };
         string lineBreakString = SettingsData.GetDefault("outbox_ask_life_text", "I ran out of lives and I need your help!");
         string askLifeText = lineBreakString.Replace("{linebreak}", "\n");
 
