@@ -99,11 +99,7 @@ public static class FacebookInviteHelper
             return false;
         }
 
-        bool canSend = false;
-        
-        canSend = FacebookInviteHelper.canSendFacebookMessageAndroid(name, caption, description, link);
-        
-        return canSend;
+        return FacebookInviteHelper.canSendFacebookMessageAndroid(name, caption, description, link);
     }
 
     static void SendFacebookMessage(string inviteMessage, string inviteTitle,

@@ -14,11 +14,7 @@ public class SupersonicNative
 public static class SupersonicFactory{
 	
 	public static ISupersonicPlugin GetInstance(IOfferWallListener listener){
-		ISupersonicPlugin plugin = null;
-		
-		plugin = new AndroidSupersonic(listener);
-		
-		return plugin;
+		return new AndroidSupersonic(listener);
 	}
 }
 
