@@ -44,13 +44,11 @@ public class LikeUsController : MonoBehaviour
 
     private void HandleOnLikeUsClicked(GameObject gameObject)
     {
-        var url = FB_PAGE_URL;
-
         Singleton<AnalyticsManager>.Instance.Track("like_us_clicked");
         UserData.SetValue("like_us_clicked", 1, true);
 
         Close();
-        Application.OpenURL(url);
+        Application.OpenURL(FB_PAGE_URL);
     }
 
     private void HandleOnClicked(GameObject gameObject)

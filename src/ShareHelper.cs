@@ -11,9 +11,7 @@ public class ShareHelper
         AppHelper.ExecuteWhenNetworkReachable(
             () =>
             {
-                var finalLink = link; 
-
-                FB.Feed(string.Empty, finalLink, linkName, linkCaption, linkDescription, pictureUrl, string.Empty, string.Empty, string.Empty, string.Empty, null, result =>
+                FB.Feed(string.Empty, link, linkName, linkCaption, linkDescription, pictureUrl, string.Empty, string.Empty, string.Empty, string.Empty, null, result =>
                 {
                     ReportFBResult(result);
                     if (SocialRequest.IsPossitiveResult(result))
@@ -42,8 +40,7 @@ public class ShareHelper
         AppHelper.ExecuteWhenNetworkReachable(
             () =>
             {
-                var finalLink = link; 
-                FBMoon.Feed(string.Empty, finalLink, linkName, linkCaption, linkDescription, pictureUrl, string.Empty, string.Empty, string.Empty, string.Empty, null, result =>
+                FBMoon.Feed(string.Empty, link, linkName, linkCaption, linkDescription, pictureUrl, string.Empty, string.Empty, string.Empty, string.Empty, null, result =>
                 {
                     ReportFBResult(result);
 
