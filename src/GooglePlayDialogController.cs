@@ -91,7 +91,7 @@ public class GooglePlayDialogController : MonoBehaviour
         if (SocialManager.Instance.IsLoggedInGooglePlayGames())
         {
             AnalyticsManager.Instance.Track("open_leaderboards");
-            SA_Singleton<GooglePlayManager>.instance.showLeaderBoard("leaderboard_total_score_leaderboard");
+            SA_Singleton<GooglePlayManager>.instance.showLeaderBoard(SocialManager.LEADERBOARD_NAME);
         }
         else
         {
