@@ -656,21 +656,21 @@ public class InboxPopup : MonoBehaviour
 
     private void SendBalls(Action<bool> onComplete)
     {
-        List<string> askIds = new List<string>();
+        List<string> sendRequestsIds = new List<string>();
 
         foreach (InboxOutboxItem item in MessagesList)
         {
             if (item.Selected)
             {
-                askIds.Add(item.FriendId);   // those who will get a ball
+                sendRequestsIds.Add(item.FriendId);   // those who will get a ball
             }
         }
 
-        Singleton<SocialRequestsManager>.Instance.SendSendRequest(CurrentScreenSource, SocialRequestsManager.RequestObject.Ball, SocialManager.OutboxGiveBallText, askIds.ToArray(), isSuccess =>
+        Singleton<SocialRequestsManager>.Instance.SendSendRequest(CurrentScreenSource, SocialRequestsManager.RequestObject.Ball, SocialManager.OutboxGiveBallText, sendRequestsIds.ToArray(), isSuccess =>
         {
             if (isSuccess)
             {
-                foreach (string friendId in askIds)
+                foreach (string friendId in sendRequestsIds)
                 {
                     FriendsDataHelper.Instance.GetFriend(friendId).SentBall();
                 }
