@@ -12,7 +12,7 @@ public class LevelFailedController : MonoBehaviour
 	
 	private void Start()
 	{
-	    UIManager.PushScreen(string.Empty, false);
+	    UIManager.PushScreen(ScreenID, false);
 		LevelTextMesh.text = string.Format("Level {0}", GameManager.Instance.CurrentLevel);
         LevelTextMesh.Commit();
 	    if (GameManager.Instance.CurrentLevel == 0)
