@@ -76,7 +76,7 @@ public class LimitedTimePromotionController : MonoBehaviour
 
         if (OldPriceTextMesh)
         {
-            OldPriceTextMesh.text = "" + product.GetLocalizedPriceSymbol() + Mathf.CeilToInt((priceValue*1f) / (discountValue*1f));
+            OldPriceTextMesh.text = "" + product.GetLocalizedPriceSymbol() + Mathf.CeilToInt(priceValue / discountValue);
         }
     }
 
