@@ -100,8 +100,7 @@ public class InAppScreenVer2Controller : MonoBehaviour
 
     private void OnPurchaseSuccess(PengiProduct product)
     {
-        EventDispatcher eventDispatcher = null;
-        eventDispatcher = GameObject.Find("AndroidPopUp").GetComponent<EventDispatcher>();
+        EventDispatcher eventDispatcher = GameObject.Find("AndroidPopUp").GetComponent<EventDispatcher>();
         eventDispatcher.addEventListener("complete",
             delegate(CEvent ce) { PostPurchaseSuccess(product); });
     }
