@@ -138,15 +138,15 @@ public static partial class Scenes
     static void BuildGemMachine()
     {
         GameObject screen = Popup("GemMachine", -2f);
-        Animator clip = Add<Animator>(screen);
+        Animator animator = Add<Animator>(screen);
         GemMachineClip timeline = ScriptableObject.CreateInstance<GemMachineClip>();
         string[] parts = { "RollIn", "ShowGem", "GemIdle", "GemClaim", "Idle", "LevelUp", "LevelUpEnd" };
         string[] events = { "AnimOnRollInEnd", "AnimOnGemShowEnd", "AnimOnGemIdleEnd", "AnimOnGemCollectEnd", "AnimOnIdleEnd", "AnimOnChangeLevelUpText", "AnimOnLevelUpEnd" };
         for (int i = 0; i < parts.Length; i++)
         {
-            Host.AddState(clip, parts[i], events[i], timeline);
+            Host.AddState(animator, parts[i], events[i], timeline);
         }
-        Host.AddTransition(clip, "LevelUp", null, "LevelUpEnd");
+        Host.AddTransition(animator, "LevelUp", null, "LevelUpEnd");
         GemMachine machine = Add<GemMachine>(screen);
         GemMachineAnimationManager animations = Add<GemMachineAnimationManager>(screen);
         machine.ScreenHolder = screen;
