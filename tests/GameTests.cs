@@ -276,7 +276,7 @@ public class GameTests : IDisposable
     [Fact]
     public void HittingABluePegStartsTheLevelsPowerUp()
     {
-        GameManager game = Start(1);
+        Start(1);
         Pinn blue = Pegs(Pinn.PegMode.Blue).Single();
 
         Play.Shoot(blue.transform.position);

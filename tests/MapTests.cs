@@ -90,7 +90,7 @@ public class MapTests : IDisposable
     [Fact]
     public void NextOnTheCompletedScreenReturnsToTheMapWithTheNextLevelOpen()
     {
-        GameManager game = Start();
+        Start();
         Press("Level1");
         Press("Play");
         Play.UntilPlaying();
@@ -125,7 +125,7 @@ public class MapTests : IDisposable
     [Fact]
     public void SettingsSwitchMusicAndSoundOffAndKeepThemAfterARestart()
     {
-        GameManager game = Start();
+        Start();
 
         Press("Music");
         Press("Sound");
