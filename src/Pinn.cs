@@ -600,7 +600,7 @@ public class Pinn : MonoBehaviour
 		}
 	}
 
-	void OneTimeChangeGoldenPeg(bool sucsess)
+	void OneTimeChangeGoldenPeg(bool inBucket)
 	{
         if (!Ball.IsActive)
         {
