@@ -11,7 +11,7 @@ public class FakeBallAnimation : MonoBehaviour
     public bool shouldGiveBall = false;
 
     private float time = 1f;
-    private float index = 0;
+    private float progress = 0;
     private float rate;
 
     #region MonoBehavior
@@ -24,10 +24,10 @@ public class FakeBallAnimation : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (index < 1)
+        if (progress < 1)
         {
-            transform.position = Utils.easeSineX3SineOut(StartPosition, EndPosition, index);
-            index += rate * Time.deltaTime;
+            transform.position = Utils.easeSineX3SineOut(StartPosition, EndPosition, progress);
+            progress += rate * Time.deltaTime;
         }
         else
         {

@@ -7,7 +7,7 @@ public class FakePegAnimation : MonoBehaviour
     public Vector2 EndPosition;
     
     private float time = 1f;
-    private float index = 0;
+    private float progress = 0;
     private float rate;
 
     void Start()
@@ -18,10 +18,10 @@ public class FakePegAnimation : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(index < 1)
+        if(progress < 1)
         {
-            transform.position = Utils.easeSineX3SineOut(StartPosition, EndPosition, index);
-            index += rate * Time.deltaTime;
+            transform.position = Utils.easeSineX3SineOut(StartPosition, EndPosition, progress);
+            progress += rate * Time.deltaTime;
         }
         else
         {
