@@ -13,8 +13,8 @@ public class KeyPegObstacleObject : GameObjectWrapper {
         Rotation = gameObject.transform.rotation;
         LocalScale = gameObject.transform.localScale;
 
-        KeyPegObstacle obj = gameObject.GetComponent<KeyPegObstacle> ();
-        KeyType = obj.KeyType;
+        KeyPegObstacle keyPegObstacle = gameObject.GetComponent<KeyPegObstacle> ();
+        KeyType = keyPegObstacle.KeyType;
     }
 
     public override GameObject Create(LevelParams levelParams, GameObject parent, SerializationManager.MakeGameObject makeGameObject) {
@@ -26,9 +26,9 @@ public class KeyPegObstacleObject : GameObjectWrapper {
             }
             element.transform.localScale = LocalScale;
             element.transform.localRotation = Rotation;
-            KeyPegObstacle obj = element.GetComponent<KeyPegObstacle> ();
-            obj.KeyType = KeyType;
-            obj.RefreshSprite ();
+            KeyPegObstacle keyPegObstacle = element.GetComponent<KeyPegObstacle> ();
+            keyPegObstacle.KeyType = KeyType;
+            keyPegObstacle.RefreshSprite ();
         } else {
             Debug.Log ("Error loading asset: " + Name);
         }
