@@ -23,11 +23,11 @@ public class PegColor : MonoBehaviour
 			{
 				pegComponent.SetMode( Pinn.PegMode.White );
 			}
-			SpriteRenderer sprite = GetComponent<SpriteRenderer>();
-			prevColor = sprite.color;
-			sprite.color = color;
+			SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
+			prevColor = spriteRenderer.color;
+			spriteRenderer.color = color;
 			BaseSprite = pegComponent.SpriteWhiteOn;
-			sprite.sprite = BaseSprite;
+			spriteRenderer.sprite = BaseSprite;
 			pegComponent.HasControlOnColor = false;
 
 			PegOverlay.SetActive( true );
@@ -43,8 +43,8 @@ public class PegColor : MonoBehaviour
 		{
 			pegComponent.SetMode( prevMode );
 		}
-		SpriteRenderer sprite = GetComponent<SpriteRenderer>();
-		sprite.color = prevColor;
+		SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
+		spriteRenderer.color = prevColor;
 		pegComponent.RefreshVisuals();
 		PegOverlay.SetActive( false );
 	}
