@@ -181,12 +181,12 @@ public class SerializationManager {
   private static void FixObjectReferences() 
   {
     Dictionary<string, Portal> portals = new Dictionary<string, Portal>();
-    var p = GameObject.FindObjectsOfType<Portal>();
-    foreach (Portal portal in p) {
+    var levelPortals = GameObject.FindObjectsOfType<Portal>();
+    foreach (Portal portal in levelPortals) {
       portals.Add(portal.PortalName, portal);
     }
-    foreach (Portal p1 in p) {
-      p1.Target = portals[p1.TargetPortalName];
+    foreach (Portal portal in levelPortals) {
+      portal.Target = portals[portal.TargetPortalName];
     }
   }
 
