@@ -81,8 +81,7 @@ public class BackgroundSetup : MonoBehaviour {
 
     public static void TryRetrieveBackground(string backgroundName) {
         if (!ResourceSprite.ContainsKey(backgroundName)) {
-            PengiClient instance = Singleton<PengiClient>.Instance;
-            instance.StartCoroutine(RetrieveBackground(backgroundName, texture => {
+            Singleton<PengiClient>.Instance.StartCoroutine(RetrieveBackground(backgroundName, texture => {
                 CacheTexture(backgroundName, texture);
             }));
         }
