@@ -279,7 +279,7 @@ public class SettingsController : MonoBehaviour {
         {
             if (Place == SettingsPlace.Level)
             {
-                return UIManager.TopScreen == "sheep";
+                return UIManager.TopScreen == LevelController.ScreenID;
             }
 
             return true;
