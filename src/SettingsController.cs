@@ -260,11 +260,11 @@ public class SettingsController : MonoBehaviour {
         }
     }
 
-    public void HandlePauseStateChanged(bool started)
+    public void HandlePauseStateChanged(bool paused)
     {
         if (!isOpen)
         {
-            canOpen = !started;
+            canOpen = !paused;
         }
     }
 
