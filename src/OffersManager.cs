@@ -86,8 +86,7 @@ public class OffersManager : Singleton<OffersManager>
 	public string TimeUntilLimitedOfferEndAsText( string format = "mm\\:ss" )
 	{
 		TimeSpan timeUntilLimitedOfferEnd = TimeUntilLimitedOfferEnd();
-		DateTime calculateDateTime = DateTime.MinValue;
-		return calculateDateTime.Add( timeUntilLimitedOfferEnd ).ToString( format );
+		return DateTime.MinValue.Add( timeUntilLimitedOfferEnd ).ToString( format );
 	}
 
 	public void SetLimitedTimeOfferEnd( double minutes )
