@@ -260,11 +260,11 @@ public class SettingsController : MonoBehaviour {
         }
     }
 
-    public void HandlePauseStateChanged(bool started)
+    public void HandlePauseStateChanged(bool paused)
     {
         if (!isOpen)
         {
-            canOpen = !started;
+            canOpen = !paused;
         }
     }
 
@@ -279,7 +279,7 @@ public class SettingsController : MonoBehaviour {
         {
             if (Place == SettingsPlace.Level)
             {
-                return UIManager.TopScreen == "sheep";
+                return UIManager.TopScreen == LevelController.ScreenID;
             }
 
             return true;
