@@ -91,10 +91,8 @@ public class GemMachineAnimationManager : MonoBehaviour {
 	}
 	
 	void MoveTo(float time){
-		double d = time - Math.Floor(time);
-        double n = Math.Floor(time);
-		d = time - Math.Truncate(time);
-		n = time - d;
+		double d = time - Math.Truncate(time);
+		double n = time - d;
 		time = (float)(n + d/60.0 * 100 );
 		anim.CrossFade (0, 0.01f, -1, time / anim.GetCurrentAnimatorStateInfo (0).length);
 	}
