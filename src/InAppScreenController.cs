@@ -180,9 +180,9 @@ public class InAppScreenController : MonoBehaviour
     private void AdjustPriceVisualProperties()
     {
         int textLength = 0;
-        foreach (GameObject gameObject in RadioButtons)
+        foreach (GameObject radioButton in RadioButtons)
         {
-            int textLengthOfCurrent = gameObject.GetComponent<RadioInApp>().PriceTextMesh.text.Length;
+            int textLengthOfCurrent = radioButton.GetComponent<RadioInApp>().PriceTextMesh.text.Length;
             if (textLengthOfCurrent > textLength)
             {
                 textLength = textLengthOfCurrent;
@@ -191,9 +191,9 @@ public class InAppScreenController : MonoBehaviour
 
         if (textLength >= 6)
         {
-            foreach (GameObject gameObject in RadioButtons)
+            foreach (GameObject radioButton in RadioButtons)
             {
-                gameObject.GetComponent<RadioInApp>().SetPriceSize(0.55f, 0.04f);
+                radioButton.GetComponent<RadioInApp>().SetPriceSize(0.55f, 0.04f);
             }
         }
     }
@@ -216,9 +216,9 @@ public class InAppScreenController : MonoBehaviour
 
     private PengiProduct GetSelectedProduct()
     {
-        foreach (GameObject gameObject in RadioButtons)
+        foreach (GameObject radioButton in RadioButtons)
         {
-            var radioInApp = gameObject.GetComponent<RadioInApp>();
+            var radioInApp = radioButton.GetComponent<RadioInApp>();
             if (radioInApp != null && radioInApp.IsChecked)
             {
                 return radioInApp.Product;
