@@ -71,10 +71,10 @@ public class InAppScreenVer2Controller : MonoBehaviour
         HandleOnCloseClicked(null);
     }
 
-    private void HandleOnBuyClicked(GameObject gameObject)
+    private void HandleOnBuyClicked(GameObject sender)
     {
         UIUtils.ShowLoading();
-        var product = gameObject.transform.parent.GetComponent<SimpleButtonInApp>().Product;
+        var product = sender.transform.parent.GetComponent<SimpleButtonInApp>().Product;
         if (product != null)
         {
             Singleton<PengiBillingManager>.Instance.Purchase(product.code, Source, delegate(
