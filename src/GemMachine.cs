@@ -425,26 +425,26 @@ public class GemMachine : MonoBehaviour
 			if (upgradeCost > 0)
 			{
 				//Load upgrade specific data
-				TimeSpan secondsBetweenGemClaims = new TimeSpan(0, 0, SettingsData.GetDefaultInt("GemMachineNextGemSecondsForLevel" + (machineLevel + 1), 25200));
-				int gemReward = SettingsData.GetDefaultInt("GemMachineRewardForLevel" + (machineLevel + 1), 1);
-				string timeText, gemRewardText = gemReward + " gem";
+				TimeSpan nextSecondsBetweenGemClaims = new TimeSpan(0, 0, SettingsData.GetDefaultInt("GemMachineNextGemSecondsForLevel" + (machineLevel + 1), 25200));
+				int nextGemReward = SettingsData.GetDefaultInt("GemMachineRewardForLevel" + (machineLevel + 1), 1);
+				string timeText, gemRewardText = nextGemReward + " gem";
 				
 				//This string will be some form of the following based on input from server: "Upgrade your machine and get {0} every {1}" 
 				string underMachineText = SettingsData.GetDefault("gem_machine_upgade_text", "Upgrade your machine{linebreak}and get {0} every {1}").Replace("{linebreak}","\n");
-				if(secondsBetweenGemClaims.Days > 1)
+				if(nextSecondsBetweenGemClaims.Days > 1)
 				{
-					timeText = secondsBetweenGemClaims.Days + " days";
+					timeText = nextSecondsBetweenGemClaims.Days + " days";
 				}
-				else if (secondsBetweenGemClaims.Days == 1)
+				else if (nextSecondsBetweenGemClaims.Days == 1)
 				{
 					timeText = "day";
 				}
 				else
 				{
-					timeText = secondsBetweenGemClaims.Hours + " hours";
+					timeText = nextSecondsBetweenGemClaims.Hours + " hours";
 				}
 
-				if(gemReward > 1)
+				if(nextGemReward > 1)
 				{
 					gemRewardText += "s";
 				}
