@@ -19,11 +19,11 @@ public class SplitingPowerUpHelper : MonoBehaviour
 		this.shredsPool = new List<GameObject>();
 	}
 	
-	public GameObject GetShred(GameObject original)
+	public GameObject GetShred(GameObject shredPrefab)
 	{
 		if (shredsPool.Count == 0)
 		{
-			this.shredsPool.Add(Instantiate(original, Vector3.zero, Quaternion.identity) as GameObject);
+			this.shredsPool.Add(Instantiate(shredPrefab, Vector3.zero, Quaternion.identity) as GameObject);
 		}
 		
 		GameObject shred = this.shredsPool[0];
