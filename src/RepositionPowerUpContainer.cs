@@ -29,7 +29,7 @@ public class RepositionPowerUpContainer : MonoBehaviour {
 	public PositionStates StartPosition;
 	
 	public float RepositionTime = 1f;
-	private float index;
+	private float progress;
 	private float rate;
 	
 	public int ContainerID;
@@ -59,7 +59,7 @@ public class RepositionPowerUpContainer : MonoBehaviour {
 	
 	void StartAnimation()
 	{
-		index = 0;
+		progress = 0;
 		rate = 1/RepositionTime;
 		Singleton<GameManager>.Instance.SetGamePaused(true);
 		isPlaying = true;
@@ -76,7 +76,7 @@ public class RepositionPowerUpContainer : MonoBehaviour {
 		
 		if(isPlaying)
 		{
-			if(index < 1f)
+			if(progress < 1f)
 			{
 				foreach(RTransform child in Children)
 				{
@@ -84,24 +84,24 @@ public class RepositionPowerUpContainer : MonoBehaviour {
 					{
 						if(CurrentPosition == PositionStates.Position1)
 						{
-							child.Child.transform.localPosition = EaseInOutQuadVector3(child.LocalPosition1, child.LocalPosition2, index);
-							child.Child.transform.localEulerAngles = EaseInOutQuadVector3(child.LocalRotation1, child.LocalRotation2, index);
-							child.Child.transform.localScale = EaseInOutQuadVector3(child.LocalScale1, child.LocalScale2, index);
+							child.Child.transform.localPosition = EaseInOutQuadVector3(child.LocalPosition1, child.LocalPosition2, progress);
+							child.Child.transform.localEulerAngles = EaseInOutQuadVector3(child.LocalRotation1, child.LocalRotation2, progress);
+							child.Child.transform.localScale = EaseInOutQuadVector3(child.LocalScale1, child.LocalScale2, progress);
 						}
 						else
 						{
-							child.Child.transform.localPosition = EaseInOutQuadVector3(child.LocalPosition2, child.LocalPosition1, index);
-							child.Child.transform.localEulerAngles = EaseInOutQuadVector3(child.LocalRotation2, child.LocalRotation1, index);
-							child.Child.transform.localScale = EaseInOutQuadVector3(child.LocalScale2, child.LocalScale1, index);
+							child.Child.transform.localPosition = EaseInOutQuadVector3(child.LocalPosition2, child.LocalPosition1, progress);
+							child.Child.transform.localEulerAngles = EaseInOutQuadVector3(child.LocalRotation2, child.LocalRotation1, progress);
+							child.Child.transform.localScale = EaseInOutQuadVector3(child.LocalScale2, child.LocalScale1, progress);
 						}
 					}
 				}
 				
-				index += rate * Time.deltaTime;
+				progress += rate * Time.deltaTime;
 			}
 			else
 			{
-				index = 1f;
+				progress = 1f;
 				foreach(RTransform child in Children)
 				{
 					if(child.Child != null)
