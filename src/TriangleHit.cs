@@ -191,7 +191,7 @@ public class TriangleHit : MonoBehaviour
             }
 
         }
-        //if its a pin it will be handeled in the handlepinhit
+        //if its a pin it will be handeled in HandleOnBallHitNewPeg
         if (coll.gameObject.GetComponent<Pinn>() != null)
         {
             return;
