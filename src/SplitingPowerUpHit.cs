@@ -38,7 +38,7 @@ public class SplitingPowerUpHit : MonoBehaviour
 	
 	void OnCollisionEnter2D(Collision2D coll)
 	{		
-		if (Utils.IsExplodable(coll.gameObject) && coll.gameObject.GetComponent<Pinn>() == false) {
+		if (Utils.IsExplodable(coll.gameObject) && coll.gameObject.GetComponent<Pinn>() == null) {
 			DoHit();
 		}		
 	}
