@@ -6,8 +6,8 @@ public class BombPowerUp : PowerUpBase {
 	public override void ApplyPowerUp() {
 		Pinn.ResetDestroySoundTimer();
 
-		AudioClip CreateSound = GameObject.FindGameObjectWithTag("LevelAssets").GetComponent<PowerUpAssets>().BombFx;
-		GameManager.Instance.PlayFx(CreateSound);
+		AudioClip bombFx = GameObject.FindGameObjectWithTag("LevelAssets").GetComponent<PowerUpAssets>().BombFx;
+		GameManager.Instance.PlayFx(bombFx);
 		 
 		Collider2D[] items = Physics2D.OverlapCircleAll(Position, BOMB_RADIUS);
 
