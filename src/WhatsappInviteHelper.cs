@@ -22,11 +22,11 @@ public static class WhatsappInviteHelper
             SettingsData.GetDefault("invite_message_whatsapp", "Click here to play:"),
             inviteUrl
         );
-        var escapedMessage = string.Format(WHATSAPP_URL_FORMAT, System.Uri.EscapeDataString(inviteMessage));
-        if (PlatformHelper.CanOpenURL(escapedMessage))
+        var whatsAppUrl = string.Format(WHATSAPP_URL_FORMAT, System.Uri.EscapeDataString(inviteMessage));
+        if (PlatformHelper.CanOpenURL(whatsAppUrl))
         {
             Singleton<AnalyticsManager>.Instance.Track("invite_whatsapp", trackingDictionary);
-            Application.OpenURL(escapedMessage);
+            Application.OpenURL(whatsAppUrl);
         }
         else
         {
