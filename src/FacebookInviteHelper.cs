@@ -44,10 +44,10 @@ public static class FacebookInviteHelper
         trackingDictionary.Add("source", source);
         var inviteUrl = SettingsData.GetDefault("invite_url_facebook", DefaultUrl);
         var inviteTitle = SettingsData.GetDefault("invite_title_facebook", "Come play Wonderball Heroes");
-        var inviteDescription = SettingsData.GetDefault("invite_message_facebook", "Click here to play:");
-        var inviteInfo = SettingsData.GetDefault("invite_description_facebook", "Click here to play:");
+        var inviteMessage = SettingsData.GetDefault("invite_message_facebook", "Click here to play:");
+        var inviteDescription = SettingsData.GetDefault("invite_description_facebook", "Click here to play:");
         var canSendFacebookMessage =
-            FacebookInviteHelper.CanSendFacebookMessage(inviteDescription, inviteTitle, inviteInfo, inviteUrl);
+            FacebookInviteHelper.CanSendFacebookMessage(inviteMessage, inviteTitle, inviteDescription, inviteUrl);
         if (canSendFacebookMessage)
         {
             if (SettingsData.GetDefaultInt("invite_gives_reward", 0) == 1)
@@ -58,7 +58,7 @@ public static class FacebookInviteHelper
             else
             {
                 Singleton<AnalyticsManager>.Instance.Track("invite_facebook", trackingDictionary);
-                FacebookInviteHelper.SendFacebookMessage(inviteDescription, inviteTitle, inviteInfo, inviteUrl);
+                FacebookInviteHelper.SendFacebookMessage(inviteMessage, inviteTitle, inviteDescription, inviteUrl);
             }
         }
         else
@@ -71,8 +71,8 @@ public static class FacebookInviteHelper
     {
         var inviteUrl = SettingsData.GetDefault("invite_url_facebook", DefaultUrl);
         var inviteTitle = SettingsData.GetDefault("invite_title_facebook", "Come play Wonderball Heroes");
-        var inviteDescription = SettingsData.GetDefault("invite_message_facebook", "Click here to play:");
-        var inviteInfo = SettingsData.GetDefault("invite_description_facebook", "Click here to play:");
+        var inviteMessage = SettingsData.GetDefault("invite_message_facebook", "Click here to play:");
+        var inviteDescription = SettingsData.GetDefault("invite_description_facebook", "Click here to play:");
         if (success)
         {
             var result = JObject.Parse(json);
@@ -89,7 +89,7 @@ public static class FacebookInviteHelper
         }
 
         Singleton<AnalyticsManager>.Instance.Track("invite_facebook", trackingDictionary);
-        FacebookInviteHelper.SendFacebookMessage(inviteDescription, inviteTitle, inviteInfo, inviteUrl);
+        FacebookInviteHelper.SendFacebookMessage(inviteMessage, inviteTitle, inviteDescription, inviteUrl);
     }
 
     static bool CanSendFacebookMessage(string name, string caption, string description, string link)
