@@ -281,7 +281,7 @@ public class HighScoreView : MonoBehaviour
     /// <summary>
     /// Appends a new user high score.
     /// </summary>
-    /// <param name="score"></param>
+    /// <param name="friendScore"></param>
     public void AppendHighScore(string friendName, string friendScore, bool hasLifeButton, string fbId)
     {
         friendName = friendName.Split(' ')[0];
@@ -355,9 +355,9 @@ public class HighScoreView : MonoBehaviour
         ScrollableArea.ContentLength = (friendsList.Count * FriendObjectHeight) + (inviteFriendsList.Count * FriendObjectHeight);
     }
 
-    void SetFriendImage(Sprite sprite, object clone)
+    void SetFriendImage(Sprite sprite, object data)
     {
-        HighScoreFriend highScoreFriend = (HighScoreFriend)clone;
+        HighScoreFriend highScoreFriend = (HighScoreFriend)data;
       
         if (sprite != null && highScoreFriend != null)
         {
