@@ -164,11 +164,10 @@ public class HighScoreView : MonoBehaviour
 
         ClearHighScores();
 
-        var level = CurrentLevel;
         var playerScoreAppended = false;
-        var playerScore = ScoresDataHelper.Instance.GetPlayerScore(level);
+        var playerScore = ScoresDataHelper.Instance.GetPlayerScore(CurrentLevel);
 
-        var friendScores = ScoresDataHelper.Instance.GetFriendScores(level);
+        var friendScores = ScoresDataHelper.Instance.GetFriendScores(CurrentLevel);
 
         if (friendScores != null)
         {
@@ -184,7 +183,7 @@ public class HighScoreView : MonoBehaviour
                         SocialManager.Instance.UserFbId);
                 }
 
-                bool hasButton = false;
+                bool hasButton;
 
                 if (heartBehaviour == HeartButtonBehaviour.Send)
                 {
