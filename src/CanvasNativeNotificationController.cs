@@ -107,8 +107,8 @@ public class CanvasNativeNotificationController : MonoBehaviour
     {
         if(pendingNotifications.Count > 0)
         {
-            System.Action a = pendingNotifications.Dequeue();
-            a.Invoke();
+            System.Action showNext = pendingNotifications.Dequeue();
+            showNext.Invoke();
         }
     }
 
