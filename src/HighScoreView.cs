@@ -164,11 +164,10 @@ public class HighScoreView : MonoBehaviour
 
         ClearHighScores();
 
-        var level = CurrentLevel;
         var playerScoreAppended = false;
-        var playerScore = ScoresDataHelper.Instance.GetPlayerScore(level);
+        var playerScore = ScoresDataHelper.Instance.GetPlayerScore(CurrentLevel);
 
-        var friendScores = ScoresDataHelper.Instance.GetFriendScores(level);
+        var friendScores = ScoresDataHelper.Instance.GetFriendScores(CurrentLevel);
 
         if (friendScores != null)
         {
@@ -184,7 +183,7 @@ public class HighScoreView : MonoBehaviour
                         SocialManager.Instance.UserFbId);
                 }
 
-                bool hasButton = false;
+                bool hasButton;
 
                 if (heartBehaviour == HeartButtonBehaviour.Send)
                 {
@@ -281,7 +280,7 @@ public class HighScoreView : MonoBehaviour
     /// <summary>
     /// Appends a new user high score.
     /// </summary>
-    /// <param name="score"></param>
+    /// <param name="friendScore"></param>
     public void AppendHighScore(string friendName, string friendScore, bool hasLifeButton, string fbId)
     {
         friendName = friendName.Split(' ')[0];
@@ -355,9 +354,9 @@ public class HighScoreView : MonoBehaviour
         ScrollableArea.ContentLength = (friendsList.Count * FriendObjectHeight) + (inviteFriendsList.Count * FriendObjectHeight);
     }
 
-    void SetFriendImage(Sprite sprite, object clone)
+    void SetFriendImage(Sprite sprite, object data)
     {
-        HighScoreFriend highScoreFriend = (HighScoreFriend)clone;
+        HighScoreFriend highScoreFriend = (HighScoreFriend)data;
       
         if (sprite != null && highScoreFriend != null)
         {
