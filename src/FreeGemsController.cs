@@ -51,7 +51,7 @@ public class FreeGemsController : MonoBehaviour
 				break;
 
 			case Placement.Store:
-				mode = OffersManager.Instance.DialogMoreStore;
+				mode = OffersManager.Instance.DialogModeStore;
 				break;
 		}
 

@@ -28,7 +28,7 @@ public class OffersManager : Singleton<OffersManager>
 
 	#region Properties
 
-	public FreeGemsMode		DialogMoreStore { get { return dialogModeStore; } }
+	public FreeGemsMode		DialogModeStore { get { return dialogModeStore; } }
 	public FreeGemsMode		DialogModeMap { get { return dialogModeMap; } }
 	
 	#endregion
