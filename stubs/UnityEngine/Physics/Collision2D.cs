@@ -3,24 +3,24 @@ namespace UnityEngine
 {
     public class Collision2D
     {
-        internal Collider2D otherCollider2D;
-        internal Rigidbody2D otherRigidbody;
+        internal Collider2D incomingCollider;
+        internal Rigidbody2D incomingRigidbody;
         internal ContactPoint2D[] contactPoints = new ContactPoint2D[0];
         internal Vector2 velocity;
 
         public Collider2D collider
         {
-            get { return otherCollider2D; }
+            get { return incomingCollider; }
         }
 
         public Rigidbody2D rigidbody
         {
-            get { return otherRigidbody; }
+            get { return incomingRigidbody; }
         }
 
         public GameObject gameObject
         {
-            get { return otherRigidbody != null ? otherRigidbody.gameObject : otherCollider2D != null ? otherCollider2D.gameObject : null; }
+            get { return incomingRigidbody != null ? incomingRigidbody.gameObject : incomingCollider != null ? incomingCollider.gameObject : null; }
         }
 
         public Transform transform

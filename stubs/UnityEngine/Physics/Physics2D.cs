@@ -468,8 +468,8 @@ namespace UnityEngine
         static Collision2D MakeCollision(Collider2D other, Vector2 normal, Vector2 point, Vector2 relative, bool withContact)
         {
             Collision2D collision = new Collision2D();
-            collision.otherCollider2D = other;
-            collision.otherRigidbody = other.attachedRigidbody;
+            collision.incomingCollider = other;
+            collision.incomingRigidbody = other.attachedRigidbody;
             collision.velocity = relative;
             if (withContact)
             {
