@@ -72,9 +72,9 @@ namespace UnityEngine
             {
                 return;
             }
-            bool before = activeInHierarchy;
+            bool wasActive = activeInHierarchy;
             isSelfActive = value;
-            if (!inScene || before == activeInHierarchy)
+            if (!inScene || wasActive == activeInHierarchy)
             {
                 return;
             }
