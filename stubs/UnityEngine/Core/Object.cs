@@ -206,12 +206,12 @@ namespace UnityEngine
             clone.isSelfActive = source.activeSelf;
             clone.tag = source.tag;
             clone.layer = source.layer;
-            Transform st = source.transform;
-            Transform ct = clone.transform;
-            ct.localPosition = st.localPosition;
-            ct.localRotation = st.localRotation;
-            ct.localScale = st.localScale;
-            map[st] = ct;
+            Transform sourceTransform = source.transform;
+            Transform cloneTransform = clone.transform;
+            cloneTransform.localPosition = sourceTransform.localPosition;
+            cloneTransform.localRotation = sourceTransform.localRotation;
+            cloneTransform.localScale = sourceTransform.localScale;
+            map[sourceTransform] = cloneTransform;
             foreach (Component c in source.components)
             {
                 if (c is Transform || c.destroyed)
@@ -224,14 +224,14 @@ namespace UnityEngine
                 clone.components.Add(copy);
                 map[c] = copy;
             }
-            foreach (Transform child in st.children.ToList())
+            foreach (Transform child in sourceTransform.children.ToList())
             {
                 if (child.destroyed)
                 {
                     continue;
                 }
                 GameObject childClone = CloneHierarchy(child.gameObject, map);
-                childClone.transform.SetParent(ct, false);
+                childClone.transform.SetParent(cloneTransform, false);
             }
             return clone;
         }
