@@ -59,8 +59,8 @@ public class GameTests : IDisposable
         Host.SetMouseButton(0, true);
         Host.Frame();
 
-        Assert.True(global::Ball.IsActive);
-        Ball ball = global::Ball.Main;
+        Assert.True(Ball.IsActive);
+        Ball ball = Ball.Main;
         Assert.True(Vector2.Distance(ball.transform.position, tip) < 0.3f);
         Assert.True(ball.GetComponent<Rigidbody2D>().velocity.x < -1f);
         Assert.Equal(4, game.NumberOfBalls);
@@ -108,7 +108,7 @@ public class GameTests : IDisposable
 
         Play.Shoot(new Vector2(0f, -1.8f));
 
-        Assert.False(global::Ball.IsActive);
+        Assert.False(Ball.IsActive);
         Assert.Equal(10, game.NumberOfBalls);
         Assert.Equal("Rebound!", Bucket.MainBucket.PowerUpImage.PowerUpFreeBallTextMesh.text);
     }
@@ -240,15 +240,15 @@ public class GameTests : IDisposable
         Play.Click(new Vector2(-3f, -2f));
 
         game.SetGamePaused(true);
-        Vector3 held = global::Ball.Main.transform.position;
+        Vector3 held = Ball.Main.transform.position;
         Host.Run(0.5f);
         Assert.Equal(GameManager.PlayState.Paused, game.CurLevelState);
-        Assert.Equal(held, global::Ball.Main.transform.position);
+        Assert.Equal(held, Ball.Main.transform.position);
 
         game.SetGamePaused(false);
         Host.Run(0.2f);
         Assert.Equal(GameManager.PlayState.Playing, game.CurLevelState);
-        Assert.NotEqual(held, global::Ball.Main.transform.position);
+        Assert.NotEqual(held, Ball.Main.transform.position);
     }
 
     [Fact]
