@@ -22,12 +22,11 @@ public static partial class Scenes
     {
         GameObject buttons = Make("StoreButtons", hud, Vector3.zero);
         buttons.SetActive(false);
-        hud = buttons.transform;
-        FreeGemsController freeGems = Add<FreeGemsController>(Make("FreeGemsHolder", hud, Vector3.zero));
+        FreeGemsController freeGems = Add<FreeGemsController>(Make("FreeGemsHolder", buttons.transform, Vector3.zero));
         freeGems.ButtonPlacement = FreeGemsController.Placement.Map;
         freeGems.FreeGemsButton = Button("FreeGems", freeGems.transform, new Vector3(2.6f, 3.6f, 0)).GetComponent<MAButton>();
 
-        GameObject promotion = Button("Promotion", hud, new Vector3(2.6f, 2.8f, 0));
+        GameObject promotion = Button("Promotion", buttons.transform, new Vector3(2.6f, 2.8f, 0));
         LimitedTimePromotionButtonController promotionButton = Add<LimitedTimePromotionButtonController>(promotion);
         promotionButton.OpenWindowButton = promotion.GetComponent<MAButton>();
         promotionButton.CounterTextMesh = Text("Counter", promotion.transform, Vector3.zero);
